@@ -1,6 +1,6 @@
 using System.Data.Entity;
 using System.Data.Entity.Infrastructure;
-using System.Data.Objects;
+using System.Data.Entity.Core.Objects;
 using IS.DaldeNia.Core.Data;
 using IS.DaldeNia.Platform.DAL.Common;
 
@@ -350,164 +350,164 @@ namespace IS.DaldeNia.DAL.Common
             ((IObjectContextAdapter)this).ObjectContext.MetadataWorkspace.LoadFromAssembly(typeof(CarView).Assembly);
     
             var inspectorate_IdParameter = inspectorate_Id.HasValue ?
-                new System.Data.Objects.ObjectParameter("Inspectorate_Id", inspectorate_Id) :
-                new System.Data.Objects.ObjectParameter("Inspectorate_Id", typeof(long));
+                new System.Data.Entity.Core.Objects.ObjectParameter("Inspectorate_Id", inspectorate_Id) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("Inspectorate_Id", typeof(long));
     
             var operationDateParameter = operationDate.HasValue ?
-                new System.Data.Objects.ObjectParameter("OperationDate", operationDate) :
-                new System.Data.Objects.ObjectParameter("OperationDate", typeof(System.DateTime));
+                new System.Data.Entity.Core.Objects.ObjectParameter("OperationDate", operationDate) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("OperationDate", typeof(System.DateTime));
     
             var markNameParameter = markName != null ?
-                new System.Data.Objects.ObjectParameter("MarkName", markName) :
-                new System.Data.Objects.ObjectParameter("MarkName", typeof(string));
+                new System.Data.Entity.Core.Objects.ObjectParameter("MarkName", markName) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("MarkName", typeof(string));
     
             var markListParameter = markList != null ?
-                new System.Data.Objects.ObjectParameter("MarkList", markList) :
-                new System.Data.Objects.ObjectParameter("MarkList", typeof(string));
+                new System.Data.Entity.Core.Objects.ObjectParameter("MarkList", markList) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("MarkList", typeof(string));
     
             var personListParameter = personList != null ?
-                new System.Data.Objects.ObjectParameter("PersonList", personList) :
-                new System.Data.Objects.ObjectParameter("PersonList", typeof(string));
+                new System.Data.Entity.Core.Objects.ObjectParameter("PersonList", personList) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("PersonList", typeof(string));
     
             var activityTypeListParameter = activityTypeList != null ?
-                new System.Data.Objects.ObjectParameter("ActivityTypeList", activityTypeList) :
-                new System.Data.Objects.ObjectParameter("ActivityTypeList", typeof(string));
+                new System.Data.Entity.Core.Objects.ObjectParameter("ActivityTypeList", activityTypeList) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("ActivityTypeList", typeof(string));
     
             var personGroupListParameter = personGroupList != null ?
-                new System.Data.Objects.ObjectParameter("PersonGroupList", personGroupList) :
-                new System.Data.Objects.ObjectParameter("PersonGroupList", typeof(string));
+                new System.Data.Entity.Core.Objects.ObjectParameter("PersonGroupList", personGroupList) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("PersonGroupList", typeof(string));
     
             var selectTypeParameter = selectType.HasValue ?
-                new System.Data.Objects.ObjectParameter("SelectType", selectType) :
-                new System.Data.Objects.ObjectParameter("SelectType", typeof(int));
+                new System.Data.Entity.Core.Objects.ObjectParameter("SelectType", selectType) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("SelectType", typeof(int));
     
             var registrationDateFromParameter = registrationDateFrom.HasValue ?
-                new System.Data.Objects.ObjectParameter("RegistrationDateFrom", registrationDateFrom) :
-                new System.Data.Objects.ObjectParameter("RegistrationDateFrom", typeof(System.DateTime));
+                new System.Data.Entity.Core.Objects.ObjectParameter("RegistrationDateFrom", registrationDateFrom) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("RegistrationDateFrom", typeof(System.DateTime));
     
             var registrationDateToParameter = registrationDateTo.HasValue ?
-                new System.Data.Objects.ObjectParameter("RegistrationDateTo", registrationDateTo) :
-                new System.Data.Objects.ObjectParameter("RegistrationDateTo", typeof(System.DateTime));
+                new System.Data.Entity.Core.Objects.ObjectParameter("RegistrationDateTo", registrationDateTo) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("RegistrationDateTo", typeof(System.DateTime));
     
             var deregistrationDateFromParameter = deregistrationDateFrom.HasValue ?
-                new System.Data.Objects.ObjectParameter("DeregistrationDateFrom", deregistrationDateFrom) :
-                new System.Data.Objects.ObjectParameter("DeregistrationDateFrom", typeof(System.DateTime));
+                new System.Data.Entity.Core.Objects.ObjectParameter("DeregistrationDateFrom", deregistrationDateFrom) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("DeregistrationDateFrom", typeof(System.DateTime));
     
             var deregistrationDateToParameter = deregistrationDateTo.HasValue ?
-                new System.Data.Objects.ObjectParameter("DeregistrationDateTo", deregistrationDateTo) :
-                new System.Data.Objects.ObjectParameter("DeregistrationDateTo", typeof(System.DateTime));
+                new System.Data.Entity.Core.Objects.ObjectParameter("DeregistrationDateTo", deregistrationDateTo) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("DeregistrationDateTo", typeof(System.DateTime));
     
             var svrDateFromParameter = svrDateFrom.HasValue ?
-                new System.Data.Objects.ObjectParameter("SvrDateFrom", svrDateFrom) :
-                new System.Data.Objects.ObjectParameter("SvrDateFrom", typeof(System.DateTime));
+                new System.Data.Entity.Core.Objects.ObjectParameter("SvrDateFrom", svrDateFrom) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("SvrDateFrom", typeof(System.DateTime));
     
             var svrDateToParameter = svrDateTo.HasValue ?
-                new System.Data.Objects.ObjectParameter("SvrDateTo", svrDateTo) :
-                new System.Data.Objects.ObjectParameter("SvrDateTo", typeof(System.DateTime));
+                new System.Data.Entity.Core.Objects.ObjectParameter("SvrDateTo", svrDateTo) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("SvrDateTo", typeof(System.DateTime));
     
             var checkupDateFromParameter = checkupDateFrom.HasValue ?
-                new System.Data.Objects.ObjectParameter("CheckupDateFrom", checkupDateFrom) :
-                new System.Data.Objects.ObjectParameter("CheckupDateFrom", typeof(System.DateTime));
+                new System.Data.Entity.Core.Objects.ObjectParameter("CheckupDateFrom", checkupDateFrom) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("CheckupDateFrom", typeof(System.DateTime));
     
             var checkupDateToParameter = checkupDateTo.HasValue ?
-                new System.Data.Objects.ObjectParameter("CheckupDateTo", checkupDateTo) :
-                new System.Data.Objects.ObjectParameter("CheckupDateTo", typeof(System.DateTime));
+                new System.Data.Entity.Core.Objects.ObjectParameter("CheckupDateTo", checkupDateTo) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("CheckupDateTo", typeof(System.DateTime));
     
             var grzParameter = grz != null ?
-                new System.Data.Objects.ObjectParameter("Grz", grz) :
-                new System.Data.Objects.ObjectParameter("Grz", typeof(string));
+                new System.Data.Entity.Core.Objects.ObjectParameter("Grz", grz) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("Grz", typeof(string));
     
             var svrParameter = svr != null ?
-                new System.Data.Objects.ObjectParameter("Svr", svr) :
-                new System.Data.Objects.ObjectParameter("Svr", typeof(string));
+                new System.Data.Entity.Core.Objects.ObjectParameter("Svr", svr) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("Svr", typeof(string));
     
             var psmParameter = psm != null ?
-                new System.Data.Objects.ObjectParameter("Psm", psm) :
-                new System.Data.Objects.ObjectParameter("Psm", typeof(string));
+                new System.Data.Entity.Core.Objects.ObjectParameter("Psm", psm) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("Psm", typeof(string));
     
             var colorParameter = color != null ?
-                new System.Data.Objects.ObjectParameter("Color", color) :
-                new System.Data.Objects.ObjectParameter("Color", typeof(string));
+                new System.Data.Entity.Core.Objects.ObjectParameter("Color", color) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("Color", typeof(string));
     
             var engineModelParameter = engineModel != null ?
-                new System.Data.Objects.ObjectParameter("EngineModel", engineModel) :
-                new System.Data.Objects.ObjectParameter("EngineModel", typeof(string));
+                new System.Data.Entity.Core.Objects.ObjectParameter("EngineModel", engineModel) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("EngineModel", typeof(string));
     
             var vINParameter = vIN != null ?
-                new System.Data.Objects.ObjectParameter("VIN", vIN) :
-                new System.Data.Objects.ObjectParameter("VIN", typeof(string));
+                new System.Data.Entity.Core.Objects.ObjectParameter("VIN", vIN) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("VIN", typeof(string));
     
             var engineNumberParameter = engineNumber != null ?
-                new System.Data.Objects.ObjectParameter("EngineNumber", engineNumber) :
-                new System.Data.Objects.ObjectParameter("EngineNumber", typeof(string));
+                new System.Data.Entity.Core.Objects.ObjectParameter("EngineNumber", engineNumber) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("EngineNumber", typeof(string));
     
             var workNumberParameter = workNumber != null ?
-                new System.Data.Objects.ObjectParameter("WorkNumber", workNumber) :
-                new System.Data.Objects.ObjectParameter("WorkNumber", typeof(string));
+                new System.Data.Entity.Core.Objects.ObjectParameter("WorkNumber", workNumber) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("WorkNumber", typeof(string));
     
             var transmissionNumberParameter = transmissionNumber != null ?
-                new System.Data.Objects.ObjectParameter("TransmissionNumber", transmissionNumber) :
-                new System.Data.Objects.ObjectParameter("TransmissionNumber", typeof(string));
+                new System.Data.Entity.Core.Objects.ObjectParameter("TransmissionNumber", transmissionNumber) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("TransmissionNumber", typeof(string));
     
             var mainAxleNumberParameter = mainAxleNumber != null ?
-                new System.Data.Objects.ObjectParameter("MainAxleNumber", mainAxleNumber) :
-                new System.Data.Objects.ObjectParameter("MainAxleNumber", typeof(string));
+                new System.Data.Entity.Core.Objects.ObjectParameter("MainAxleNumber", mainAxleNumber) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("MainAxleNumber", typeof(string));
     
             var personNameParameter = personName != null ?
-                new System.Data.Objects.ObjectParameter("PersonName", personName) :
-                new System.Data.Objects.ObjectParameter("PersonName", typeof(string));
+                new System.Data.Entity.Core.Objects.ObjectParameter("PersonName", personName) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("PersonName", typeof(string));
     
             var personNumberParameter = personNumber != null ?
-                new System.Data.Objects.ObjectParameter("PersonNumber", personNumber) :
-                new System.Data.Objects.ObjectParameter("PersonNumber", typeof(string));
+                new System.Data.Entity.Core.Objects.ObjectParameter("PersonNumber", personNumber) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("PersonNumber", typeof(string));
     
             var selectTopParameter = selectTop.HasValue ?
-                new System.Data.Objects.ObjectParameter("SelectTop", selectTop) :
-                new System.Data.Objects.ObjectParameter("SelectTop", typeof(int));
+                new System.Data.Entity.Core.Objects.ObjectParameter("SelectTop", selectTop) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("SelectTop", typeof(int));
     
             var innParameter = inn != null ?
-                new System.Data.Objects.ObjectParameter("Inn", inn) :
-                new System.Data.Objects.ObjectParameter("Inn", typeof(string));
+                new System.Data.Entity.Core.Objects.ObjectParameter("Inn", inn) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("Inn", typeof(string));
     
             var ogrnParameter = ogrn != null ?
-                new System.Data.Objects.ObjectParameter("Ogrn", ogrn) :
-                new System.Data.Objects.ObjectParameter("Ogrn", typeof(string));
+                new System.Data.Entity.Core.Objects.ObjectParameter("Ogrn", ogrn) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("Ogrn", typeof(string));
     
             var enginePowerFromParameter = enginePowerFrom.HasValue ?
-                new System.Data.Objects.ObjectParameter("EnginePowerFrom", enginePowerFrom) :
-                new System.Data.Objects.ObjectParameter("EnginePowerFrom", typeof(int));
+                new System.Data.Entity.Core.Objects.ObjectParameter("EnginePowerFrom", enginePowerFrom) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("EnginePowerFrom", typeof(int));
     
             var enginePowerToParameter = enginePowerTo.HasValue ?
-                new System.Data.Objects.ObjectParameter("EnginePowerTo", enginePowerTo) :
-                new System.Data.Objects.ObjectParameter("EnginePowerTo", typeof(int));
+                new System.Data.Entity.Core.Objects.ObjectParameter("EnginePowerTo", enginePowerTo) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("EnginePowerTo", typeof(int));
     
             var issueYearFromParameter = issueYearFrom.HasValue ?
-                new System.Data.Objects.ObjectParameter("IssueYearFrom", issueYearFrom) :
-                new System.Data.Objects.ObjectParameter("IssueYearFrom", typeof(int));
+                new System.Data.Entity.Core.Objects.ObjectParameter("IssueYearFrom", issueYearFrom) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("IssueYearFrom", typeof(int));
     
             var issueYearToParameter = issueYearTo.HasValue ?
-                new System.Data.Objects.ObjectParameter("IssueYearTo", issueYearTo) :
-                new System.Data.Objects.ObjectParameter("IssueYearTo", typeof(int));
+                new System.Data.Entity.Core.Objects.ObjectParameter("IssueYearTo", issueYearTo) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("IssueYearTo", typeof(int));
     
             var loadFullArchiveParameter = loadFullArchive.HasValue ?
-                new System.Data.Objects.ObjectParameter("LoadFullArchive", loadFullArchive) :
-                new System.Data.Objects.ObjectParameter("LoadFullArchive", typeof(bool));
+                new System.Data.Entity.Core.Objects.ObjectParameter("LoadFullArchive", loadFullArchive) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("LoadFullArchive", typeof(bool));
     
             var kppParameter = kpp != null ?
-                new System.Data.Objects.ObjectParameter("Kpp", kpp) :
-                new System.Data.Objects.ObjectParameter("Kpp", typeof(string));
+                new System.Data.Entity.Core.Objects.ObjectParameter("Kpp", kpp) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("Kpp", typeof(string));
     
             var okatoCodeParameter = okatoCode != null ?
-                new System.Data.Objects.ObjectParameter("OkatoCode", okatoCode) :
-                new System.Data.Objects.ObjectParameter("OkatoCode", typeof(string));
+                new System.Data.Entity.Core.Objects.ObjectParameter("OkatoCode", okatoCode) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("OkatoCode", typeof(string));
 
             var searchOnDateParameter = searchOnDate.HasValue ?
-                new System.Data.Objects.ObjectParameter("SearchOnDate", searchOnDate) :
-                new System.Data.Objects.ObjectParameter("SearchOnDate", typeof(System.DateTime));
+                new System.Data.Entity.Core.Objects.ObjectParameter("SearchOnDate", searchOnDate) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("SearchOnDate", typeof(System.DateTime));
 
             var districtParameter = district != null ?
-                new System.Data.Objects.ObjectParameter("District", district) :
-                new System.Data.Objects.ObjectParameter("District", typeof(string));
+                new System.Data.Entity.Core.Objects.ObjectParameter("District", district) :
+                new System.Data.Entity.Core.Objects.ObjectParameter("District", typeof(string));
 
             return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction<CarView>("spSearchCar", inspectorate_IdParameter, operationDateParameter, markNameParameter, markListParameter, personListParameter, activityTypeListParameter, personGroupListParameter, selectTypeParameter, registrationDateFromParameter, registrationDateToParameter, deregistrationDateFromParameter, deregistrationDateToParameter, svrDateFromParameter, svrDateToParameter, checkupDateFromParameter, checkupDateToParameter, grzParameter, svrParameter, psmParameter, colorParameter, engineModelParameter, vINParameter, engineNumberParameter, workNumberParameter, transmissionNumberParameter, mainAxleNumberParameter, personNameParameter, personNumberParameter, selectTopParameter, innParameter, ogrnParameter, enginePowerFromParameter, enginePowerToParameter, issueYearFromParameter, issueYearToParameter, loadFullArchiveParameter, kppParameter, okatoCodeParameter, searchOnDateParameter, districtParameter);
         }

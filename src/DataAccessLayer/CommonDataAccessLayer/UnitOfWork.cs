@@ -14,7 +14,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data.Entity;
 using IS.DaldeNia.Platform.Common;
-using System.Data.EntityClient;
+using System.Data.Entity.Core.EntityClient;
 
 namespace IS.DaldeNia.DAL.Common
 {

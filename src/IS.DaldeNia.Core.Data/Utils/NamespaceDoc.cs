@@ -1,0 +1,9 @@
+namespace IS.DaldeNia.Core.Data.Utils
+{
+    /// <summary>
+    /// Пространство имён вспомогательных классов данных
+    /// </summary>
+    internal static class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace IS.DaldeNia.Core.Data.View
+{
+    /// <summary>
+    /// Строка реестра удостоверений
+    /// </summary>
+    public class RegisterCertificateView
+    {
+    }
+}

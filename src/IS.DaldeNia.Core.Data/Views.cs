@@ -1,0 +1,51 @@
+namespace IS.DaldeNia.Core.Data
+{
+    // Представления реестров, названные в UnitOfWork.GetTableName
+    public class AddMarkRequestView { }
+    public class AdministrativeAdmonishmentView { }
+    public class AdministrativePrescriptionView { }
+    public class AdministrativeViolationView { }
+    public class AttractionCheckupOperationView { }
+    public class AttractionCheckupOtherInspectorateView { }
+    public class AttractionDeregistrationOperationView { }
+    public class AttractionView { }
+    public class CarDeregistrationOperationView { }
+    public class CarHistoryView { }
+    public class CarOperationView { }
+    public class CertificationView { }
+    public class CheckupOperationView { }
+    public class ClaimCheckView { }
+    public class EPGUAttractionStatementView { }
+    public class EPGUCarCheckupStatementView { }
+    public class EPGUCarRegistrationStatementView { }
+    public class EPGUCertificateIssueStatementView { }
+    public class EPGUCheckupCarView { }
+    public class EPGUEducationLicenseStatementView { }
+    public class EPGUIssueBlankToManufacturerView { }
+    public class EPGUMortgageStatementView { }
+    public class EPGUPretentionComissionView { }
+    public class EPGUStatementStatusNoteView { }
+    public class EPGUStatementView { }
+    public class EPGUTechnicalEstimationView { }
+    public class EPGUTempCertificateIssueStatementView { }
+    public class EPGUTimeResolutionIssueStatementView { }
+    public class EquipmentView { }
+    public class GEPSMessageView { }
+    public class GibddDeprivationView { }
+    public class LeasingView { }
+    public class MortgageOperationView { }
+    public class PresentmentView { }
+    public class RevisionPlanView { }
+    public class RevisionScheduledView { }
+    public class RevisionUnscheduledView { }
+    public class SmsMessageView { }
+    public class TaxiView { }
+    public class TempRegistrationView { }
+    public class TimeResolutionOperationView { }
+    public class TransitIssuanceView { }
+    public class USMTCarDeregistrationOperationView { }
+    public class USMTCheckupOperationView { }
+    public class ViolationAttractionView { }
+    public class ViolationCarView { }
+    public class ViolationEquipmentView { }
+}

@@ -1,0 +1,7 @@
+namespace IS.DaldeNia.Platform.Common.Delegates
+{
+    /// <summary>
+    /// Сообщение о завершении фоновой операции
+    /// </summary>
+    public delegate void ExampleCallback(string message);
+}

@@ -1,0 +1,9 @@
+namespace IS.DaldeNia.Platform.Core.Data.Helpers
+{
+    /// <summary>
+    /// Пространство имён вспомогательных классов данных
+    /// </summary>
+    internal static class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace IS.DaldeNia.Platform.Core.Data.Infrastructure.ParamQuery
+{
+    /// <summary>
+    /// Параметры запроса реестра
+    /// </summary>
+    public class BaseQueryParam
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace IS.DaldeNia.Platform.Core.Data
+{
+    /// <summary>
+    /// Тип настройки
+    /// </summary>
+    public class OptionType : DomainObject
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace IS.DaldeNia.Platform.Core.Data.Param
+{
+    /// <summary>
+    /// Параметры проверки агента СМЭВ
+    /// </summary>
+    public class ParamSmevAgent
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace IS.DaldeNia.Platform.Core.Data.Param
+{
+    /// <summary>
+    /// Результат проверки агента СМЭВ
+    /// </summary>
+    public class ValidateResultSmevAgent
+    {
+    }
+}

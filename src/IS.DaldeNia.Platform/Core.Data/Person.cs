@@ -1,0 +1,9 @@
+namespace IS.DaldeNia.Platform.Core.Data
+{
+    /// <summary>
+    /// Владелец (базовая сущность лиц, таблица PersonSet)
+    /// </summary>
+    public class Person : DomainObject
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace IS.DaldeNia.Platform.Core.Data
+{
+    /// <summary>
+    /// Строка реестра УСМТ vwUSMTCarRestrictionAboutRegistration
+    /// </summary>
+    public class USMTCarRestrictionAboutRegistrationView
+    {
+    }
+}

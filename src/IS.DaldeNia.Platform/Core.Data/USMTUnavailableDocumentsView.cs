@@ -1,0 +1,9 @@
+namespace IS.DaldeNia.Platform.Core.Data
+{
+    /// <summary>
+    /// Строка реестра УСМТ vwUSMTUnavailableDocuments
+    /// </summary>
+    public class USMTUnavailableDocumentsView
+    {
+    }
+}

@@ -1,0 +1,243 @@
+-- Схема основной базы данных ИС DaldeNia (SQL Server, схема dbo): таблицы модели MainModel и справочные строки.
+-- Пакеты разделены строками GO.
+
+CREATE TABLE [dbo].[InspectorateSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [Code] int NOT NULL,
+    [CodeWithName] nvarchar(max) NULL,
+    CONSTRAINT [PK_InspectorateSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[InspectorSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [FullName] nvarchar(max) NULL,
+    [Inspectorate_Id] bigint NOT NULL,
+    CONSTRAINT [PK_InspectorSet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_InspectorSet_Inspectorate_Id] FOREIGN KEY ([Inspectorate_Id]) REFERENCES [dbo].[InspectorateSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[OptionTypeSet] (
+    [Id] bigint NOT NULL,
+    CONSTRAINT [PK_OptionTypeSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[OptionSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [OptionType_Id] bigint NOT NULL,
+    [ValueData] nvarchar(max) NULL,
+    [Inspectorate_Id] bigint NULL,
+    CONSTRAINT [PK_OptionSet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_OptionSet_OptionType_Id] FOREIGN KEY ([OptionType_Id]) REFERENCES [dbo].[OptionTypeSet] ([Id]),
+    CONSTRAINT [FK_OptionSet_Inspectorate_Id] FOREIGN KEY ([Inspectorate_Id]) REFERENCES [dbo].[InspectorateSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[RegionOptionSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [RegionOptionType_Id] bigint NOT NULL,
+    [ValueData] nvarchar(max) NULL,
+    CONSTRAINT [PK_RegionOptionSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[UserOptionTypeSet] (
+    [Id] bigint NOT NULL,
+    [OptionTypeName] nvarchar(max) NULL,
+    [DataType] nvarchar(max) NULL,
+    CONSTRAINT [PK_UserOptionTypeSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[UserOptionSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [Inspector_Id] bigint NOT NULL,
+    [UserOptionType_Id] bigint NOT NULL,
+    [ValueData] nvarchar(max) NULL,
+    CONSTRAINT [PK_UserOptionSet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_UserOptionSet_UserOptionType_Id] FOREIGN KEY ([UserOptionType_Id]) REFERENCES [dbo].[UserOptionTypeSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[AutoCompleteTypeSet] (
+    [Id] bigint NOT NULL,
+    [Code] nvarchar(max) NULL,
+    [Title] nvarchar(max) NULL,
+    CONSTRAINT [PK_AutoCompleteTypeSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[AutoCompleteSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [ValueData] nvarchar(max) NULL,
+    [AutoCompleteType_Id] bigint NOT NULL,
+    [Inspector_Id] bigint NULL,
+    CONSTRAINT [PK_AutoCompleteSet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_AutoCompleteSet_AutoCompleteType_Id] FOREIGN KEY ([AutoCompleteType_Id]) REFERENCES [dbo].[AutoCompleteTypeSet] ([Id]),
+    CONSTRAINT [FK_AutoCompleteSet_Inspector_Id] FOREIGN KEY ([Inspector_Id]) REFERENCES [dbo].[InspectorSet] ([Id])
+);
+GO
+-- Типы настроек инспекции (OptionDAO, PlatformOptionTypeConst; 41 - Negotiate на https, 44 - идёт синхронизация)
+INSERT INTO [dbo].[OptionTypeSet] ([Id]) VALUES (3), (4), (5), (7), (8), (16), (21), (30), (32), (41), (44), (59), (60), (72), (113), (114), (115), (116), (117), (171), (184), (190), (218);
+GO
+
+-- Типы пользовательских настроек (имена и типы данных настроек UserOptionDAO; Imnss = 74)
+INSERT INTO [dbo].[UserOptionTypeSet] ([Id], [OptionTypeName], [DataType]) VALUES
+    (1, N'LastDateCheckCertDate', N'datetime'),
+    (2, N'LastDateCheckNotPaidAdmViolation', N'datetime'),
+    (3, N'IsNavBarExpanded', N'bool'),
+    (4, N'CreateResponseFile', N'bool'),
+    (5, N'ImnsFileNumber', N'int'),
+    (6, N'ImnsGIBDDFileNumber', N'int'),
+    (7, N'RequestedPost', N'string'),
+    (8, N'RequestedName', N'string'),
+    (9, N'PermittedPost', N'string'),
+    (10, N'PermittedName', N'string'),
+    (11, N'ReleasedPost', N'string'),
+    (12, N'ReleasedName', N'string'),
+    (13, N'ReceivedPost', N'string'),
+    (14, N'ReceivedName', N'string'),
+    (15, N'ResponsiblePerformerPost', N'string'),
+    (16, N'ResponsiblePerformerName', N'string'),
+    (17, N'IsShortReasonIssueInPrintSVR', N'bool'),
+    (18, N'IsCopyQualificationToCertificate', N'bool'),
+    (19, N'MessageOverdueTO', N'bool'),
+    (20, N'HideOldActTOTemplates', N'bool'),
+    (21, N'PrintQR', N'bool'),
+    (22, N'PrintSmallKvit', N'bool'),
+    (23, N'SendGisGmp', N'bool'),
+    (24, N'NotDisableUTMByFSSP', N'bool'),
+    (25, N'IsAllOperation', N'bool'),
+    (26, N'EducationDocumentType', N'string'),
+    (27, N'EducationDocumentQualification', N'string'),
+    (28, N'EducationDocumentIssued', N'string'),
+    (29, N'EducationDocumentCategories', N'string'),
+    (30, N'EducationDocumentIssueDate', NULL),
+    (31, N'DeleteSpaceGRZ', N'bool'),
+    (32, N'WithoutCheckupColor', N'string'),
+    (33, N'LeasingColor', N'string'),
+    (34, N'ConstraintColor', N'string'),
+    (35, N'MortgageCarColor', N'string'),
+    (36, N'StealingColor', N'string'),
+    (37, N'DeprivationColor', N'string'),
+    (38, N'IsGetByGRZColor', N'string'),
+    (39, N'SMEVQueryResult20MinutesColor', N'string'),
+    (40, N'SMEVQueryResult120MinutesColor', N'string'),
+    (41, N'SMEVQueryResultMore120MinutesColor', N'string'),
+    (42, N'OpenRegistrationFormAfterRegistration', N'bool'),
+    (43, N'OpenOperationFormAfterAddedPerson', N'bool'),
+    (44, N'SpecialNotesToCategories', N'bool'),
+    (45, N'FullAddressInCertificate', N'bool'),
+    (46, N'RemoveCommas', N'bool'),
+    (47, N'IsPrintInspectorCheckupDo', N'bool'),
+    (48, N'NextCheckupNumber', N'int'),
+    (49, N'IsHideTimeResolution', N'bool'),
+    (50, N'RemoveEmptyPositionInQRCODEAddress', N'bool'),
+    (51, N'MaxLengthPurposeQRCode', N'int'),
+    (52, N'ShowPersonDataForm', N'bool'),
+    (53, N'ShowPhotoInPersonDataForm', N'bool'),
+    (54, N'LastGrz', N'string'),
+    (55, N'LastSvr', N'string'),
+    (56, N'LastPsm', N'string'),
+    (57, N'LastCheckup', N'string'),
+    (58, N'LastCertificate', N'string'),
+    (59, N'SvrLimit', N'string'),
+    (60, N'PsmLimit', N'string'),
+    (61, N'GrzLimit', N'string'),
+    (62, N'CheckupLimit', N'string'),
+    (63, N'AggregateLimit', N'string'),
+    (64, N'MortgageGroupLimit', N'string'),
+    (65, N'MortgageOneCarLimit', N'string'),
+    (66, N'TransitLimit', N'string'),
+    (67, N'CertificateLimit', N'string'),
+    (68, N'TimeResolutionLimit', N'string'),
+    (69, N'TempCertificateIssueOperationLimit', N'string'),
+    (70, N'ResolutionLimit', N'string'),
+    (71, N'ProtocolPhysicalLimit', N'string'),
+    (72, N'ProtocolJuridicalLimit', N'string'),
+    (73, N'EnableSelectLogs', N'bool'),
+    (75, N'AddSpecialMarkInTempRegistration', N'bool'),
+    (76, N'ArchiveImns', N'bool'),
+    (77, N'AddressZipCode', N'string'),
+    (78, N'AddressRegion', N'string'),
+    (79, N'AddressRegionDistrict', N'string'),
+    (80, N'AddressCity', N'string'),
+    (81, N'AddressVillage', N'string'),
+    (82, N'IsQRCodeFullSum', N'bool'),
+    (83, N'IsQRCodeShortAddress', N'bool'),
+    (84, N'IsIssueLamBag', N'bool'),
+    (85, N'UsePhotocopy', N'bool'),
+    (86, N'CheckFine', N'bool'),
+    (87, N'AllowOtherPersonOperation', N'bool'),
+    (88, N'PersonFormInspectorate', N'int'),
+    (89, N'ImnsMoverType', N'bool'),
+    (90, N'ImnsFileName', N'string'),
+    (91, N'ImnsFileName_2016', N'string'),
+    (92, N'SvrNotes', N'string'),
+    (93, N'SvrNotesLeasingGiver', N'string'),
+    (94, N'FSSPFileName', N'string'),
+    (95, N'EPGUMessageDateFrom', NULL),
+    (96, N'ConsolidationReportKr', N'int'),
+    (97, N'ConsolidationReportKload', N'int'),
+    (98, N'ConsolidationReportKadmViolCountInsp', N'int'),
+    (99, N'ConsolidationReportKadmViolCountMonth', N'int'),
+    (100, N'ConsolidationReportKcer', N'int'),
+    (101, N'NameToSpecialNotes', N'bool'),
+    (102, N'LastVersionShowChanges', N'int'),
+    (103, N'RegistrationDiargamm', N'bool'),
+    (104, N'CheckupDiagramm', N'bool'),
+    (105, N'OperationDiagramm', N'bool'),
+    (106, N'MoneyDiagramm', N'bool'),
+    (107, N'CheckupExecutionPlanDiagramm', N'bool'),
+    (108, N'CarByGroupDiagramm', N'bool'),
+    (109, N'AdministrativeViolationDiagramm', N'bool'),
+    (110, N'QRCodeEncoding', N'string'),
+    (111, N'PrintFIOInLastNameQRCode', N'bool'),
+    (112, N'IsSelectTopInRegistrationTab', N'bool'),
+    (113, N'TypePersonDataCollection', N'int'),
+    (114, N'IsPrintFIODirectorInUTM', N'bool'),
+    (115, N'IsPrintFIODirectorInSVR', N'bool'),
+    (116, N'IsAllowPrintTD', N'bool'),
+    (117, N'IsPrintChangeDateInPsm', N'bool'),
+    (118, N'ShowOnlyFullMatchCarsFSSP', N'bool'),
+    (119, N'UseUniqueFileNumberImns', N'bool'),
+    (120, N'ClientThumbprint', N'string'),
+    (121, N'LogErrorsImns', N'bool'),
+    (122, N'ResolutionActivateDate', N'int'),
+    (123, N'UniversalQueryFindOnlyNotArchiveCars', N'bool'),
+    (124, N'UniversalQueryIsGenerateFileForAllPersons', N'bool'),
+    (125, N'InformationExam', N'bool'),
+    (126, N'FSSPFileNameVariant', N'string'),
+    (127, N'IsSmallQRCode', N'bool'),
+    (128, N'PathToExportImns', N'string'),
+    (129, N'AddUtilizationTaxToSpecialMarks', N'bool'),
+    (130, N'LastEPGUOverdueStatement', N'datetime'),
+    (131, N'AddressGtnOrderService', N'string'),
+    (132, N'IsLostUTMColor', N'string'),
+    (133, N'IsStealingUTMColor', N'string'),
+    (134, N'IsNotValidUTMColor', N'string'),
+    (135, N'SMEVQueryResultMore20MinutesColor', N'string'),
+    (136, N'JuridicalPersonIsLiquidatedColor', N'string'),
+    (137, N'MandatoryFieldColor', N'string'),
+    (138, N'IsShowMandatoryField', N'bool'),
+    (139, N'CountRowRemoveMoving', N'int'),
+    (140, N'PeriodSMEVGetResult', N'int'),
+    (141, N'HoursSMEVGetResult', N'int'),
+    (142, N'SMEVIsGetAdmViolation', N'bool'),
+    (74, N'Imnss', N'string'),
+    (143, N'InspectorateDirector', N'string'),
+    (144, N'ComissionChiefPost', N'string'),
+    (145, N'ComissionChiefName', N'string'),
+    (146, N'ComissionFirstMemberPost', N'string'),
+    (147, N'ComissionFirstMemberName', N'string'),
+    (148, N'ComissionSecondMemberPost', N'string'),
+    (149, N'ComissionSecondMemberName', N'string'),
+    (150, N'ComissionEstablismentOrderDate', N'datetime'),
+    (151, N'ComissionEstablismentOrderNumber', N'string'),
+    (152, N'WriteOffResponsiblePerson', N'string'),
+    (153, N'WriteOffStartDate', N'datetime'),
+    (154, N'WriteOffEndDate', N'datetime'),
+    (155, N'LastWorkingDay', N'datetime');
+GO

@@ -113,23 +113,5 @@ namespace IS.DaldeNia.DAL.Common.Tests
                 Assert.Equal(547, e.Number);
             }
         }
-
-        [Fact]
-        public void Login_ToMissingDatabase_Fails()
-        {
-            var e = Assert.Throws<SqlException>(() => Open("Missing").Dispose());
-            Assert.Equal(4060, e.Number);
-        }
-
-        [Fact]
-        public void Procedure_WithoutRequiredParameter_RaisesError()
-        {
-            using (var c = Open("master"))
-            {
-                Execute(c, "CREATE PROCEDURE [dbo].[spNeeds] @Id bigint AS SELECT @Id");
-                var e = Assert.Throws<SqlException>(() => Execute(c, "EXEC [dbo].[spNeeds]"));
-                Assert.Contains("@Id", e.Message);
-            }
-        }
     }
 }

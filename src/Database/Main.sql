@@ -241,3 +241,96 @@ INSERT INTO [dbo].[UserOptionTypeSet] ([Id], [OptionTypeName], [DataType]) VALUE
     (154, N'WriteOffEndDate', N'datetime'),
     (155, N'LastWorkingDay', N'datetime');
 GO
+
+-- Синхронизация (SyncClient): версии строк синхронизируемых таблиц, журнал удалений, функции выборки, процедуры после приёма
+ALTER TABLE [dbo].[RegionOptionSet] ADD [UpdateTimestamp] rowversion NOT NULL, [ReplicateTimestamp] binary(8) NULL;
+GO
+
+ALTER TABLE [dbo].[AutoCompleteTypeSet] ADD [UpdateTimestamp] rowversion NOT NULL, [ReplicateTimestamp] binary(8) NULL;
+GO
+
+CREATE TABLE [dbo].[LogDeleteSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [TableName] nvarchar(256) NOT NULL,
+    [RecordDeletedId] bigint NOT NULL,
+    [UpdateTimestamp] rowversion NOT NULL,
+    [ReplicateTimestamp] binary(8) NULL,
+    CONSTRAINT [PK_LogDeleteSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[DisableTriggersSet] (
+    [disable] bit NOT NULL
+);
+GO
+
+CREATE TABLE [dbo].[DbVersionSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [Version] int NULL,
+    [RegionCode] int NULL,
+    [InspectorateCode] int NULL,
+    CONSTRAINT [PK_DbVersionSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[InspectorateSyncSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [Inspectorate_Id] bigint NOT NULL,
+    [DateSync] datetime NULL,
+    CONSTRAINT [PK_InspectorateSyncSet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_InspectorateSyncSet_Inspectorate_Id] FOREIGN KEY ([Inspectorate_Id]) REFERENCES [dbo].[InspectorateSet] ([Id])
+);
+GO
+
+INSERT INTO [dbo].[DbVersionSet] ([Version], [RegionCode], [InspectorateCode]) VALUES (2021, 77, 1);
+GO
+
+-- Строки таблицы для обмена: @mode 1 - передача (UpdateTimestamp), 0 - приём (ReplicateTimestamp).
+-- Настройки региона очищаются перед приёмом и принимаются целиком: при приёме их ReplicateTimestamp не учитывается.
+CREATE FUNCTION [dbo].[fnReplicationRegionOptionSetData](@mode int, @inspectorateId bigint)
+RETURNS TABLE AS RETURN (SELECT [Id], [RegionOptionType_Id], [ValueData], [UpdateTimestamp], CASE WHEN @mode = 1 THEN [ReplicateTimestamp] END AS [ReplicateTimestamp] FROM [dbo].[RegionOptionSet]);
+GO
+
+CREATE FUNCTION [dbo].[fnReplicationAutoCompleteTypeSetData](@mode int, @inspectorateId bigint)
+RETURNS TABLE AS RETURN (SELECT * FROM [dbo].[AutoCompleteTypeSet]);
+GO
+
+CREATE FUNCTION [dbo].[fnReplicationLogDeleteSetData](@mode int, @inspectorateId bigint)
+RETURNS TABLE AS RETURN (SELECT * FROM [dbo].[LogDeleteSet]);
+GO
+
+-- 1 - принятые удаления применены: нет строк, записанных в журнал удалений и всё ещё существующих
+CREATE FUNCTION [dbo].[fnCheckActive](@inspectorateId bigint)
+RETURNS bit AS
+BEGIN
+    RETURN (SELECT CASE WHEN EXISTS (SELECT * FROM [dbo].[LogDeleteSet] l WHERE l.[TableName] = N'[dbo].[AutoCompleteTypeSet]'
+        AND EXISTS (SELECT * FROM [dbo].[AutoCompleteTypeSet] t WHERE t.[Id] = l.[RecordDeletedId])) THEN 0 ELSE 1 END);
+END
+GO
+
+-- Инспекция с кодом 0 (центральная база) - владелец файлов, принятых при синхронизации
+INSERT INTO [dbo].[InspectorateSet] ([Code], [CodeWithName]) VALUES (0, N'0 - Центральная база');
+GO
+
+-- Синхронизируемые таблицы со столбцом IDENTITY (явная вставка Id при приёме)
+CREATE VIEW [dbo].[vwIdentityTable] AS
+SELECT N'[dbo].[RegionOptionSet]' AS [name]
+UNION ALL SELECT N'[dbo].[LogDeleteSet]';
+GO
+
+CREATE PROCEDURE [dbo].[spRebuildIndexes] AS
+BEGIN
+    ALTER INDEX ALL ON [dbo].[RegionOptionSet] REBUILD;
+    ALTER INDEX ALL ON [dbo].[AutoCompleteTypeSet] REBUILD;
+    ALTER INDEX ALL ON [dbo].[LogDeleteSet] REBUILD;
+END
+GO
+
+-- Генераторы Id продолжаются после наибольшего Id, в том числе принятого при синхронизации
+CREATE PROCEDURE [dbo].[spRecalcGenerators] AS
+BEGIN
+    DBCC CHECKIDENT ('[dbo].[RegionOptionSet]', RESEED);
+    DBCC CHECKIDENT ('[dbo].[LogDeleteSet]', RESEED);
+END
+GO
+

@@ -112,7 +112,7 @@ namespace IS.DaldeNia.Stubs.SqlServer
             var c = new SqliteConnection("Data Source=" + path + ";Journal Mode=WAL;Synchronous=Normal");
             c.Open();
             using (var cmd = new SqliteCommand("PRAGMA foreign_keys=ON; PRAGMA busy_timeout=10000; CREATE TABLE IF NOT EXISTS __cols(tbl TEXT COLLATE NOCASE, col TEXT COLLATE NOCASE, type TEXT);"
-                + " CREATE TABLE IF NOT EXISTS __routines(name TEXT PRIMARY KEY COLLATE NOCASE, sql TEXT);", c)) cmd.ExecuteNonQuery();
+                + " CREATE TABLE IF NOT EXISTS __routines(name TEXT PRIMARY KEY COLLATE NOCASE, sql TEXT);" + Session.DbtsTable, c)) cmd.ExecuteNonQuery();
             return c;
         }
 
@@ -137,7 +137,7 @@ namespace IS.DaldeNia.Stubs.SqlServer
     }
 
     /// <summary>One client connection: TDS messages in, tokens out; statements run on the session's SQLite connection.</summary>
-    internal sealed class Session
+    internal sealed partial class Session
     {
         [ThreadStatic] public static Session Current;
         public readonly SqlServerStandIn Server;
@@ -461,7 +461,7 @@ namespace IS.DaldeNia.Stubs.SqlServer
             if (SqlServerStandIn.Log) Console.Error.WriteLine("sqlite> " + sql);
             var cmd = new SqliteCommand(sql, _conn);
             foreach (var name in t.Where(k => k.K == TK.Var && !k.S.StartsWith("@@")).Select(k => k.S).Distinct(StringComparer.OrdinalIgnoreCase))
-                cmd.Parameters.Add(new SqliteParameter(name, (f.Vars.TryGetValue(name, out var v) ? v.Value : throw new TSqlException(137, "Must declare the scalar variable \"" + name + "\".")) ?? DBNull.Value));
+                cmd.Parameters.Add(new SqliteParameter(name, (f.Vars.TryGetValue(name, out var v) ? RowVersionParam(v.Type, v.Value) : throw new TSqlException(137, "Must declare the scalar variable \"" + name + "\".")) ?? DBNull.Value));
             return cmd;
         }
 
@@ -503,6 +503,7 @@ namespace IS.DaldeNia.Stubs.SqlServer
                 DoneFor("", 0);
             }
             else if (head == "BACKUP") Backup(t);
+            else if (head == "MERGE" || head == "DBCC") { if (head == "MERGE") Merge(t, f); else CheckIdent(t); }
             else if (head == "SELECT" && t.Count > 2 && t[1].K == TK.Var && t[2].Op("="))
             {
                 // SELECT @a = x, @b = y FROM ...: the last row's values go to the variables
@@ -567,6 +568,7 @@ namespace IS.DaldeNia.Stubs.SqlServer
                 var cols = new List<(string Col, string Type)>();
                 Lite(TSql.CreateTable(t, NewCtx(f), name, i, cols));
                 cols.ForEach(c => Lite("INSERT INTO __cols VALUES (@0, @1, @2)", name, c.Col, c.Type));
+                RowVersionTriggers(name, cols);
             }
             else if (what == "VIEW" && head != "DROP")
             {
@@ -584,6 +586,7 @@ namespace IS.DaldeNia.Stubs.SqlServer
                 if (!replace && Cat.Routines.ContainsKey(routine.Name)) throw new TSqlException(2714, "There is already an object named '" + routine.Name + "' in the database.");
                 Lite("INSERT OR REPLACE INTO __routines VALUES (@0, @1)", routine.Name, string.Join(" ", t));
             }
+            else if (head == "ALTER" && (what == "TABLE" || what == "INDEX")) AlterTable(t, f, what, i);
             else if (!(head == "ALTER" && what == "DATABASE"))
                 throw new TSqlException(102, "'" + head + " " + what + "' is not supported by the stand-in.");
         }

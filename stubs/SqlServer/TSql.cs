@@ -64,7 +64,7 @@ namespace IS.DaldeNia.Stubs.SqlServer
     internal static class TSql
     {
         public static HashSet<string> Set(string s) => new HashSet<string>(s.Split(' '), StringComparer.OrdinalIgnoreCase);
-        static readonly HashSet<string> Starts = Set("SELECT INSERT UPDATE DELETE DECLARE SET IF ELSE BEGIN END COMMIT ROLLBACK EXEC EXECUTE PRINT RETURN USE CREATE DROP ALTER MERGE GO BACKUP");
+        static readonly HashSet<string> Starts = Set("SELECT INSERT UPDATE DELETE DECLARE SET IF ELSE BEGIN END COMMIT ROLLBACK EXEC EXECUTE PRINT RETURN USE CREATE DROP ALTER MERGE GO BACKUP DBCC");
         public static readonly HashSet<string> NotAlias = Set("WHERE JOIN INNER LEFT RIGHT OUTER CROSS FULL ON GROUP ORDER UNION WITH SET VALUES AS SELECT INSERT UPDATE DELETE FROM");
         internal const string Now = "strftime('%Y-%m-%d %H:%M:%f','now','localtime')";
 
@@ -302,7 +302,7 @@ namespace IS.DaldeNia.Stubs.SqlServer
         static readonly Dictionary<string, string> Templates = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
             ["isnull"] = "ifnull({0},{1})", ["left"] = "substr({0},1,{1})", ["right"] = "tright({0},{1})", ["substring"] = "substr({0},{1},{2})",
-            ["count_big"] = "count({*})", ["ceiling"] = "ceil({0})", ["scope_identity"] = "last_insert_rowid()",
+            ["count_big"] = "count({*})", ["min_active_rowversion"] = "(SELECT v + 1 FROM __dbts)", ["ceiling"] = "ceil({0})", ["scope_identity"] = "last_insert_rowid()",
             ["getdate"] = Now, ["sysdatetime"] = Now, ["getutcdate"] = Now.Replace(",'localtime'", ""), ["sysutcdatetime"] = Now.Replace(",'localtime'", ""),
             ["year"] = "datepart('year',{0})", ["month"] = "datepart('month',{0})", ["day"] = "datepart('day',{0})",
             ["object_id"] = "(SELECT coalesce((SELECT rowid FROM sqlite_master WHERE type IN ('table','view') AND name = objname({0}) COLLATE NOCASE),"

@@ -13,12 +13,8 @@ namespace IS.DaldeNia.Platform.SyncDB
         /// </summary>
         public static List<string> TablesToUpload = new List<string>
         {
-            "[dbo].[PersonSet]",
-            "[dbo].[CarSet]",
-            "[dbo].[CertificateSet]",
-            "[dbo].[OperationSet]",
-            "[dbo].[OperationSet_AdministrativeViolation]",
-            "[dbo].[OperationSet_CheckupTempRegistrationCarOperation]",
+            "[dbo].[RegionOptionSet]",
+            "[dbo].[AutoCompleteTypeSet]",
             "[dbo].[LogDeleteSet]"
         };
 
@@ -28,12 +24,7 @@ namespace IS.DaldeNia.Platform.SyncDB
         public static List<string> TablesToDownload = new List<string>
         {
             "[dbo].[RegionOptionSet]",
-            "[dbo].[PersonSet]",
-            "[dbo].[CarSet]",
-            "[dbo].[CertificateSet]",
-            "[dbo].[OperationSet]",
-            "[dbo].[OperationSet_AdministrativeViolation]",
-            "[dbo].[OperationSet_CheckupTempRegistrationCarOperation]",
+            "[dbo].[AutoCompleteTypeSet]",
             "[dbo].[LogDeleteSet]"
         };
 
@@ -43,12 +34,7 @@ namespace IS.DaldeNia.Platform.SyncDB
         public static List<string> TablesToDownloadViews = new List<string>
         {
             "[dbo].[RegionOptionSet]",
-            "[dbo].[PersonSet]",
-            "[dbo].[vwCarSet]",
-            "[dbo].[vwCertificateSet]",
-            "[dbo].[OperationSet]",
-            "[dbo].[vwAdministrativeViolationSet]",
-            "[dbo].[vwCheckupTempRegistrationSet]",
+            "[dbo].[AutoCompleteTypeSet]",
             "[dbo].[vwLogDeleteSet]"
         };
 
@@ -58,16 +44,7 @@ namespace IS.DaldeNia.Platform.SyncDB
         public static IDictionary<string, string> TableNames = new Dictionary<string, string>
         {
             { "[dbo].[RegionOptionSet]", "Настройки региона" },
-            { "[dbo].[PersonSet]", "Лица" },
-            { "[dbo].[CarSet]", "Техника" },
-            { "[dbo].[vwCarSet]", "Техника" },
-            { "[dbo].[CertificateSet]", "Удостоверения" },
-            { "[dbo].[vwCertificateSet]", "Удостоверения" },
-            { "[dbo].[OperationSet]", "Операции" },
-            { "[dbo].[OperationSet_AdministrativeViolation]", "Административные правонарушения" },
-            { "[dbo].[vwAdministrativeViolationSet]", "Административные правонарушения" },
-            { "[dbo].[OperationSet_CheckupTempRegistrationCarOperation]", "Осмотры временно зарегистрированной техники" },
-            { "[dbo].[vwCheckupTempRegistrationSet]", "Осмотры временно зарегистрированной техники" },
+            { "[dbo].[AutoCompleteTypeSet]", "Типы автозаполнения" },
             { "[dbo].[LogDeleteSet]", "Удалённые записи" },
             { "[dbo].[vwLogDeleteSet]", "Удалённые записи" }
         };
@@ -78,16 +55,7 @@ namespace IS.DaldeNia.Platform.SyncDB
         public static IDictionary<string, int> TableCountRecords = new Dictionary<string, int>
         {
             { "[dbo].[RegionOptionSet]", 10000 },
-            { "[dbo].[PersonSet]", 1000 },
-            { "[dbo].[CarSet]", 1000 },
-            { "[dbo].[vwCarSet]", 1000 },
-            { "[dbo].[CertificateSet]", 1000 },
-            { "[dbo].[vwCertificateSet]", 1000 },
-            { "[dbo].[OperationSet]", 1000 },
-            { "[dbo].[OperationSet_AdministrativeViolation]", 1000 },
-            { "[dbo].[vwAdministrativeViolationSet]", 1000 },
-            { "[dbo].[OperationSet_CheckupTempRegistrationCarOperation]", 1000 },
-            { "[dbo].[vwCheckupTempRegistrationSet]", 1000 },
+            { "[dbo].[AutoCompleteTypeSet]", 1000 },
             { "[dbo].[LogDeleteSet]", 5000 },
             { "[dbo].[vwLogDeleteSet]", 5000 }
         };

@@ -1,0 +1,98 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Mono.Data.Sqlite;
+
+namespace IS.DaldeNia.Stubs.SqlServer
+{
+    /// <summary>
+    /// What the sync client needs beyond plain statements: rowversion columns (one counter per database, __dbts, that
+    /// grows with each written row; kept as integers and sent as binary(8)), MERGE, ALTER TABLE ... ADD,
+    /// ALTER INDEX ... REBUILD and DBCC CHECKIDENT ... RESEED.
+    /// </summary>
+    internal sealed partial class Session
+    {
+        internal const string DbtsTable = " CREATE TABLE IF NOT EXISTS __dbts(v INTEGER); INSERT INTO __dbts SELECT 2000 WHERE NOT EXISTS (SELECT 1 FROM __dbts);";
+
+        static bool IsRowVersion(string type) => Regex.IsMatch(type ?? "", @"^(rowversion|timestamp)$", RegexOptions.IgnoreCase);
+
+        /// <summary>A binary(8) value compared with rowversions is bound as the integer it stands for.</summary>
+        static object RowVersionParam(string type, object value) =>
+            value is byte[] b && b.Length == 8 && Regex.IsMatch(type ?? "", @"^(var)?binary\(8\)$|^rowversion$|^timestamp$", RegexOptions.IgnoreCase)
+                ? b.Aggregate(0L, (v, x) => v << 8 | x) : value;
+
+        /// <summary>Triggers stamping the rowversion column of table with the next value of __dbts on each insert and update.</summary>
+        void RowVersionTriggers(string table, List<(string Col, string Type)> cols)
+        {
+            var col = cols.FirstOrDefault(c => IsRowVersion(c.Type)).Col;
+            if (col == null) return;
+            foreach (var ev in new[] { "INSERT", "UPDATE" })
+                Lite("CREATE TRIGGER [__rv_" + table + "_" + ev + "] AFTER " + ev + " ON [" + table + "] BEGIN UPDATE __dbts SET v = v + 1; UPDATE [" + table
+                     + "] SET [" + col + "] = (SELECT v FROM __dbts) WHERE rowid = NEW.rowid; END");
+            Lite("UPDATE [" + table + "] SET [" + col + "] = NULL");
+        }
+
+        /// <summary>ALTER TABLE t ADD column type [NULL | NOT NULL], ...; ALTER INDEX ALL ON t REBUILD.</summary>
+        void AlterTable(List<Tok> t, Frame f, string what, int i)
+        {
+            if (what == "INDEX")
+            {
+                i++;
+                Lite("REINDEX [" + TSql.ObjName(t, ref i) + "]");
+                return;
+            }
+            i = 2;
+            var table = TSql.ObjName(t, ref i);
+            var cols = new List<(string Col, string Type)>();
+            foreach (var (a, b) in TSql.Split(t, i + 1, t.Count))
+            {
+                int e = t.FindIndex(a + 1, x => x.Is("NULL") || x.Is("NOT") || x.Is("DEFAULT")) is int n && n >= 0 && n < b ? n : b;
+                var type = TSql.Text(t, a + 1, e).ToLowerInvariant();
+                Lite("ALTER TABLE [" + table + "] ADD COLUMN [" + t[a].S + "] " + type);
+                Lite("INSERT INTO __cols VALUES (@0, @1, @2)", table, t[a].S, type);
+                cols.Add((t[a].S, type));
+            }
+            RowVersionTriggers(table, cols);
+        }
+
+        /// <summary>
+        /// MERGE target [AS] o USING (source) [AS] n ON cond WHEN MATCHED THEN UPDATE SET ... WHEN NOT MATCHED THEN INSERT (...) VALUES (...):
+        /// an UPDATE ... FROM of the matched rows, then an INSERT ... SELECT of the others.
+        /// </summary>
+        void Merge(List<Tok> t, Frame f)
+        {
+            int at(string w, int from) => TSql.TopLevel(t, from, t.Count, w);
+            int i = 1, usingAt = at("USING", 1), on = at("ON", usingAt), matched = at("WHEN", on), notMatched = at("WHEN", matched + 1);
+            TSql.ObjName(t, ref i);
+            var target = t.GetRange(1, i - 1);
+            var alias = t[usingAt - 1];
+            var source = t.GetRange(usingAt + 1, on - usingAt - 1);
+            var cond = t.GetRange(on + 1, matched - on - 1);
+            var set = t.GetRange(at("SET", matched) + 1, notMatched - at("SET", matched) - 1);
+            for (int k = set.Count - 3; k >= 0; k--)
+                if (set[k].S == alias.S && set[k + 1].Op(".") && (k == 0 || set[k - 1].Op(","))) set.RemoveRange(k, 2);
+            int ins = at("INSERT", notMatched), values = at("VALUES", ins), end = t.FindIndex(values, x => x.Op(";")) is int s && s >= 0 ? s : t.Count;
+            List<Tok> L(string x) => TSql.Lex(x);
+            long n = 0;
+            foreach (var q in new[]
+            {
+                L("UPDATE").Concat(target).Concat(L("AS")).Append(alias).Concat(L("SET")).Concat(set).Concat(L("FROM")).Concat(source).Concat(L("WHERE")).Concat(cond).ToList(),
+                L("INSERT INTO").Concat(target).Concat(t.GetRange(ins + 1, values - ins - 1)).Concat(L("SELECT")).Concat(t.GetRange(values + 2, end - values - 3))
+                    .Concat(L("FROM")).Concat(source).Concat(L("WHERE NOT EXISTS (SELECT 1 FROM")).Concat(target).Concat(L("AS")).Append(alias).Concat(L("WHERE"))
+                    .Concat(cond).Concat(L(")")).ToList()
+            })
+                using (var cmd = Command(TSql.Expand(q, Cat), f, out _)) n += cmd.ExecuteNonQuery();
+            DoneFor("INSERT", n);
+        }
+
+        /// <summary>DBCC CHECKIDENT ('table', RESEED): the table's identity continues after its greatest key.</summary>
+        void CheckIdent(List<Tok> t)
+        {
+            int i = 0;
+            var name = TSql.ObjName(TSql.Lex(t.First(x => x.K == TK.Str || x.K == TK.NStr).S), ref i);
+            Lite("UPDATE sqlite_sequence SET seq = (SELECT ifnull(max(rowid), 0) FROM [" + name + "]) WHERE name = @0", name);
+            DoneFor("", 0);
+        }
+    }
+}

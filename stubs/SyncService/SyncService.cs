@@ -1,0 +1,220 @@
+// Stand-in for the central DaldeNia sync service (not part of the product): hosts the IDaldeNiaSyncService contract on
+// net.tcp://127.0.0.1:<port>/DaldeNiaSyncService with a sessionful NetTcpBinding (no security), keeps in memory the rows
+// each inspectorate uploads, stamps them with its own row version and serves them back; files go through a folder.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.ServiceModel;
+using System.Text;
+using System.Threading;
+using System.Xml;
+using IS.DaldeNia.DAL.Common.DaldeNiaServiceReference;
+using IS.DaldeNia.Platform.SyncDB;
+
+namespace IS.DaldeNia.Stubs.SyncService
+{
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerSession, ConcurrencyMode = ConcurrencyMode.Single, IncludeExceptionDetailInFaults = true)]
+    public class SyncService : IDaldeNiaSyncService
+    {
+        const int MessageMaxSize = 524288;
+
+        /// <summary>Rows of one table as uploaded: columns of the last package, and per Id the values, the service's stamp and the uploader.</summary>
+        sealed class Table
+        {
+            public DataTable Schema;
+            public readonly Dictionary<long, (object[] Values, long Stamp, long Uploader)> Rows = new Dictionary<long, (object[], long, long)>();
+        }
+
+        static readonly object Lock = new object();
+        static readonly Dictionary<string, Table> Tables = new Dictionary<string, Table>();
+        static readonly Dictionary<string, long> UploadedVersions = new Dictionary<string, long>();
+        static long _stamp;
+        static ServiceHost _host;
+
+        /// <summary>Version of the service (DbVersion.Version of the databases it serves, e.g. 2021).</summary>
+        public static int Version;
+        /// <summary>Folder of exchanged files: OUT\code holds what inspectorate code sent, IN\code what waits for it.</summary>
+        public static string Folder;
+
+        readonly Dictionary<string, MemoryStream> _uploads = new Dictionary<string, MemoryStream>();
+        readonly Dictionary<string, MemoryStream> _downloads = new Dictionary<string, MemoryStream>();
+        MemoryStream _file = new MemoryStream();
+
+        /// <summary>Starts the service on 127.0.0.1:port; address net.tcp://127.0.0.1:port/DaldeNiaSyncService.</summary>
+        public static void Start(int port, string folder, int version)
+        {
+            Folder = folder;
+            Version = version;
+            var binding = new NetTcpBinding(SecurityMode.None) { MaxReceivedMessageSize = 4 * MessageMaxSize };
+            binding.ReaderQuotas.MaxArrayLength = 4 * MessageMaxSize;
+            _host = new ServiceHost(typeof(SyncService));
+            _host.AddServiceEndpoint(typeof(IDaldeNiaSyncService), binding, "net.tcp://127.0.0.1:" + port + "/DaldeNiaSyncService");
+            _host.Open();
+        }
+
+        public static void Stop()
+        {
+            _host?.Close();
+            _host = null;
+        }
+
+        public static void Main(string[] args)
+        {
+            if (args.Length != 3) { Console.Error.WriteLine("usage: mono SyncService.exe <port> <files folder> <version>"); Environment.Exit(2); }
+            Start(int.Parse(args[0], CultureInfo.InvariantCulture), args[1], int.Parse(args[2], CultureInfo.InvariantCulture));
+            Console.WriteLine("Sync service stand-in listening on net.tcp://127.0.0.1:" + args[0] + "/DaldeNiaSyncService");
+            Thread.Sleep(Timeout.Infinite);
+        }
+
+        static string Key(string tableName) => tableName.Replace("[vw", "[");
+
+        static long Stamp(object v) => v is byte[] b ? b.Aggregate(0L, (x, y) => x << 8 | y) : v == null || v is DBNull ? 0 : Convert.ToInt64(v);
+
+        static byte[] Bytes(long v) => BitConverter.GetBytes(v).Reverse().ToArray();
+
+        public bool Ping() => true;
+
+        public string GetServiceVersion() => Version.ToString(CultureInfo.InvariantCulture);
+
+        public string GetServiceFolder() => Folder;
+
+        public string CheckVersion(long inspectorate_Id, int inspectorateCode, string inspector, int? dbVersion, int? dbregionCode, int? dbinspectorateCode) =>
+            dbVersion == Version ? "" : "Версия базы данных " + dbVersion + " не совпадает с версией сервиса " + Version + ".";
+
+        public long GetMinVersion(string tableName, long inspectorate_Id)
+        {
+            lock (Lock) return UploadedVersions.TryGetValue(Key(tableName) + inspectorate_Id, out var v) ? v : 0;
+        }
+
+        public void GetPackage(string tableName, long inspectorate_Id, byte[] data)
+        {
+            if (!_uploads.TryGetValue(tableName, out var m)) _uploads[tableName] = m = new MemoryStream();
+            m.Write(data, 0, data.Length);
+        }
+
+        /// <summary>Stores the uploaded package's rows; with optimize, a row equal to the stored one keeps its stamp.</summary>
+        public List<ServerResult> UploadPackage(string tableName, long inspectorate_Id, bool optimize)
+        {
+            if (!_uploads.TryGetValue(tableName, out var m)) return new List<ServerResult> { new ServerResult { Result = ServerResultConsts.Error, Value = "Пакет не получен." } };
+            _uploads.Remove(tableName);
+            m.Position = 0;
+            var data = new DataSet();
+            data.ReadXml(new XmlTextReader(new StringReader(Encoding.UTF8.GetString(ZipMethods.Extract(m).ToArray()))), XmlReadMode.ReadSchema);
+            var rows = data.Tables[0];
+            if (rows.Columns.Contains("ReplicateTimestamp")) rows.Columns.Remove("ReplicateTimestamp");
+            long last = 0;
+            lock (Lock)
+            {
+                if (!Tables.TryGetValue(Key(tableName), out var table)) Tables[Key(tableName)] = table = new Table();
+                table.Schema = rows.Clone();
+                foreach (DataRow row in rows.Rows)
+                {
+                    long id = Convert.ToInt64(row["Id"]);
+                    last = Math.Max(last, Stamp(row["UpdateTimestamp"]));
+                    var values = rows.Columns.Cast<DataColumn>().Select(c => c.ColumnName.EndsWith("Timestamp") ? null : row[c]).ToArray();
+                    if (optimize && table.Rows.TryGetValue(id, out var old) && old.Values.SequenceEqual(values)) continue;
+                    table.Rows[id] = (values, ++_stamp, inspectorate_Id);
+                }
+                if (last > 0) UploadedVersions[Key(tableName) + inspectorate_Id] = last;
+            }
+            return new List<ServerResult> { new ServerResult { Result = ServerResultConsts.Success, NumberRecords = rows.Rows.Count, LastTimestamp = Bytes(last) } };
+        }
+
+        /// <summary>
+        /// Packs the next page of the table's rows stamped after minVersion (and after lastTimestamp, the last row of the
+        /// previous page); the caller's own rows come back only when it asks for everything (minVersion 0).
+        /// </summary>
+        public int PrepareDownloadTable(string tableName, long inspectorate_Id, long minVersion, int inspectorateCode, bool isFull, bool regionOnly, byte[] lastTimestamp)
+        {
+            DataTable page;
+            lock (Lock)
+            {
+                if (!Tables.TryGetValue(Key(tableName), out var table)) return 0;
+                long after = Math.Max(minVersion, Stamp(lastTimestamp));
+                page = table.Schema.Clone();
+                page.Columns.Add("ReplicateTimestamp", typeof(byte[]));
+                foreach (DataColumn c in page.Columns) c.ReadOnly = false;
+                foreach (var r in table.Rows.Values.Where(x => x.Stamp > after && (minVersion == 0 || x.Uploader != inspectorate_Id)).OrderBy(x => x.Stamp)
+                             .Take(Consts.TableCountRecords[tableName]))
+                {
+                    var row = page.Rows.Add(r.Values);
+                    row["UpdateTimestamp"] = row["ReplicateTimestamp"] = Bytes(r.Stamp);
+                }
+            }
+            var xml = new StringBuilder();
+            var set = new DataSet();
+            set.Tables.Add(page);
+            set.WriteXml(new XmlTextWriter(new StringWriter(xml)), XmlWriteMode.WriteSchema);
+            _downloads[tableName] = ZipMethods.Archive(xml);
+            return page.Rows.Count;
+        }
+
+        public byte[] DownloadPackage(string tableName, long inspectorate_Id) => Next(_downloads[tableName]);
+
+        static byte[] Next(MemoryStream m)
+        {
+            var buffer = new byte[Math.Min(MessageMaxSize, m.Length - m.Position)];
+            m.Read(buffer, 0, buffer.Length);
+            return buffer;
+        }
+
+        public bool UploadFinish(long inspectorate_Id, int inspectorateCode, string inspector, bool isCorrect) => true;
+
+        public bool DownloadFinish(long inspectorate_Id, int inspectorateCode, string inspector, bool isCorrect, string errorText) => true;
+
+        /// <summary>Folder of the files for one inspectorate code; "###path" when it had to be created.</summary>
+        static string Box(string kind, string code, out List<string> created)
+        {
+            var path = Path.Combine(Folder, kind, code);
+            created = Directory.Exists(path) ? null : new List<string> { "###" + path };
+            Directory.CreateDirectory(path);
+            return path;
+        }
+
+        /// <summary>Names of the offered files the service has not yet received from this inspectorate.</summary>
+        public List<string> CheckFiles(List<string> startList, string InspectorateCode, long inspectorate_Id)
+        {
+            _file = new MemoryStream();
+            var box = Box("OUT", InspectorateCode, out var created);
+            return created ?? startList.Where(n => !File.Exists(Path.Combine(box, n))).ToList();
+        }
+
+        public void GetPackageOfFile(byte[] data, long inspectorate_Id) => _file.Write(data, 0, data.Length);
+
+        /// <summary>Keeps the received file and puts a copy in the IN folder of every other inspectorate.</summary>
+        public bool SaveFile(string filename, string InspectorateCode, long inspectorate_Id)
+        {
+            File.WriteAllBytes(Path.Combine(Box("OUT", InspectorateCode, out _), filename), _file.ToArray());
+            _file = new MemoryStream();
+            Directory.CreateDirectory(Path.Combine(Folder, "IN"));
+            foreach (var inbox in Directory.GetDirectories(Path.Combine(Folder, "IN")).Where(d => Path.GetFileName(d) != InspectorateCode))
+                File.WriteAllBytes(Path.Combine(inbox, filename), File.ReadAllBytes(Path.Combine(Folder, "OUT", InspectorateCode, filename)));
+            return true;
+        }
+
+        /// <summary>Files waiting for this inspectorate; a new IN folder gets what the others sent before.</summary>
+        public List<string> GetFileNames(string InspectorateCode, long inspectorate_Id)
+        {
+            Directory.CreateDirectory(Path.Combine(Folder, "OUT"));
+            var box = Box("IN", InspectorateCode, out var created);
+            if (created == null) return Directory.GetFiles(box).Select(Path.GetFileName).ToList();
+            foreach (var sent in Directory.GetDirectories(Path.Combine(Folder, "OUT")).Where(d => Path.GetFileName(d) != InspectorateCode).SelectMany(Directory.GetFiles))
+                File.Copy(sent, Path.Combine(box, Path.GetFileName(sent)), true);
+            return created;
+        }
+
+        public void PrepareFile(string fileName, string InspectorateCode, long inspectorate_Id) =>
+            _file = new MemoryStream(File.ReadAllBytes(Path.Combine(Folder, "IN", InspectorateCode, fileName)));
+
+        public byte[] DownloadPackageOfFile(long inspectorate_Id) => Next(_file);
+
+        public bool DeleteDownloadedFile(string fileName, string InspectorateCode, long inspectorate_Id)
+        {
+            File.Delete(Path.Combine(Folder, "IN", InspectorateCode, fileName));
+            return true;
+        }
+    }
+}

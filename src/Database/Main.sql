@@ -241,3 +241,70 @@ INSERT INTO [dbo].[UserOptionTypeSet] ([Id], [OptionTypeName], [DataType]) VALUE
     (154, N'WriteOffEndDate', N'datetime'),
     (155, N'LastWorkingDay', N'datetime');
 GO
+
+-- Журнал синхронизации, переданные файлы, обмен файлами между инспекторами (issue 7)
+
+CREATE TABLE [dbo].[SynchronizationLogTypeSet] (
+    [Id] bigint NOT NULL,
+    CONSTRAINT [PK_SynchronizationLogTypeSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[SynchronizationLogSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [RecordDate] datetime NOT NULL,
+    [RecordText] nvarchar(max) NULL,
+    [SynchronizationLogType_Id] bigint NOT NULL,
+    [Inspectorate_Id] bigint NULL,
+    CONSTRAINT [PK_SynchronizationLogSet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_SynchronizationLogSet_SynchronizationLogType_Id] FOREIGN KEY ([SynchronizationLogType_Id]) REFERENCES [dbo].[SynchronizationLogTypeSet] ([Id]),
+    CONSTRAINT [FK_SynchronizationLogSet_Inspectorate_Id] FOREIGN KEY ([Inspectorate_Id]) REFERENCES [dbo].[InspectorateSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[TransferedFileSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [Name] nvarchar(max) NULL,
+    [TransferDate] datetime NOT NULL,
+    [IsUploaded] bit NOT NULL,
+    [IsNew] bit NOT NULL,
+    [Inspectorate_Id] bigint NOT NULL,
+    CONSTRAINT [PK_TransferedFileSet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_TransferedFileSet_Inspectorate_Id] FOREIGN KEY ([Inspectorate_Id]) REFERENCES [dbo].[InspectorateSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[FileExchangeMessageSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [Comment] nvarchar(max) NULL,
+    [DateSend] datetime NOT NULL,
+    [IsDeletedBySender] bit NOT NULL,
+    [InspectorSender_Id] bigint NOT NULL,
+    CONSTRAINT [PK_FileExchangeMessageSet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_FileExchangeMessageSet_InspectorSender_Id] FOREIGN KEY ([InspectorSender_Id]) REFERENCES [dbo].[InspectorSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[FileExchangeSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [FileExchangeMessage_Id] bigint NOT NULL,
+    [FileName] nvarchar(max) NULL,
+    [FilePath] nvarchar(max) NULL,
+    CONSTRAINT [PK_FileExchangeSet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_FileExchangeSet_FileExchangeMessage_Id] FOREIGN KEY ([FileExchangeMessage_Id]) REFERENCES [dbo].[FileExchangeMessageSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[FileExchangeMessageInspectorRecipientSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [FileExchangeMessage_Id] bigint NOT NULL,
+    [InspectorRecipient_Id] bigint NOT NULL,
+    [IsDeletedByRecipient] bit NOT NULL,
+    CONSTRAINT [PK_FileExchangeMessageInspectorRecipientSet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_FileExchangeMessageInspectorRecipientSet_FileExchangeMessage_Id] FOREIGN KEY ([FileExchangeMessage_Id]) REFERENCES [dbo].[FileExchangeMessageSet] ([Id]),
+    CONSTRAINT [FK_FileExchangeMessageInspectorRecipientSet_InspectorRecipient_Id] FOREIGN KEY ([InspectorRecipient_Id]) REFERENCES [dbo].[InspectorSet] ([Id])
+);
+GO
+
+INSERT INTO [dbo].[SynchronizationLogTypeSet] ([Id]) VALUES (1), (2), (3), (4), (5), (6), (7), (8), (9), (10), (11), (12), (13), (14);
+GO

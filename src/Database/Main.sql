@@ -241,3 +241,73 @@ INSERT INTO [dbo].[UserOptionTypeSet] ([Id], [OptionTypeName], [DataType]) VALUE
     (154, N'WriteOffEndDate', N'datetime'),
     (155, N'LastWorkingDay', N'datetime');
 GO
+
+-- Техника, владельцы и операции (поиск техники spSearchCar, vwCar, vwOperation; операции - таблица на тип под OperationSet)
+CREATE TABLE [dbo].[MarkSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [Name] nvarchar(max) NULL,
+    CONSTRAINT [PK_MarkSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[PersonSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [Number] bigint NULL,
+    [Name] nvarchar(max) NULL,
+    [Inn] nvarchar(12) NULL,
+    [Ogrn] nvarchar(15) NULL,
+    [Kpp] nvarchar(9) NULL,
+    [OkatoCode] nvarchar(11) NULL,
+    [District] nvarchar(max) NULL,
+    [ActivityType_Id] bigint NULL,
+    [PersonGroup_Id] bigint NULL,
+    CONSTRAINT [PK_PersonSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[CarSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [Mark_Id] bigint NULL,
+    [VIN] nvarchar(max) NULL,
+    [WorkNumber] nvarchar(max) NULL,
+    [EngineNumber] nvarchar(max) NULL,
+    [EngineModel] nvarchar(max) NULL,
+    [TransmissionNumber] nvarchar(max) NULL,
+    [MainAxleNumber] nvarchar(max) NULL,
+    [Color] nvarchar(max) NULL,
+    [EnginePower] int NULL,
+    [IssueYear] int NULL,
+    CONSTRAINT [PK_CarSet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_CarSet_Mark_Id] FOREIGN KEY ([Mark_Id]) REFERENCES [dbo].[MarkSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[OperationSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [OperationDate] datetime NULL,
+    [OperationType_Id] bigint NULL,
+    [Person_Id] bigint NULL,
+    [Inspector_Id] bigint NULL,
+    [Note] nvarchar(max) NULL,
+    CONSTRAINT [PK_OperationSet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_OperationSet_Person_Id] FOREIGN KEY ([Person_Id]) REFERENCES [dbo].[PersonSet] ([Id]),
+    CONSTRAINT [FK_OperationSet_Inspector_Id] FOREIGN KEY ([Inspector_Id]) REFERENCES [dbo].[InspectorSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[OperationSet_CarOperation] (
+    [Id] bigint NOT NULL,
+    [Car_Id] bigint NOT NULL,
+    [GrzSerieNumber] nvarchar(max) NULL,
+    [IssuedSvr] nvarchar(max) NULL,
+    [DiscardSvr] nvarchar(max) NULL,
+    [SvrDate] datetime NULL,
+    [Psm] nvarchar(max) NULL,
+    [RegistrationDate] datetime NULL,
+    [DeregistrationDate] datetime NULL,
+    [IsArchive] bit NOT NULL DEFAULT 0,
+    CONSTRAINT [PK_OperationSet_CarOperation] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_CarOperation_inherits_Operation] FOREIGN KEY ([Id]) REFERENCES [dbo].[OperationSet] ([Id]),
+    CONSTRAINT [FK_OperationSet_CarOperation_Car_Id] FOREIGN KEY ([Car_Id]) REFERENCES [dbo].[CarSet] ([Id])
+);
+GO

@@ -49,7 +49,7 @@ namespace IS.DaldeNia.Stubs.SqlServer
             {
                 int e = t.FindIndex(a + 1, x => x.Is("NULL") || x.Is("NOT") || x.Is("DEFAULT")) is int n && n >= 0 && n < b ? n : b;
                 var type = TSql.Text(t, a + 1, e).ToLowerInvariant();
-                Lite("ALTER TABLE [" + table + "] ADD COLUMN [" + t[a].S + "] " + type);
+                Lite("ALTER TABLE [" + table + "] ADD COLUMN [" + t[a].S + "] " + Regex.Replace(type, @"\(\s*max\s*\)", ""));
                 Lite("INSERT INTO __cols VALUES (@0, @1, @2)", table, t[a].S, type);
                 cols.Add((t[a].S, type));
             }

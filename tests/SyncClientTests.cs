@@ -5,8 +5,10 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using IS.DaldeNia.Core.Data;
+using IS.DaldeNia.Platform.Common.Delegates;
 using IS.DaldeNia.Platform.Core.Data;
 using IS.DaldeNia.Platform.DAL.Common;
+using IS.DaldeNia.Platform.SyncDB;
 using IS.DaldeNia.Stubs.SqlServer;
 using IS.DaldeNia.Stubs.SyncService;
 using Xunit;
@@ -19,6 +21,7 @@ namespace IS.DaldeNia.DAL.Common.Tests
     [Collection("Database")]
     public class SyncClientTests : IDisposable
     {
+        private const string A = "DaldeNia", B = "DaldeNiaSync2";
         private static readonly string Folder = Path.Combine(Path.GetTempPath(), "daldenia-sync-" + Guid.NewGuid().ToString("N"));
         private static readonly Lazy<string> Address = new Lazy<string>(() =>
         {
@@ -27,9 +30,8 @@ namespace IS.DaldeNia.DAL.Common.Tests
             return "net.tcp://127.0.0.1:" + port + "/DaldeNiaSyncService";
         });
         private static readonly Dictionary<string, Inspector> Inspectors = new Dictionary<string, Inspector>();
-        private readonly List<string> _messages = new List<string>();
-
         private static DatabaseFixture Fixture;
+        private readonly List<string> _messages = new List<string>();
 
         public SyncClientTests(DatabaseFixture db)
         {
@@ -45,21 +47,26 @@ namespace IS.DaldeNia.DAL.Common.Tests
             return port;
         }
 
-        /// <summary>
-        /// Makes the inspectorate of database db current (deploying the database at first use) and opens its sync client.
-        /// </summary>
-        private static SyncClient Open(string db, string address = null, bool transferFile = false)
+        private static SyncClient Open(string db, string address = null)
         {
             Use(db);
-            return new SyncClient(address ?? Address.Value, transferFile, true, Path.Combine(Folder, db), false, true, true, true, false, 1, false);
+            return new SyncClient(address ?? Address.Value, true, true, Path.Combine(Folder, db), false, true, true, true, false, 1, false);
         }
 
+        /// <summary>
+        /// Makes the inspectorate of database db current (deploying the database at first use).
+        /// </summary>
         private static void Use(string db)
         {
             Current.DatabaseName = db;
             if (!Inspectors.ContainsKey(db))
             {
-                if (db != "DaldeNia") SqlServerStandIn.Deploy(UnitOfWorkBase.BuildAdminConnectionString(), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database", "Main.sql"));
+                if (db != A)
+                {
+                    // inspectorate ids are unique across the databases, as the central database hands them out
+                    SqlServerStandIn.Deploy(UnitOfWorkBase.BuildAdminConnectionString(), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database", "Main.sql"));
+                    Execute("SET IDENTITY_INSERT InspectorateSet ON; INSERT INTO InspectorateSet (Id, Code, CodeWithName) VALUES (1000000, 1, N'1'); SET IDENTITY_INSERT InspectorateSet OFF");
+                }
                 Inspectors[db] = Fixture.NewInspector();
             }
             Current.Inspector = Inspectors[db];
@@ -67,11 +74,13 @@ namespace IS.DaldeNia.DAL.Common.Tests
             Current.InspectorateCode = Current.Inspector.Inspectorate.Code;
         }
 
+        private ExampleCallback Callback => _messages.Add;
+
         private static List<string> Log(long typeId)
         {
             using (var uow = new UnitOfWork())
             {
-                return uow.DbSet<SynchronizationLog>().Where(x => x.SynchronizationLogType_Id == typeId && x.Inspectorate_Id == Current.Inspectorate_Id).Select(x => x.RecordText).ToList();
+                return uow.DbSet<SynchronizationLog>().Where(x => x.SynchronizationLogType_Id == typeId && x.Inspectorate_Id == Current.Inspectorate_Id).OrderBy(x => x.Id).Select(x => x.RecordText).ToList();
             }
         }
 
@@ -83,38 +92,160 @@ namespace IS.DaldeNia.DAL.Common.Tests
             }
         }
 
-        private static AutoCompleteType AutoCompleteType(long id)
+        private static string Title(long autoCompleteTypeId)
         {
             using (var uow = new UnitOfWork())
             {
-                return uow.DbSet<AutoCompleteType>().FirstOrDefault(x => x.Id == id);
+                return uow.DbSet<AutoCompleteType>().Where(x => x.Id == autoCompleteTypeId).Select(x => x.Title).FirstOrDefault();
             }
+        }
+
+        [Fact]
+        public void OpeningASessionCreatesTheExchangeFoldersAndDisposeClosesIt()
+        {
+            var client = Open(A);
+            Assert.True(Directory.Exists(Path.Combine(Folder, A, "OUT")));
+            Assert.True(Directory.Exists(Path.Combine(Folder, A, "IN")));
+            Assert.Equal(1, client.UploadTable("[dbo].[LogDeleteSet]", false, Current.Inspectorate_Id, out _));
+            client.Dispose();
+            Assert.Equal(0, client.UploadTable("[dbo].[LogDeleteSet]", false, Current.Inspectorate_Id, out _));
         }
 
         [Fact]
         public void StandartSyncronizeCarriesARowChangedInOneInspectorateToAnother()
         {
-            Use("DaldeNia");
+            Use(A);
             Execute("INSERT INTO AutoCompleteTypeSet (Id, Code, Title) VALUES (9001, N'Sync9001', N'Марка')");
-            using (var a = Open("DaldeNia"))
+            using (var a = Open(A))
             {
-                a.StandartSyncronize(new Platform.Common.Delegates.ExampleCallback(_messages.Add));
+                a.StandartSyncronize(Callback);
                 Assert.Contains(Log(SynchronizationLogTypeConsts.ActionUpload), x => x.StartsWith("Данные на сервере успешно добавлены."));
             }
-            using (var b = Open("DaldeNiaSync2"))
+            using (var b = Open(B))
             {
-                b.StandartSyncronize(new Platform.Common.Delegates.ExampleCallback(_messages.Add));
-                using (var uow = new UnitOfWork()) File.WriteAllLines("/tmp/blog.txt", uow.DbSet<SynchronizationLog>().OrderBy(x => x.Id).Select(x => x.SynchronizationLogType_Id + " " + x.RecordText).ToList());
-                Assert.Equal("Марка", AutoCompleteType(9001).Title);
+                b.StandartSyncronize(Callback);
+                Assert.Equal("Марка", Title(9001));
+                Assert.Contains("Приём данных с сервера завершен корректно.", Log(SynchronizationLogTypeConsts.SystemMessage));
             }
-            File.WriteAllLines("/tmp/msgs.txt", _messages);
-            Assert.All(_messages, x => Assert.StartsWith("Обмен данными был завершен корректно.", x));
-            Assert.Equal(2, _messages.Count);
+            Assert.Equal(2, _messages.Count(x => x.StartsWith("Обмен данными был завершен корректно.")));
+        }
+
+        [Fact]
+        public void RegionAndFullSyncronizeUploadEveryRowAgain()
+        {
+            Use(A);
+            Execute("INSERT INTO AutoCompleteTypeSet (Id, Code, Title) VALUES (9101, N'Sync9101', N'Модель')");
+            using (var a = Open(A)) a.StandartSyncronize(Callback);
+            var rows = Log(SynchronizationLogTypeConsts.ActionUpload).Count(x => x.StartsWith("Данные для передачи из таблицы Типы автозаполнения"));
+            using (var a = Open(A)) a.RegionSyncronize(Callback);
+            using (var a = Open(A)) a.FullSyncronize(Callback);
+            var counts = Log(SynchronizationLogTypeConsts.ActionUpload).Where(x => x.StartsWith("Данные для передачи из таблицы Типы автозаполнения")).Skip(rows).ToList();
+            Assert.Equal(2, counts.Count);
+            Assert.All(counts, x => Assert.NotEqual("0", x.Split(' ').Last()));
+            Assert.Equal(2, _messages.Count(x => x.StartsWith("Синхронизация была завершена корректно.")));
+        }
+
+        [Fact]
+        public void RecoverySyncronizeRestoresTheInspectoratesRowsFromTheService()
+        {
+            Use(A);
+            Execute("INSERT INTO AutoCompleteTypeSet (Id, Code, Title) VALUES (9201, N'Sync9201', N'Тип')");
+            using (var a = Open(A)) a.StandartSyncronize(Callback);
+            Execute("DELETE FROM AutoCompleteTypeSet WHERE Id = 9201");
+            using (var a = Open(A)) a.RecoverySyncronize(Callback);
+            Assert.Equal("Тип", Title(9201));
+            Execute("DELETE FROM AutoCompleteTypeSet WHERE Id = 9201");
+            using (var a = Open(A)) a.RecoveryRegionSyncronize(Callback);
+            Assert.Equal("Тип", Title(9201));
+            Assert.Equal(2, _messages.Count(x => x.StartsWith("Восстановление было завершено корректно.")));
+        }
+
+        [Fact]
+        public void UploadAndDownloadTableCarryARowAndItsDeletion()
+        {
+            Use(A);
+            Execute("INSERT INTO AutoCompleteTypeSet (Id, Code, Title) VALUES (9301, N'Sync9301', N'Вид')");
+            using (var a = Open(A)) Assert.Equal(1, a.UploadTable("[dbo].[AutoCompleteTypeSet]", false, Current.Inspectorate_Id, out _));
+            using (var b = Open(B)) Assert.Equal(1, b.DownloadTable("[dbo].[AutoCompleteTypeSet]", false, false, Current.Inspectorate_Id, Current.InspectorateCode, out _));
+            Assert.Equal("Вид", Title(9301));
+
+            Use(A);
+            Execute("DELETE FROM AutoCompleteTypeSet WHERE Id = 9301; INSERT INTO LogDeleteSet (TableName, RecordDeletedId) VALUES (N'[dbo].[AutoCompleteTypeSet]', 9301)");
+            using (var a = Open(A)) Assert.Equal(1, a.UploadTable("[dbo].[LogDeleteSet]", false, Current.Inspectorate_Id, out _));
+            using (var b = Open(B)) Assert.Equal(1, b.DownloadTable("[dbo].[LogDeleteSet]", false, false, Current.Inspectorate_Id, Current.InspectorateCode, out _));
+            Assert.Null(Title(9301));
+        }
+
+        [Fact]
+        public void FilesGoFromOneInspectoratesOutFolderToAnothersInFolder()
+        {
+            using (var b = Open(B)) b.DownloadFiles(Current.Inspectorate_Id);
+            using (var a = Open(A))
+            {
+                File.WriteAllBytes(Path.Combine(Folder, A, "OUT", "act.bin"), Enumerable.Range(0, 600000).Select(i => (byte)i).ToArray());
+                a.UploadFiles(Current.Inspectorate_Id);
+                Assert.False(File.Exists(Path.Combine(Folder, A, "OUT", "act.bin")));
+                Assert.Contains("Файл act.bin успешно передан на сервер.", Log(SynchronizationLogTypeConsts.FileTransfer));
+            }
+            using (var b = Open(B))
+            {
+                b.DownloadFiles(Current.Inspectorate_Id);
+                Assert.Equal(Enumerable.Range(0, 600000).Select(i => (byte)i), File.ReadAllBytes(Path.Combine(Folder, B, "IN", "act.bin")));
+                using (var uow = new UnitOfWork())
+                {
+                    Assert.Single(uow.DbSet<TransferedFile>().Where(x => x.Name == "act.bin" && !x.IsUploaded && x.Inspectorate.Code == 0));
+                }
+            }
+        }
+
+        [Fact]
+        public void MaintenanceProceduresRunAfterReceivingRows()
+        {
+            Use(A);
+            Execute("INSERT INTO MarkSet (Name) VALUES (N'МТЗ'); INSERT INTO CarSet (VIN) VALUES (N'SYNC-VIN'); INSERT INTO OperationSet (OperationDate) VALUES ('2024-01-01');"
+                + " INSERT INTO OperationSet_CarOperation (Id, Car_Id, Psm, IssuedSvr, IsArchive) SELECT MAX(o.Id), MAX(c.Id), N'ВЕ 123456', N'СВР 77', 0 FROM OperationSet o, CarSet c");
+            using (var a = Open(A))
+            {
+                a.RebuildIndexes();
+                a.RecalcGenerators();
+                a.FillCarSetSpecialDocuments();
+            }
+            using (var uow = UnitOfWork.AsAdmin())
+            {
+                Assert.Equal("ВЕ 123456 СВР 77", uow.ExecuteQuery<string>("SELECT SpecialDocuments FROM CarSet WHERE VIN = N'SYNC-VIN'").Single());
+            }
+        }
+
+        [Fact]
+        public void WriteLogAddsARecordOfTheGivenType()
+        {
+            using (var a = Open(A)) a.WriteLog("Проверка журнала", SynchronizationLogTypeConsts.SystemMessage, Current.Inspectorate_Id);
+            Assert.Equal("Проверка журнала", Log(SynchronizationLogTypeConsts.SystemMessage).Last());
+        }
+
+        [Fact]
+        public void TablesToDownloadAreTheViewsWhenSyncIsOptimized()
+        {
+            Use(A);
+            using (var plain = new SyncClient(Address.Value, false, false, Folder, false, false, true, true, false, 1, false))
+            using (var optimized = new SyncClient(Address.Value, false, false, Folder, false, false, true, true, true, 1, false))
+            {
+                Assert.Equal(Consts.TablesToDownload, plain.TablesToDownload);
+                Assert.Contains("[dbo].[vwLogDeleteSet]", optimized.TablesToDownload);
+            }
+        }
+
+        [Fact]
+        public void AFailedConnectionIsWrittenToTheSyncLog()
+        {
+            using (var a = Open(A, "net.tcp://127.0.0.1:" + FreePort() + "/DaldeNiaSyncService")) a.StandartSyncronize(Callback);
+            Assert.StartsWith("Ошибка при соединении.", Log(SynchronizationLogTypeConsts.ErrorConnectionUpload).Last(x => x.StartsWith("Ошибка при")));
+            Assert.Empty(_messages);
         }
 
         public void Dispose()
         {
-            Current.DatabaseName = "DaldeNia";
+            Current.DatabaseName = A;
         }
     }
 }

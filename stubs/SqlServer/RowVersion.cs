@@ -22,6 +22,9 @@ namespace IS.DaldeNia.Stubs.SqlServer
             value is byte[] b && b.Length == 8 && Regex.IsMatch(type ?? "", @"^(var)?binary\(8\)$|^rowversion$|^timestamp$", RegexOptions.IgnoreCase)
                 ? b.Aggregate(0L, (v, x) => v << 8 | x) : value;
 
+        /// <summary>A rowversion column of a new table defaults to 0 until its trigger stamps the row.</summary>
+        static string RowVersionDefault(string createTable) => Regex.Replace(createTable, @"(\] (rowversion|timestamp))\b", "$1 DEFAULT 0", RegexOptions.IgnoreCase);
+
         /// <summary>Triggers stamping the rowversion column of table with the next value of __dbts on each insert and update.</summary>
         void RowVersionTriggers(string table, List<(string Col, string Type)> cols)
         {

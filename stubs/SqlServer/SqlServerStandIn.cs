@@ -566,7 +566,7 @@ namespace IS.DaldeNia.Stubs.SqlServer
             else if (what == "TABLE" && head == "CREATE")
             {
                 var cols = new List<(string Col, string Type)>();
-                Lite(TSql.CreateTable(t, NewCtx(f), name, i, cols));
+                Lite(RowVersionDefault(TSql.CreateTable(t, NewCtx(f), name, i, cols)));
                 cols.ForEach(c => Lite("INSERT INTO __cols VALUES (@0, @1, @2)", name, c.Col, c.Type));
                 RowVersionTriggers(name, cols);
             }

@@ -224,15 +224,23 @@ namespace IS.DaldeNia.DAL.Common.Tests
         }
 
         [Fact]
-        public void TablesToDownloadAreTheViewsWhenSyncIsOptimized()
+        public void TablesToDownloadAreTheViewsWhenSyncIsOptimizedAndEachOfThemDownloads()
         {
+            Use(B);
+            Execute("INSERT INTO AutoCompleteTypeSet (Id, Code, Title) VALUES (9401, N'Sync9401', N'Класс')");
             Use(A);
+            Execute("INSERT INTO LogDeleteSet (TableName, RecordDeletedId) VALUES (N'[dbo].[AutoCompleteTypeSet]', 9401)");
+            using (var a = Open(A)) a.UploadTable("[dbo].[LogDeleteSet]", false, Current.Inspectorate_Id, out _);
+            Use(B);
             using (var plain = new SyncClient(Address.Value, false, false, Folder, false, false, true, true, false, 1, false))
             using (var optimized = new SyncClient(Address.Value, false, false, Folder, false, false, true, true, true, 1, false))
             {
                 Assert.Equal(Consts.TablesToDownload, plain.TablesToDownload);
+                Assert.Equal(Consts.TablesToDownloadViews, optimized.TablesToDownload);
                 Assert.Contains("[dbo].[vwLogDeleteSet]", optimized.TablesToDownload);
+                Assert.All(optimized.TablesToDownload, t => Assert.Equal(1, optimized.DownloadTable(t, false, false, Current.Inspectorate_Id, Current.InspectorateCode, out _)));
             }
+            Assert.Null(Title(9401));
         }
 
         [Fact]

@@ -482,3 +482,8 @@ BEGIN
         WHERE co.[Car_Id] = [CarSet].[Id] AND co.[IsArchive] = 0 ORDER BY o.[OperationDate] DESC);
 END
 GO
+
+-- Журнал удалений для приёма через представления (TablesToDownloadViews)
+CREATE VIEW [dbo].[vwLogDeleteSet] AS
+SELECT * FROM [dbo].[LogDeleteSet];
+GO

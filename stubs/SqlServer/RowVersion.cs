@@ -36,6 +36,26 @@ namespace IS.DaldeNia.Stubs.SqlServer
             Lite("UPDATE [" + table + "] SET [" + col + "] = NULL");
         }
 
+        /// <summary>
+        /// A view reading one table (no join, grouping or union) takes inserts and updates of its columns, as in SQL Server:
+        /// INSTEAD OF triggers hand them to the table (rows found by Id; rowversion columns left to the table).
+        /// </summary>
+        void UpdatableView(string view, List<Tok> body)
+        {
+            int from = TSql.TopLevel(body, 0, body.Count, "FROM") + 1, i = from;
+            if (from >= body.Count || body.Any(k => k.Is("JOIN") || k.Is("GROUP") || k.Is("UNION") || k.Is("DISTINCT")) || body.Skip(from).Any(k => k.Op(","))) return;
+            var table = TSql.ObjName(body, ref i);
+            var viewCols = new List<string>();
+            using (var r = new SqliteCommand("SELECT col FROM __cols WHERE tbl = '" + view.Replace("'", "''") + "'", _conn).ExecuteReader())
+                while (r.Read()) viewCols.Add(r.GetString(0));
+            if (!Cat.Cols.TryGetValue(table, out var tableCols) || !viewCols.Contains("Id", StringComparer.OrdinalIgnoreCase)) return;
+            var cols = viewCols.Where(c => tableCols.TryGetValue(c, out var type) && !IsRowVersion(type)).Select(c => "[" + c + "]").ToList();
+            Lite("CREATE TRIGGER [__vw_" + view + "_INSERT] INSTEAD OF INSERT ON [" + view + "] BEGIN INSERT INTO [" + table + "] (" + string.Join(", ", cols)
+                 + ") VALUES (" + string.Join(", ", cols.Select(c => "NEW." + c)) + "); END");
+            Lite("CREATE TRIGGER [__vw_" + view + "_UPDATE] INSTEAD OF UPDATE ON [" + view + "] BEGIN UPDATE [" + table + "] SET "
+                 + string.Join(", ", cols.Select(c => c + " = NEW." + c)) + " WHERE [Id] = OLD.[Id]; END");
+        }
+
         /// <summary>ALTER TABLE t ADD column type [NULL | NOT NULL], ...; ALTER INDEX ALL ON t REBUILD.</summary>
         void AlterTable(List<Tok> t, Frame f, string what, int i)
         {

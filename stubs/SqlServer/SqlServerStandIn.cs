@@ -579,6 +579,7 @@ namespace IS.DaldeNia.Stubs.SqlServer
                 using (var r = new SqliteCommand("SELECT * FROM [" + name + "] LIMIT 0", _conn).ExecuteReader())
                     for (int c = 0; c < r.FieldCount; c++)
                         Lite("INSERT INTO __cols VALUES (@0, @1, @2)", name, r.GetName(c), ColType.Parse(r.GetDataTypeName(c)) != null ? r.GetDataTypeName(c) : ctx.ColumnType(body, c, r.GetName(c), r.FieldCount));
+                UpdatableView(name, body);
             }
             else if ((what == "PROCEDURE" || what == "FUNCTION") && head != "DROP")
             {

@@ -145,16 +145,19 @@ namespace IS.DaldeNia.DAL.Common.Tests
             Assert.Equal(2, _messages.Count(x => x.StartsWith("Синхронизация была завершена корректно.")));
         }
 
+        // the row is lost, not deleted: no deletion is logged
+        private const string LoseRow = "INSERT INTO DisableTriggersSet (disable) VALUES (1); DELETE FROM AutoCompleteTypeSet WHERE Id = 9201; DELETE FROM DisableTriggersSet";
+
         [Fact]
         public void RecoverySyncronizeRestoresTheInspectoratesRowsFromTheService()
         {
             Use(A);
             Execute("INSERT INTO AutoCompleteTypeSet (Id, Code, Title) VALUES (9201, N'Sync9201', N'Тип')");
             using (var a = Open(A)) a.StandartSyncronize(Callback);
-            Execute("DELETE FROM AutoCompleteTypeSet WHERE Id = 9201");
+            Execute(LoseRow);
             using (var a = Open(A)) a.RecoverySyncronize(Callback);
             Assert.Equal("Тип", Title(9201));
-            Execute("DELETE FROM AutoCompleteTypeSet WHERE Id = 9201");
+            Execute(LoseRow);
             using (var a = Open(A)) a.RecoveryRegionSyncronize(Callback);
             Assert.Equal("Тип", Title(9201));
             Assert.Equal(2, _messages.Count(x => x.StartsWith("Восстановление было завершено корректно.")));
@@ -170,10 +173,14 @@ namespace IS.DaldeNia.DAL.Common.Tests
             Assert.Equal("Вид", Title(9301));
 
             Use(A);
-            Execute("DELETE FROM AutoCompleteTypeSet WHERE Id = 9301; INSERT INTO LogDeleteSet (TableName, RecordDeletedId) VALUES (N'[dbo].[AutoCompleteTypeSet]', 9301)");
+            Execute("DELETE FROM AutoCompleteTypeSet WHERE Id = 9301");
             using (var a = Open(A)) Assert.Equal(1, a.UploadTable("[dbo].[LogDeleteSet]", false, Current.Inspectorate_Id, out _));
             using (var b = Open(B)) Assert.Equal(1, b.DownloadTable("[dbo].[LogDeleteSet]", false, false, Current.Inspectorate_Id, Current.InspectorateCode, out _));
             Assert.Null(Title(9301));
+            using (var uow = UnitOfWork.AsAdmin())
+            {
+                Assert.Equal(1, uow.ExecuteQuery<int>("SELECT COUNT(*) FROM LogDeleteSet WHERE RecordDeletedId = 9301").Single());
+            }
         }
 
         [Fact]
@@ -229,7 +236,7 @@ namespace IS.DaldeNia.DAL.Common.Tests
             Use(B);
             Execute("INSERT INTO AutoCompleteTypeSet (Id, Code, Title) VALUES (9401, N'Sync9401', N'Класс')");
             Use(A);
-            Execute("INSERT INTO LogDeleteSet (TableName, RecordDeletedId) VALUES (N'[dbo].[AutoCompleteTypeSet]', 9401)");
+            Execute("INSERT INTO AutoCompleteTypeSet (Id, Code, Title) VALUES (9401, N'Sync9401', N'Класс'); DELETE FROM AutoCompleteTypeSet WHERE Id = 9401");
             using (var a = Open(A)) a.UploadTable("[dbo].[LogDeleteSet]", false, Current.Inspectorate_Id, out _);
             Use(B);
             using (var plain = new SyncClient(Address.Value, false, false, Folder, false, false, true, true, false, 1, false))

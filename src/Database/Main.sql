@@ -483,6 +483,17 @@ BEGIN
 END
 GO
 
+-- Удаление строки синхронизируемой таблицы записывается в журнал удалений, кроме удалений при приёме (DisableTriggersSet)
+CREATE TRIGGER [dbo].[trRegionOptionSetDelete] ON [dbo].[RegionOptionSet] AFTER DELETE AS
+INSERT INTO [dbo].[LogDeleteSet] ([TableName], [RecordDeletedId])
+SELECT N'[dbo].[RegionOptionSet]', [Id] FROM deleted WHERE NOT EXISTS (SELECT * FROM [dbo].[DisableTriggersSet]);
+GO
+
+CREATE TRIGGER [dbo].[trAutoCompleteTypeSetDelete] ON [dbo].[AutoCompleteTypeSet] AFTER DELETE AS
+INSERT INTO [dbo].[LogDeleteSet] ([TableName], [RecordDeletedId])
+SELECT N'[dbo].[AutoCompleteTypeSet]', [Id] FROM deleted WHERE NOT EXISTS (SELECT * FROM [dbo].[DisableTriggersSet]);
+GO
+
 -- Журнал удалений для приёма через представления (TablesToDownloadViews)
 CREATE VIEW [dbo].[vwLogDeleteSet] AS
 SELECT * FROM [dbo].[LogDeleteSet];

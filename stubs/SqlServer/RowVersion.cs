@@ -9,7 +9,7 @@ namespace IS.DaldeNia.Stubs.SqlServer
     /// <summary>
     /// What the sync client needs beyond plain statements: rowversion columns (one counter per database, __dbts, that
     /// grows with each written row; kept as integers and sent as binary(8)), MERGE, ALTER TABLE ... ADD,
-    /// ALTER INDEX ... REBUILD and DBCC CHECKIDENT ... RESEED.
+    /// ALTER INDEX ... REBUILD, DBCC CHECKIDENT ... RESEED, updatable views and AFTER triggers.
     /// </summary>
     internal sealed partial class Session
     {
@@ -54,6 +54,26 @@ namespace IS.DaldeNia.Stubs.SqlServer
                  + ") VALUES (" + string.Join(", ", cols.Select(c => "NEW." + c)) + "); END");
             Lite("CREATE TRIGGER [__vw_" + view + "_UPDATE] INSTEAD OF UPDATE ON [" + view + "] BEGIN UPDATE [" + table + "] SET "
                  + string.Join(", ", cols.Select(c => c + " = NEW." + c)) + " WHERE [Id] = OLD.[Id]; END");
+        }
+
+        /// <summary>
+        /// CREATE TRIGGER name ON table AFTER|FOR INSERT, UPDATE, DELETE AS statements: one SQLite row trigger per event,
+        /// the pseudo tables inserted and deleted standing for the row (NEW, OLD).
+        /// </summary>
+        void CreateTrigger(List<Tok> t, Frame f, string name, int i)
+        {
+            i++;
+            var table = TSql.ObjName(t, ref i);
+            int asAt = TSql.TopLevel(t, i, t.Count, "AS");
+            var body = new List<Tok>();
+            foreach (var k in t.Skip(asAt + 1))
+                if (k.Is("inserted") || k.Is("deleted"))
+                    body.AddRange(TSql.Lex("(SELECT " + string.Join(", ", Cat.Cols[table].Keys.Select(c => (k.Is("deleted") ? "OLD" : "NEW") + ".[" + c + "] AS [" + c + "]")) + ")"));
+                else body.Add(k);
+            IEnumerable<Stmt> Flat(Stmt s) => s.Kind == "block" ? s.Body.SelectMany(Flat) : new[] { s };
+            var sql = TSql.Parse(body).SelectMany(Flat).Select(s => TSql.ToSqlite(TSql.Expand(s.T, Cat), NewCtx(f)) + "; ");
+            foreach (var ev in t.Skip(i).Take(asAt - i).Where(k => k.Is("INSERT") || k.Is("UPDATE") || k.Is("DELETE")))
+                Lite("CREATE TRIGGER [" + name + "_" + ev.S + "] AFTER " + ev.S + " ON [" + table + "] BEGIN " + string.Concat(sql) + "END");
         }
 
         /// <summary>ALTER TABLE t ADD column type [NULL | NOT NULL], ...; ALTER INDEX ALL ON t REBUILD.</summary>

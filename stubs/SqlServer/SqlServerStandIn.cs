@@ -588,6 +588,7 @@ namespace IS.DaldeNia.Stubs.SqlServer
                 Lite("INSERT OR REPLACE INTO __routines VALUES (@0, @1)", routine.Name, string.Join(" ", t));
             }
             else if (head == "ALTER" && (what == "TABLE" || what == "INDEX")) AlterTable(t, f, what, i);
+            else if (head == "CREATE" && what == "TRIGGER") CreateTrigger(t, f, name, i);
             else if (!(head == "ALTER" && what == "DATABASE"))
                 throw new TSqlException(102, "'" + head + " " + what + "' is not supported by the stand-in.");
         }

@@ -141,7 +141,7 @@ namespace IS.DaldeNia.Stubs.SqlServer
                 if (Skip(t, ref q) && t[q].Is("ELSE")) { p = q + 1; s.Else = ParseOne(t, ref p); }
                 return s;
             }
-            if ((w == "CREATE" || w == "ALTER") && (next("VIEW", "PROC", "PROCEDURE", "FUNCTION", "OR")))
+            if ((w == "CREATE" || w == "ALTER") && (next("VIEW", "PROC", "PROCEDURE", "FUNCTION", "OR", "TRIGGER")))
                 return Simple("sql", t, ref p, t.Count);
             var kind = w == "BEGIN" ? "begin" : w == "DECLARE" || w == "SET" || w == "USE" || w == "COMMIT" || w == "ROLLBACK" || w == "RETURN" ? w.ToLowerInvariant()
                 : w == "EXEC" || w == "EXECUTE" ? "exec" : w == "PRINT" || w == "GO" ? "noop" : "sql";

@@ -1,6 +1,7 @@
 // Stand-in for the central DaldeNia sync service (not part of the product): hosts the IDaldeNiaSyncService contract on
 // net.tcp://127.0.0.1:<port>/DaldeNiaSyncService with a sessionful NetTcpBinding (no security), keeps in memory the rows
-// each inspectorate uploads, stamps them with its own row version and serves them back; files go through a folder.
+// each inspectorate uploads, stamps them with its own row version, applies uploaded deletion logs and serves the rows
+// back; files go through a folder.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -118,6 +119,9 @@ namespace IS.DaldeNia.Stubs.SyncService
                     if (optimize && table.Rows.TryGetValue(id, out var old) && old.Values.SequenceEqual(values)) continue;
                     table.Rows[id] = (values, ++_stamp, inspectorate_Id);
                 }
+                if (Key(tableName) == "[dbo].[LogDeleteSet]")
+                    foreach (DataRow row in rows.Rows)
+                        if (Tables.TryGetValue((string)row["TableName"], out var logged)) logged.Rows.Remove(Convert.ToInt64(row["RecordDeletedId"]));
                 if (last > 0) UploadedVersions[Key(tableName) + inspectorate_Id] = last;
             }
             return new List<ServerResult> { new ServerResult { Result = ServerResultConsts.Success, NumberRecords = rows.Rows.Count, LastTimestamp = Bytes(last) } };

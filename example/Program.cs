@@ -54,6 +54,8 @@ public static class Program
                 Console.WriteLine("Inspectorate option IsFiasClassifier (default): " + options.Get(Current.Inspector.Inspectorate_Id, PlatformOptionTypeConst.IsFiasClassifier).ValueData);
                 Console.WriteLine("Region option 64 (default): " + ((IGetOption)new RegionOptionDAO(uow)).GetOptionString(64));
             }
+
+            SyncExample.Run(port, dataFolder);
         }
         finally
         {

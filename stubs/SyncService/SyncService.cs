@@ -32,6 +32,7 @@ namespace IS.DaldeNia.Stubs.SyncService
         static readonly object Lock = new object();
         static readonly Dictionary<string, Table> Tables = new Dictionary<string, Table>();
         static readonly Dictionary<string, long> UploadedVersions = new Dictionary<string, long>();
+        static readonly Dictionary<long, int?> Regions = new Dictionary<long, int?>();
         static long _stamp;
         static ServiceHost _host;
 
@@ -82,8 +83,12 @@ namespace IS.DaldeNia.Stubs.SyncService
 
         public string GetServiceFolder() => Folder;
 
-        public string CheckVersion(long inspectorate_Id, int inspectorateCode, string inspector, int? dbVersion, int? dbregionCode, int? dbinspectorateCode) =>
-            dbVersion == Version ? "" : "Версия базы данных " + dbVersion + " не совпадает с версией сервиса " + Version + ".";
+        /// <summary>Compares the database version with the service's and remembers the inspectorate's region.</summary>
+        public string CheckVersion(long inspectorate_Id, int inspectorateCode, string inspector, int? dbVersion, int? dbregionCode, int? dbinspectorateCode)
+        {
+            lock (Lock) Regions[inspectorate_Id] = dbregionCode;
+            return dbVersion == Version ? "" : "Версия базы данных " + dbVersion + " не совпадает с версией сервиса " + Version + ".";
+        }
 
         public long GetMinVersion(string tableName, long inspectorate_Id)
         {
@@ -129,7 +134,8 @@ namespace IS.DaldeNia.Stubs.SyncService
 
         /// <summary>
         /// Packs the next page of the table's rows stamped after minVersion (and after lastTimestamp, the last row of the
-        /// previous page); the caller's own rows come back only when it asks for everything (minVersion 0).
+        /// previous page); the caller's own rows come back only when it asks for everything (minVersion 0); with regionOnly,
+        /// only rows uploaded from the caller's region.
         /// </summary>
         public int PrepareDownloadTable(string tableName, long inspectorate_Id, long minVersion, int inspectorateCode, bool isFull, bool regionOnly, byte[] lastTimestamp)
         {
@@ -138,10 +144,12 @@ namespace IS.DaldeNia.Stubs.SyncService
             {
                 if (!Tables.TryGetValue(Key(tableName), out var table)) return 0;
                 long after = Math.Max(minVersion, Stamp(lastTimestamp));
+                Regions.TryGetValue(inspectorate_Id, out var own);
                 page = table.Schema.Clone();
                 page.Columns.Add("ReplicateTimestamp", typeof(byte[]));
                 foreach (DataColumn c in page.Columns) c.ReadOnly = false;
-                foreach (var r in table.Rows.Values.Where(x => x.Stamp > after && (minVersion == 0 || x.Uploader != inspectorate_Id)).OrderBy(x => x.Stamp)
+                foreach (var r in table.Rows.Values.Where(x => x.Stamp > after && (minVersion == 0 || x.Uploader != inspectorate_Id)
+                             && (!regionOnly || Regions.TryGetValue(x.Uploader, out var region) && region == own)).OrderBy(x => x.Stamp)
                              .Take(Consts.TableCountRecords[tableName]))
                 {
                     var row = page.Rows.Add(r.Values);

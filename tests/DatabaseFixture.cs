@@ -34,6 +34,9 @@ namespace IS.DaldeNia.DAL.Common.Tests
             Current.Login = "inspector";
             Current.Password = "inspector";
             SqlServerStandIn.Deploy(UnitOfWorkBase.BuildAdminConnectionString(), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database", "Main.sql"));
+            Current.UsmtDatabaseName = "DaldeNiaUSMT";
+            SqlServerStandIn.Deploy(new SqlConnectionStringBuilder(UnitOfWorkBase.BuildAdminConnectionString()) { InitialCatalog = Current.UsmtDatabaseName }.ConnectionString,
+                Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database", "USMT.sql"));
         }
 
         /// <summary>

@@ -241,3 +241,168 @@ INSERT INTO [dbo].[UserOptionTypeSet] ([Id], [OptionTypeName], [DataType]) VALUE
     (154, N'WriteOffEndDate', N'datetime'),
     (155, N'LastWorkingDay', N'datetime');
 GO
+
+-- USMT: сообщения обмена, уведомления, записи УСМТ (ТО в другом регионе, снятие с учёта, удаление), операции ТО, vwCar
+CREATE TABLE [dbo].[USMTInformationMessageSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [CreatedOn] datetime NOT NULL,
+    [Inspectorate_Id] bigint NULL,
+    [Inspector_Id] bigint NULL,
+    [Content] nvarchar(max) NULL,
+    [MessageId] uniqueidentifier NULL,
+    [ParentId] uniqueidentifier NULL,
+    [ResultEventType] nvarchar(max) NULL,
+    [ResultXml] nvarchar(max) NULL,
+    [ResultText] nvarchar(max) NULL,
+    [ResultShortText] nvarchar(max) NULL,
+    [ResultMessageType] int NULL,
+    [USMTObject_Id] bigint NULL,
+    [ProcessedOn] datetime NULL,
+    [EventType_Id] bigint NULL,
+    [IsSent] bit NOT NULL,
+    [PguId] nvarchar(max) NULL,
+    [USMTDeletedRecords_Id] bigint NULL,
+    CONSTRAINT [PK_USMTInformationMessageSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[NotificationSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [Inspectorate_Id] bigint NOT NULL,
+    [Inspector_Id] bigint NULL,
+    [Text] nvarchar(max) NULL,
+    [NotificationType_Id] bigint NOT NULL,
+    [NotificationTypeForGrouping_Id] bigint NOT NULL,
+    [Date] datetime NOT NULL,
+    [IsImportant] bit NOT NULL,
+    [Priority] int NOT NULL,
+    [IsRead] bit NOT NULL,
+    CONSTRAINT [PK_NotificationSet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_NotificationSet_Inspectorate_Id] FOREIGN KEY ([Inspectorate_Id]) REFERENCES [dbo].[InspectorateSet] ([Id]),
+    CONSTRAINT [FK_NotificationSet_Inspector_Id] FOREIGN KEY ([Inspector_Id]) REFERENCES [dbo].[InspectorSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[USMTCheckupOperationCarSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [IsPassedTechnicalInspection] bit NULL,
+    [InspectionDate] datetime NULL,
+    [InspectionAgency] nvarchar(max) NULL,
+    [InspectionRegionCode] nvarchar(max) NULL,
+    [InspectionCertificateSeries] nvarchar(max) NULL,
+    [InspectionCertificateNumber] nvarchar(max) NULL,
+    [InspectionCertificateValidity] datetime NULL,
+    [InspectionActNumber] nvarchar(max) NULL,
+    [InspectionActDate] datetime NULL,
+    [NumDocRegional] nvarchar(max) NULL,
+    [NumDocAdditional] nvarchar(max) NULL,
+    [NumDocFederal] nvarchar(max) NULL,
+    [VIN] nvarchar(max) NULL,
+    [EngineNumber] nvarchar(max) NULL,
+    [CertificateSeries] nvarchar(max) NULL,
+    [CertificateNumber] nvarchar(max) NULL,
+    [CertificateDate] datetime NULL,
+    [CertificateAgency] nvarchar(max) NULL,
+    [Inspectorate_Id] bigint NULL,
+    [HasOperation] bit NOT NULL,
+    [Note] nvarchar(max) NULL,
+    CONSTRAINT [PK_USMTCheckupOperationCarSet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_USMTCheckupOperationCarSet_Inspectorate_Id] FOREIGN KEY ([Inspectorate_Id]) REFERENCES [dbo].[InspectorateSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[USMTCarDeregistrationOperationSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [NumDocRegional] nvarchar(max) NULL,
+    [NumDocAdditional] nvarchar(max) NULL,
+    [NumDocFederal] nvarchar(max) NULL,
+    [VIN] nvarchar(max) NULL,
+    [EngineNumber] nvarchar(max) NULL,
+    [CertificateSeries] nvarchar(max) NULL,
+    [CertificateNumber] nvarchar(max) NULL,
+    [CertificateDate] datetime NULL,
+    [CertificateAgency] nvarchar(max) NULL,
+    [RegistrationRegionCode] nvarchar(max) NULL,
+    [RegistrationDate] datetime NULL,
+    [RegistrationAction] nvarchar(max) NULL,
+    [CertificateSeriesNew] nvarchar(max) NULL,
+    [CertificateNumberNew] nvarchar(max) NULL,
+    [CertificateDateNew] datetime NULL,
+    [CertificateAgencyNew] nvarchar(max) NULL,
+    [Car_Id] bigint NULL,
+    [Note] nvarchar(max) NULL,
+    CONSTRAINT [PK_USMTCarDeregistrationOperationSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[USMTDeletedRecordsSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [NumDocRegional] nvarchar(max) NULL,
+    [NumDocAdditional] nvarchar(max) NULL,
+    [RegionCode] int NOT NULL,
+    [CreateDate] datetime NOT NULL,
+    [DeletionCause] nvarchar(max) NULL,
+    [TableName] nvarchar(max) NULL,
+    [Status] int NOT NULL,
+    CONSTRAINT [PK_USMTDeletedRecordsSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[OperationTypeSet] (
+    [Id] bigint NOT NULL,
+    CONSTRAINT [PK_OperationTypeSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[CheckupResultSet] (
+    [Id] bigint NOT NULL,
+    CONSTRAINT [PK_CheckupResultSet] PRIMARY KEY ([Id])
+);
+GO
+
+-- Справочники операций ТО (PlatformOperationTypeConsts.CheckupOperation = 2; CheckupResultConsts: 1 - пройден, 2 - прочие неисправности)
+INSERT INTO [dbo].[OperationTypeSet] ([Id]) VALUES (2);
+INSERT INTO [dbo].[CheckupResultSet] ([Id]) VALUES (1), (2);
+GO
+
+-- Инспекция с кодом 0 (центральная база): получатель новых сообщений УСМТ
+IF NOT EXISTS (SELECT * FROM [dbo].[InspectorateSet] WHERE [Code] = 0)
+    INSERT INTO [dbo].[InspectorateSet] ([Code], [CodeWithName]) VALUES (0, N'0 - Центральная база');
+GO
+
+--TEMP until issue 8
+CREATE TABLE [dbo].[OperationSet] ([Id] bigint IDENTITY(1,1) NOT NULL, CONSTRAINT [PK_OperationSet] PRIMARY KEY ([Id]));
+GO
+
+CREATE TABLE [dbo].[OperationSet_CheckupRegisteredCarOperation] (
+    [Id] bigint NOT NULL,
+    [OperationType_Id] bigint NOT NULL,
+    [OperationDate] datetime NULL,
+    [Person_Id] bigint NOT NULL,
+    [Inspector_Id] bigint NULL,
+    [CarOperation_Id] bigint NOT NULL,
+    [CheckupResult_Id] bigint NOT NULL,
+    [NextCheckupDate] datetime NULL,
+    [InspectionCertificateSeries] nvarchar(max) NULL,
+    [InspectionCertificateNumber] nvarchar(max) NULL,
+    [InspectionAgency] nvarchar(max) NULL,
+    [NumberOfAct] nvarchar(max) NULL,
+    [Note] nvarchar(max) NULL,
+    [IsCheckupInOtherRegion] bit NOT NULL,
+    [IsNotPayment] bit NOT NULL,
+    [CheckupTax] bit NOT NULL,
+    [IsIssueAct] bit NOT NULL,
+    [IsNotGetAllTax] bit NOT NULL,
+    [IsNotGetGosTax] bit NOT NULL,
+    [IsNotGetGosTaxAct] bit NOT NULL,
+    [IsNotGetTax] bit NOT NULL,
+    [IsTaxOnCategory] bit NOT NULL,
+    [USMTCheckupOperationCar_Id] bigint NULL,
+    CONSTRAINT [PK_OperationSet_CheckupRegisteredCarOperation] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_OperationSet_CheckupRegisteredCarOperation_OperationType_Id] FOREIGN KEY ([OperationType_Id]) REFERENCES [dbo].[OperationTypeSet] ([Id]),
+    CONSTRAINT [FK_OperationSet_CheckupRegisteredCarOperation_Inspector_Id] FOREIGN KEY ([Inspector_Id]) REFERENCES [dbo].[InspectorSet] ([Id]),
+    CONSTRAINT [FK_OperationSet_CheckupRegisteredCarOperation_CheckupResult_Id] FOREIGN KEY ([CheckupResult_Id]) REFERENCES [dbo].[CheckupResultSet] ([Id]),
+    CONSTRAINT [FK_OperationSet_CheckupRegisteredCarOperation_USMTCheckupOperationCar_Id] FOREIGN KEY ([USMTCheckupOperationCar_Id]) REFERENCES [dbo].[USMTCheckupOperationCarSet] ([Id]),
+    CONSTRAINT [FK_OperationSet_CheckupRegisteredCarOperation_Id] FOREIGN KEY ([Id]) REFERENCES [dbo].[OperationSet] ([Id])
+);
+GO

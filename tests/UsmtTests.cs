@@ -1,0 +1,197 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data.SqlClient;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using IS.DaldeNia.DAL.Common.USMT;
+using IS.DaldeNia.Platform.Core.Data;
+using IS.DaldeNia.Platform.DAL.Common;
+using Xunit;
+
+namespace IS.DaldeNia.DAL.Common.Tests
+{
+    [Collection("Database")]
+    public class UsmtTests
+    {
+        private const string I03 = "<Message><I03><Body><VehicleInformation><NUM_DOC_REGIONAL>77-0001</NUM_DOC_REGIONAL><VIN>XTA21099</VIN>"
+            + "<CERTIFICATE_SERIES>ВА</CERTIFICATE_SERIES><CERTIFICATE_NUMBER>123456</CERTIFICATE_NUMBER><CERTIFICATE_DATE>2020-03-04</CERTIFICATE_DATE>"
+            + "</VehicleInformation><MESSAGE_TEXT>Техника в розыске</MESSAGE_TEXT></Body></I03></Message>";
+
+        private readonly DatabaseFixture _db;
+
+        public UsmtTests(DatabaseFixture db)
+        {
+            _db = db;
+        }
+
+        private static string UsmtConnectionString
+        {
+            get { return new SqlConnectionStringBuilder(UnitOfWorkBase.BuildAdminConnectionString()) { InitialCatalog = Current.UsmtDatabaseName }.ConnectionString; }
+        }
+
+        private static Guid Queue(Guid? parentId, string eventType, string content, int kind)
+        {
+            var id = Guid.NewGuid();
+            using (var c = new SqlConnection(UsmtConnectionString))
+            using (var cmd = new SqlCommand("INSERT INTO dbo.IncomingMessage (MessageId, ParentId, EventType, Content, MessageType, ProcessedOn) VALUES (@m, @p, @e, @c, @k, @d)", c))
+            {
+                cmd.Parameters.AddWithValue("@m", id);
+                cmd.Parameters.AddWithValue("@p", (object)parentId ?? DBNull.Value);
+                cmd.Parameters.AddWithValue("@e", eventType);
+                cmd.Parameters.AddWithValue("@c", content);
+                cmd.Parameters.AddWithValue("@k", kind);
+                cmd.Parameters.AddWithValue("@d", new DateTime(2024, 5, 6));
+                c.Open();
+                cmd.ExecuteNonQuery();
+            }
+            return id;
+        }
+
+        private static USMTInformationMessage Sent(Inspector inspector, string pguId = null, long? deletedRecordId = null)
+        {
+            using (var uow = new UnitOfWorkPlatform())
+            {
+                var m = new USMTInformationMessageDAO(uow).Create();
+                m.CreatedOn = DateTime.Now;
+                m.Inspectorate_Id = inspector.Inspectorate_Id;
+                m.Inspector_Id = inspector.Id;
+                m.ParentId = Guid.NewGuid();
+                m.PguId = pguId;
+                m.USMTDeletedRecords_Id = deletedRecordId;
+                uow.SaveChanges();
+                return m;
+            }
+        }
+
+        [Fact]
+        public void ReadMessaggeStoresNewsAppliesReceiptsAndAnswersNotifiesAndConfirmsTheGoodOnes()
+        {
+            var inspector = _db.NewInspector();
+            var accepted = Sent(inspector, "PGU-1");
+            var delivered = Sent(inspector);
+            var queried = Sent(inspector);
+            long recordId;
+            using (var uow = new UnitOfWorkPlatform())
+            {
+                recordId = new USMTDeletedRecordsDAO(uow).AddRecord("77-0002", null, 77, DateTime.Now, "Ошибка ввода", "CarSet").Id;
+            }
+            var deleted = Sent(inspector, null, recordId);
+
+            var news = Queue(null, "I03", I03, 0);
+            var receipt1 = Queue(accepted.ParentId, "AK1", "<Receipt><Status>Обработано успешно</Status></Receipt>", 2);
+            var receipt2 = Queue(delivered.ParentId, "AK1", "<Receipt><Status>Доставлено</Status></Receipt>", 2);
+            var answer = Queue(queried.ParentId, "R01", "<Response><Status>Найдено</Status><VIN>XTA21099</VIN></Response>", 3);
+            var deleteAnswer = Queue(deleted.ParentId, "R05", "<DeleteResponse><Status>Удалено</Status></DeleteResponse>", 4);
+            var broken = Queue(null, "I01", "<Message><I01>", 0);
+
+            List<USMTInformationMessage> withPguId = null;
+            var error = Assert.Throws<ApplicationException>(() => new USMTFunction().ReadMessagge(out withPguId));
+            Assert.Contains(broken.ToString(), error.Message);
+            Assert.Equal("PGU-1", withPguId.Single().PguId);
+
+            using (var uow = new UnitOfWorkPlatform())
+            {
+                var messages = uow.DbSet<USMTInformationMessage>();
+                var stored = messages.Single(x => x.MessageId == news);
+                Assert.Equal(10, stored.EventType_Id);
+                Assert.Equal("Техника в розыске", stored.ResultShortText);
+                Assert.Contains("VIN: XTA21099", stored.ResultText);
+                Assert.Equal("Обработано успешно", messages.Single(x => x.Id == accepted.Id).ResultText);
+                Assert.Equal("Доставлено", messages.Single(x => x.Id == delivered.Id).ResultText);
+                var answered = messages.Single(x => x.Id == queried.Id);
+                Assert.Equal(answer, answered.MessageId);
+                Assert.Equal("R01", answered.ResultEventType);
+                Assert.Contains("VIN: XTA21099", answered.ResultText);
+                Assert.Equal(2, uow.DbSet<USMTDeletedRecords>().Single(x => x.Id == recordId).Status);
+                var notes = uow.DbSet<Notification>().Where(x => x.Inspector_Id == inspector.Id).Select(x => x.Text).ToList();
+                Assert.Contains(notes, x => x.StartsWith("Пришел ответ из МСХ на сообщение с номером: " + queried.ParentId));
+                Assert.Contains(notes, x => x.StartsWith("Пришел ответ из МСХ на запрос удаления с номером: " + deleted.ParentId));
+                Assert.Contains("Пришло 1 информационных сообщений из УСМТ ", notes);
+            }
+
+            using (var c = new SqlConnection(UsmtConnectionString))
+            using (var cmd = new SqlCommand("SELECT MessageId FROM dbo.IncomingMessage WHERE IsRead = 0", c))
+            {
+                c.Open();
+                Assert.Equal(broken, (Guid)cmd.ExecuteScalar());
+            }
+        }
+
+        [Fact]
+        public void MarkForSendingQueuesADeleteMessagePerRecordAndReportsProgress()
+        {
+            var inspector = _db.NewInspector();
+            Current.RegionCode = 77;
+            var logs = new List<string>();
+            var worker = new BackgroundWorker { WorkerReportsProgress = true };
+            worker.ProgressChanged += (s, e) => { lock (logs) logs.Add(((IS.DaldeNia.Platform.DAL.Common.AbstractUSMTLoader.USMTLoaderState)e.UserState).log); };
+            var rows = new List<USMTDeletedRecordsView>
+            {
+                new USMTDeletedRecordsView { NumDocRegional = "77-0100", NumDocAdditional = "1", TableName = "CarSet" },
+                new USMTDeletedRecordsView { NumDocRegional = null, TableName = "CertificateSet" }
+            };
+            using (var uow = new UnitOfWorkPlatform())
+            {
+                new USMTDeletedRecordsViewDAO(uow).MarkForSending(rows, "Ошибка ввода", worker);
+            }
+            for (int i = 0; i < 100 && logs.Count < 2; i++) Thread.Sleep(50);
+
+            Assert.Contains(logs, x => x.EndsWith("Помечена на удаление запись из таблицы CarSet с номером: 77-0100"));
+            Assert.Equal(2, logs.Count);
+            using (var uow = new UnitOfWorkPlatform())
+            {
+                var record = uow.DbSet<USMTDeletedRecords>().Single(x => x.NumDocRegional == "77-0100");
+                Assert.Equal(0, record.Status);
+                Assert.Equal(77, record.RegionCode);
+                var message = uow.DbSet<USMTInformationMessage>().Single(x => x.USMTDeletedRecords_Id == record.Id);
+                Assert.Equal(inspector.Id, message.Inspector_Id);
+                Assert.False(message.IsSent);
+                Assert.Contains("<DELETION_CAUSE>Ошибка ввода</DELETION_CAUSE>", message.Content);
+                Assert.Equal(1, uow.DbSet<USMTDeletedRecords>().Single(x => x.TableName == "CertificateSet").Status);
+            }
+        }
+
+        [Fact]
+        public void InformationMessageDAOReadsWritesAndQueuesDeleteMessages()
+        {
+            var inspector = _db.NewInspector();
+            var sent = Sent(inspector);
+            using (var uow = new UnitOfWorkPlatform())
+            {
+                var dao = new USMTInformationMessageDAO(uow);
+                var message = dao.GetByParentId(sent.ParentId.Value);
+                message.MessageId = Guid.NewGuid();
+                var record = new USMTDeletedRecordsDAO(uow).AddRecord("77-0200", "2", 77, new DateTime(2024, 1, 2), "Дубль", "CarSet");
+                var delete = dao.CreateDeletedRecord(record, true);
+                uow.SaveChanges();
+                Assert.Equal(sent.Id, dao.GetByMessageId(message.MessageId.Value).Id);
+                Assert.Null(dao.GetByMessageId(Guid.NewGuid()));
+                Assert.Equal(delete.Id, dao.GetByParentId(delete.ParentId.Value).Id);
+                Assert.Null(delete.Inspector_Id);
+                Assert.Contains("<DELETION_DATE>2024-01-02</DELETION_DATE>", delete.Content);
+            }
+        }
+
+        [Fact]
+        public void BackUpWritesACopyOfTheUsmtDatabaseToTheBackupFolder()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "usmt-backup-" + Guid.NewGuid().ToString("N"));
+            new USMTLoader().Load(folder);
+
+            var file = Directory.GetFiles(folder).Single();
+            Assert.Matches(@"Archive_DaldeNiaUSMT_date_\d\d_\d\d_\d{4}_\d\d_\d\d_\d\d\.bak$", file);
+            using (var c = new Mono.Data.Sqlite.SqliteConnection("Data Source=" + file))
+            using (var cmd = new Mono.Data.Sqlite.SqliteCommand("SELECT COUNT(*) FROM IncomingMessage", c))
+            using (var server = new SqlConnection(UsmtConnectionString))
+            using (var serverCmd = new SqlCommand("SELECT COUNT(*) FROM dbo.IncomingMessage", server))
+            {
+                c.Open();
+                server.Open();
+                Assert.Equal(Convert.ToInt64(serverCmd.ExecuteScalar()), cmd.ExecuteScalar());
+            }
+            Directory.Delete(folder, true);
+        }
+    }
+}

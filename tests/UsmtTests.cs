@@ -5,6 +5,8 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using IS.DaldeNia.Core.Data;
+using IS.DaldeNia.Core.Data.Consts;
 using IS.DaldeNia.DAL.Common.USMT;
 using IS.DaldeNia.Platform.Core.Data;
 using IS.DaldeNia.Platform.DAL.Common;
@@ -18,6 +20,22 @@ namespace IS.DaldeNia.DAL.Common.Tests
         private const string I03 = "<Message><I03><Body><VehicleInformation><NUM_DOC_REGIONAL>77-0001</NUM_DOC_REGIONAL><VIN>XTA21099</VIN>"
             + "<CERTIFICATE_SERIES>ВА</CERTIFICATE_SERIES><CERTIFICATE_NUMBER>123456</CERTIFICATE_NUMBER><CERTIFICATE_DATE>2020-03-04</CERTIFICATE_DATE>"
             + "</VehicleInformation><MESSAGE_TEXT>Техника в розыске</MESSAGE_TEXT></Body></I03></Message>";
+
+        private static string I01(string vin, string number)
+        {
+            return "<Message><I01><Body><TechnicalInspectionInformation><IS_PASSED_TECHNICAL_INSPECTION>false</IS_PASSED_TECHNICAL_INSPECTION>"
+                + "<INSPECTION_DATE>2024-02-03</INSPECTION_DATE><INSPECTION_AGENCY>Гостехнадзор области</INSPECTION_AGENCY><INSPECTION_CERTIFICATE_SERIES>ТО</INSPECTION_CERTIFICATE_SERIES>"
+                + "<INSPECTION_CERTIFICATE_NUMBER>" + vin + "</INSPECTION_CERTIFICATE_NUMBER></TechnicalInspectionInformation><VehicleInformation><VIN>" + vin + "</VIN>"
+                + "<CERTIFICATE_SERIES>ВС</CERTIFICATE_SERIES><CERTIFICATE_NUMBER>" + number + "</CERTIFICATE_NUMBER><CERTIFICATE_DATE>2019-01-01</CERTIFICATE_DATE></VehicleInformation></Body></I01></Message>";
+        }
+
+        private static string I02(string vin, string number)
+        {
+            return "<Message><I02><Body><VehicleInformation><NUM_DOC_REGIONAL>77-0400</NUM_DOC_REGIONAL><VIN>" + vin + "</VIN>"
+                + "<CERTIFICATE_SERIES>ВС</CERTIFICATE_SERIES><CERTIFICATE_NUMBER>" + number + "</CERTIFICATE_NUMBER><CERTIFICATE_DATE>2019-01-01</CERTIFICATE_DATE></VehicleInformation>"
+                + "<NewRegistrationInformation><REGISTRATION_REGION_CODE>50</REGISTRATION_REGION_CODE><REGISTRATION_DATE>2024-03-01</REGISTRATION_DATE>"
+                + "<CERTIFICATE_SERIES>ВК</CERTIFICATE_SERIES><CERTIFICATE_NUMBER>777</CERTIFICATE_NUMBER><CERTIFICATE_DATE>2024-03-01</CERTIFICATE_DATE></NewRegistrationInformation></Body></I02></Message>";
+        }
 
         private readonly DatabaseFixture _db;
 
@@ -79,6 +97,10 @@ namespace IS.DaldeNia.DAL.Common.Tests
             }
             var deleted = Sent(inspector, null, recordId);
 
+            NewCar(inspector, "XTD-I01", "ВС 100001");
+            NewCar(inspector, "XTD-I02", "ВС 100002");
+            var news01 = Queue(null, "I01", I01("XTD-I01", "100001"), 0);
+            var news02 = Queue(null, "I02", I02("XTD-I02", "100002"), 0);
             var news = Queue(null, "I03", I03, 0);
             var receipt1 = Queue(accepted.ParentId, "AK1", "<Receipt><Status>Обработано успешно</Status></Receipt>", 2);
             var receipt2 = Queue(delivered.ParentId, "AK1", "<Receipt><Status>Доставлено</Status></Receipt>", 2);
@@ -94,6 +116,12 @@ namespace IS.DaldeNia.DAL.Common.Tests
             using (var uow = new UnitOfWorkPlatform())
             {
                 var messages = uow.DbSet<USMTInformationMessage>();
+                var i01 = messages.Single(x => x.MessageId == news01);
+                Assert.Equal(8, i01.EventType_Id);
+                Assert.True(uow.DbSet<USMTCheckupOperationCar>().Single(x => x.Id == i01.USMTObject_Id).HasOperation);
+                var i02 = messages.Single(x => x.MessageId == news02);
+                Assert.Equal(9, i02.EventType_Id);
+                Assert.NotNull(uow.DbSet<USMTCarDeregistrationOperation>().Single(x => x.Id == i02.USMTObject_Id).Car_Id);
                 var stored = messages.Single(x => x.MessageId == news);
                 Assert.Equal(10, stored.EventType_Id);
                 Assert.Equal("Техника в розыске", stored.ResultShortText);
@@ -108,15 +136,135 @@ namespace IS.DaldeNia.DAL.Common.Tests
                 var notes = uow.DbSet<Notification>().Where(x => x.Inspector_Id == inspector.Id).Select(x => x.Text).ToList();
                 Assert.Contains(notes, x => x.StartsWith("Пришел ответ из МСХ на сообщение с номером: " + queried.ParentId));
                 Assert.Contains(notes, x => x.StartsWith("Пришел ответ из МСХ на запрос удаления с номером: " + deleted.ParentId));
-                Assert.Contains("Пришло 1 информационных сообщений из УСМТ ", notes);
+                Assert.Contains("Пришло 3 информационных сообщений из УСМТ ", notes);
             }
 
             using (var c = new SqlConnection(UsmtConnectionString))
             using (var cmd = new SqlCommand("SELECT MessageId FROM dbo.IncomingMessage WHERE IsRead = 0", c))
             {
                 c.Open();
-                Assert.Equal(broken, (Guid)cmd.ExecuteScalar());
+                var unread = new List<Guid>();
+                using (var reader = cmd.ExecuteReader()) while (reader.Read()) unread.Add(reader.GetGuid(0));
+                Assert.Equal(new[] { broken }, unread);
             }
+        }
+
+        /// <summary>
+        /// A registered car (vwCar row) of the inspector's inspectorate; returns its registration operation id.
+        /// </summary>
+        private static long NewCar(Inspector inspector, string vin, string svr)
+        {
+            using (var uow = new UnitOfWorkPlatform())
+            {
+                return uow.ExecuteQuery<long>(@"INSERT INTO PersonSet (Name) VALUES (N'ООО Агро');
+                    INSERT INTO CarSet (VIN, WorkNumber) VALUES ({0}, N'W-1');
+                    INSERT INTO OperationSet (Person_Id, Inspector_Id) VALUES ((SELECT MAX(Id) FROM PersonSet), {1});
+                    INSERT INTO OperationSet_CarOperation (Id, Car_Id, GrzSerieNumber, IssuedSvr, IsArchive) VALUES ((SELECT MAX(Id) FROM OperationSet), (SELECT MAX(Id) FROM CarSet), N'77 КА 1234', {2}, 0);
+                    SELECT MAX(Id) FROM OperationSet_CarOperation", vin, inspector.Id, svr).Single();
+            }
+        }
+
+        private static USMTCheckupOperationCar Checkup(string vin)
+        {
+            return new USMTCheckupOperationCar
+            {
+                VIN = vin, CertificateSeries = "ВА", CertificateNumber = "654321", InspectionDate = new DateTime(2024, 4, 1), IsPassedTechnicalInspection = true,
+                InspectionCertificateSeries = "ТО", InspectionCertificateNumber = vin, InspectionActNumber = "15"
+            };
+        }
+
+        [Fact]
+        public void CheckupInAnotherRegionCreatesALinkedOperationOnlyForASingleCar()
+        {
+            var inspector = _db.NewInspector();
+            var carOperationId = NewCar(inspector, "XTA-ONE", "ВА 654321");
+            NewCar(inspector, "XTA-TWO", "ВА 654321");
+            NewCar(inspector, "XTA-TWO", "ВА 654321");
+            var logic = new USMTQueryInfoForOperation();
+
+            var usmtId = logic.CreateCheckupOperation(Checkup("XTA-ONE"));
+            Assert.Equal(usmtId, logic.CreateCheckupOperation(Checkup("XTA-ONE")));
+            var twoId = logic.CreateCheckupOperation(Checkup("XTA-TWO"));
+            var noneId = logic.CreateCheckupOperation(Checkup("XTA-NONE"));
+
+            using (var uow = new UnitOfWorkPlatform())
+            {
+                var operation = logic.FindCheckupOperation(uow, Checkup("XTA-ONE"));
+                Assert.Equal(usmtId, operation.USMTCheckupOperationCar_Id);
+                Assert.Equal(carOperationId, operation.CarOperation_Id);
+                Assert.Equal(inspector.Id, operation.Inspector.Id);
+                Assert.Equal(CheckupResultConsts.Passed, operation.CheckupResult.Id);
+                Assert.Equal(new DateTime(2025, 4, 1), operation.NextCheckupDate);
+                Assert.Equal("15", operation.NumberOfAct);
+                Assert.StartsWith("Из ФГИС УСМТ пришло с пустой датой", operation.Note);
+                Assert.Single(uow.DbSet<CheckupRegisteredCarOperation>().Where(x => x.CarOperation_Id == carOperationId));
+                var records = uow.DbSet<USMTCheckupOperationCar>();
+                var found = records.Single(x => x.Id == usmtId);
+                Assert.True(found.HasOperation);
+                Assert.Equal(inspector.Inspectorate_Id, found.Inspectorate_Id);
+                Assert.Equal(USMTCarFoundTextConst.FoundVinAndSvr, found.Note);
+                Assert.Equal(USMTCarFoundTextConst.FoundMoreThanOne, records.Single(x => x.Id == twoId).Note);
+                Assert.False(records.Single(x => x.Id == noneId).HasOperation);
+                Assert.Null(logic.FindCheckupOperation(uow, Checkup("XTA-TWO")));
+            }
+        }
+
+        [Fact]
+        public void DeregistrationNoticeLinksTheActiveCarAndNotifiesItsInspectorate()
+        {
+            var inspector = _db.NewInspector();
+            NewCar(inspector, "XTB-ONE", "ВБ 111222");
+            var notice = new USMTCarDeregistrationOperation { VIN = "XTB-ONE", CertificateSeries = "ВБ", CertificateNumber = "111222", NumDocRegional = "77-0300" };
+            var unknown = new USMTCarDeregistrationOperation { VIN = "XTB-NONE", CertificateSeries = "ВБ", CertificateNumber = "000000" };
+
+            new USMTQueryInfoForOperation().FindCarForDeregistration(notice);
+            new USMTQueryInfoForOperation().FindCarForDeregistration(unknown);
+
+            using (var uow = new UnitOfWorkPlatform())
+            {
+                var stored = uow.DbSet<USMTCarDeregistrationOperation>().Single(x => x.Id == notice.Id);
+                Assert.Equal(USMTCarFoundTextConst.FoundVinAndSvr, stored.Note);
+                Assert.NotNull(stored.Car_Id);
+                Assert.Null(uow.DbSet<USMTCarDeregistrationOperation>().Single(x => x.Id == unknown.Id).Car_Id);
+                var note = uow.DbSet<Notification>().Single(x => x.Inspectorate_Id == inspector.Inspectorate_Id && x.Inspector_Id == null);
+                Assert.Equal("Найдена техника, подлежащая снятию. Владелец: ООО Агро, Гос.рег.знак: 77 КА 1234, Номер заголовка документа региональный: 77-0300", note.Text);
+            }
+        }
+
+        [Fact]
+        public void InformationMessagesGiveTextsAndStoreTheirRecords()
+        {
+            var inspector = _db.NewInspector();
+            NewCar(inspector, "XTC-I01", "ВС 333444");
+            NewCar(inspector, "XTC-I02", "ВС 555666");
+            var info = new USMTQueryInfo();
+            string shortText;
+            long? objectId;
+
+            var i01 = info.ResponseTextInformationMessage(I01("XTC-I01", "333444"),
+                out shortText, out objectId);
+            Assert.Contains("\tПрошла технический осмотр: Нет" + Environment.NewLine + "\tДата технического осмотра: 03.02.2024", i01);
+            Assert.Contains("\t\tСерия: ВС", shortText);
+            using (var uow = new UnitOfWorkPlatform())
+            {
+                var operation = uow.DbSet<CheckupRegisteredCarOperation>().Single(x => x.USMTCheckupOperationCar_Id == objectId);
+                Assert.Equal(CheckupResultConsts.OtherTrouble, operation.CheckupResult_Id);
+            }
+
+            var i02 = info.ResponseTextInformationMessage(I02("XTC-I02", "555666"),
+                out shortText, out objectId);
+            Assert.Contains("Номер заголовка документа региональный: 77-0400", i02);
+            using (var uow = new UnitOfWorkPlatform())
+            {
+                var notice = uow.DbSet<USMTCarDeregistrationOperation>().Single(x => x.Id == objectId);
+                Assert.Equal("50", notice.RegistrationRegionCode);
+                Assert.Equal("ВК", notice.CertificateSeriesNew);
+                Assert.NotNull(notice.Car_Id);
+            }
+
+            Assert.Equal("Данные отсутствуют.", info.ResponseTextInformationMessage("<Message><I03 /></Message>", out shortText, out objectId));
+            Assert.Null(objectId);
+            Assert.Throws<ApplicationException>(() => info.ResponseTextInformationMessage("<Message />", out shortText, out objectId));
         }
 
         [Fact]

@@ -370,9 +370,78 @@ IF NOT EXISTS (SELECT * FROM [dbo].[InspectorateSet] WHERE [Code] = 0)
     INSERT INTO [dbo].[InspectorateSet] ([Code], [CodeWithName]) VALUES (0, N'0 - Центральная база');
 GO
 
---TEMP until issue 8
-CREATE TABLE [dbo].[OperationSet] ([Id] bigint IDENTITY(1,1) NOT NULL, CONSTRAINT [PK_OperationSet] PRIMARY KEY ([Id]));
+--TEMP BEGIN (issue 8 block, drop after merging main)
+-- Техника, владельцы и операции (поиск техники spSearchCar, vwCar, vwOperation; операции - таблица на тип под OperationSet)
+CREATE TABLE [dbo].[MarkSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [Name] nvarchar(max) NULL,
+    CONSTRAINT [PK_MarkSet] PRIMARY KEY ([Id])
+);
 GO
+
+CREATE TABLE [dbo].[PersonSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [Number] bigint NULL,
+    [Name] nvarchar(max) NULL,
+    [Inn] nvarchar(12) NULL,
+    [Ogrn] nvarchar(15) NULL,
+    [Kpp] nvarchar(9) NULL,
+    [OkatoCode] nvarchar(11) NULL,
+    [District] nvarchar(max) NULL,
+    [ActivityType_Id] bigint NULL,
+    [PersonGroup_Id] bigint NULL,
+    CONSTRAINT [PK_PersonSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[CarSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [Mark_Id] bigint NULL,
+    [VIN] nvarchar(max) NULL,
+    [WorkNumber] nvarchar(max) NULL,
+    [EngineNumber] nvarchar(max) NULL,
+    [EngineModel] nvarchar(max) NULL,
+    [TransmissionNumber] nvarchar(max) NULL,
+    [MainAxleNumber] nvarchar(max) NULL,
+    [Color] nvarchar(max) NULL,
+    [EnginePower] int NULL,
+    [IssueYear] int NULL,
+    CONSTRAINT [PK_CarSet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_CarSet_Mark_Id] FOREIGN KEY ([Mark_Id]) REFERENCES [dbo].[MarkSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[OperationSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [OperationDate] datetime NULL,
+    [OperationType_Id] bigint NULL,
+    [Person_Id] bigint NULL,
+    [Inspector_Id] bigint NULL,
+    [Note] nvarchar(max) NULL,
+    CONSTRAINT [PK_OperationSet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_OperationSet_Person_Id] FOREIGN KEY ([Person_Id]) REFERENCES [dbo].[PersonSet] ([Id]),
+    CONSTRAINT [FK_OperationSet_Inspector_Id] FOREIGN KEY ([Inspector_Id]) REFERENCES [dbo].[InspectorSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[OperationSet_CarOperation] (
+    [Id] bigint NOT NULL,
+    [Car_Id] bigint NOT NULL,
+    [GrzSerieNumber] nvarchar(max) NULL,
+    [IssuedSvr] nvarchar(max) NULL,
+    [DiscardSvr] nvarchar(max) NULL,
+    [SvrDate] datetime NULL,
+    [Psm] nvarchar(max) NULL,
+    [RegistrationDate] datetime NULL,
+    [DeregistrationDate] datetime NULL,
+    [IsArchive] bit NOT NULL DEFAULT 0,
+    CONSTRAINT [PK_OperationSet_CarOperation] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_CarOperation_inherits_Operation] FOREIGN KEY ([Id]) REFERENCES [dbo].[OperationSet] ([Id]),
+    CONSTRAINT [FK_OperationSet_CarOperation_Car_Id] FOREIGN KEY ([Car_Id]) REFERENCES [dbo].[CarSet] ([Id])
+);
+GO
+
+--TEMP END
 
 CREATE TABLE [dbo].[OperationSet_CheckupRegisteredCarOperation] (
     [Id] bigint NOT NULL,
@@ -405,4 +474,16 @@ CREATE TABLE [dbo].[OperationSet_CheckupRegisteredCarOperation] (
     CONSTRAINT [FK_OperationSet_CheckupRegisteredCarOperation_USMTCheckupOperationCar_Id] FOREIGN KEY ([USMTCheckupOperationCar_Id]) REFERENCES [dbo].[USMTCheckupOperationCarSet] ([Id]),
     CONSTRAINT [FK_OperationSet_CheckupRegisteredCarOperation_Id] FOREIGN KEY ([Id]) REFERENCES [dbo].[OperationSet] ([Id])
 );
+GO
+
+-- Техника для обмена УСМТ (CarViewForUSMTDAO): операции регистрации с техникой, владельцем, инспекцией и СВР
+CREATE VIEW [dbo].[vwCar] AS
+SELECT co.[Id], co.[Car_Id], o.[Person_Id], i.[Code] AS [InspectorateCode], c.[VIN], c.[WorkNumber], p.[Name] AS [PersonName], co.[GrzSerieNumber],
+    co.[IssuedSvr], co.[DiscardSvr], co.[IsArchive], co.[RegistrationDate], co.[DeregistrationDate]
+FROM [dbo].[OperationSet_CarOperation] co
+    JOIN [dbo].[OperationSet] o ON o.[Id] = co.[Id]
+    JOIN [dbo].[CarSet] c ON c.[Id] = co.[Car_Id]
+    JOIN [dbo].[PersonSet] p ON p.[Id] = o.[Person_Id]
+    JOIN [dbo].[InspectorSet] ins ON ins.[Id] = o.[Inspector_Id]
+    JOIN [dbo].[InspectorateSet] i ON i.[Id] = ins.[Inspectorate_Id];
 GO

@@ -106,11 +106,10 @@ namespace IS.DaldeNia.DAL.Common.Tests
             var receipt2 = Queue(delivered.ParentId, "AK1", "<Receipt><Status>Доставлено</Status></Receipt>", 2);
             var answer = Queue(queried.ParentId, "R01", "<Response><Status>Найдено</Status><VIN>XTA21099</VIN></Response>", 3);
             var deleteAnswer = Queue(deleted.ParentId, "R05", "<DeleteResponse><Status>Удалено</Status></DeleteResponse>", 4);
-            var broken = Queue(null, "I01", "<Message><I01>", 0);
 
-            List<USMTInformationMessage> withPguId = null;
-            var error = Assert.Throws<ApplicationException>(() => new USMTFunction().ReadMessagge(out withPguId));
-            Assert.Contains(broken.ToString(), error.Message);
+            List<USMTInformationMessage> withPguId;
+            var confirmed = new USMTFunction().ReadMessagge(out withPguId);
+            Assert.Equal(new[] { news01, news02, news, receipt1, receipt2, answer, deleteAnswer }.OrderBy(x => x), confirmed.OrderBy(x => x));
             Assert.Equal("PGU-1", withPguId.Single().PguId);
 
             using (var uow = new UnitOfWorkPlatform())
@@ -139,6 +138,14 @@ namespace IS.DaldeNia.DAL.Common.Tests
                 Assert.Contains("Пришло 3 информационных сообщений из УСМТ ", notes);
             }
 
+            var broken = Queue(null, "I01", "<Message><I01>", 0);
+            var good = Queue(null, "I03", I03, 0);
+            var error = Assert.Throws<ApplicationException>(() => new USMTFunction().ReadMessagge(out withPguId));
+            Assert.Contains(broken.ToString(), error.Message);
+            using (var uow = new UnitOfWorkPlatform())
+            {
+                Assert.NotNull(new USMTInformationMessageDAO(uow).GetByMessageId(good).ResultText);
+            }
             using (var c = new SqlConnection(UsmtConnectionString))
             using (var cmd = new SqlCommand("SELECT MessageId FROM dbo.IncomingMessage WHERE IsRead = 0", c))
             {
@@ -185,7 +192,9 @@ namespace IS.DaldeNia.DAL.Common.Tests
             var usmtId = logic.CreateCheckupOperation(Checkup("XTA-ONE"));
             Assert.Equal(usmtId, logic.CreateCheckupOperation(Checkup("XTA-ONE")));
             var twoId = logic.CreateCheckupOperation(Checkup("XTA-TWO"));
-            var noneId = logic.CreateCheckupOperation(Checkup("XTA-NONE"));
+            var none = Checkup("XTA-NONE");
+            none.CertificateNumber = "000000";
+            var noneId = logic.CreateCheckupOperation(none);
 
             using (var uow = new UnitOfWorkPlatform())
             {
@@ -204,6 +213,7 @@ namespace IS.DaldeNia.DAL.Common.Tests
                 Assert.Equal(inspector.Inspectorate_Id, found.Inspectorate_Id);
                 Assert.Equal(USMTCarFoundTextConst.FoundVinAndSvr, found.Note);
                 Assert.Equal(USMTCarFoundTextConst.FoundMoreThanOne, records.Single(x => x.Id == twoId).Note);
+                Assert.Null(records.Single(x => x.Id == noneId).Note);
                 Assert.False(records.Single(x => x.Id == noneId).HasOperation);
                 Assert.Null(logic.FindCheckupOperation(uow, Checkup("XTA-TWO")));
             }

@@ -131,6 +131,25 @@ namespace IS.DaldeNia.DAL.Common.Tests
         }
 
         [Fact]
+        public void StandartSyncronizeReportsOperationsLinkedToInactiveOperations()
+        {
+            Use(B);
+            Execute("INSERT INTO CarSet (VIN) VALUES (N'ARCHIVE-VIN'); INSERT INTO OperationSet (OperationDate) VALUES ('2020-01-01'); INSERT INTO OperationSet (OperationDate) VALUES ('2021-01-01');"
+                + " INSERT INTO OperationSet_CarOperation (Id, Car_Id, IsArchive) SELECT MAX(o.Id) - 1, MAX(c.Id), 1 FROM OperationSet o, CarSet c;"
+                + " INSERT INTO OperationSet_CheckupRegisteredCarOperation (Id, OperationType_Id, Person_Id, CarOperation_Id, CheckupResult_Id, IsCheckupInOtherRegion, IsNotPayment, CheckupTax, IsIssueAct,"
+                + " IsNotGetAllTax, IsNotGetGosTax, IsNotGetGosTaxAct, IsNotGetTax, IsTaxOnCategory) SELECT MAX(Id), 2, 1, MAX(Id) - 1, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0 FROM OperationSet");
+            try
+            {
+                using (var b = Open(B)) b.StandartSyncronize(Callback);
+                Assert.EndsWith("В базе появились операции, привязанные к неактивным операциям. Посмотрите реестр операций.", Assert.Single(_messages));
+            }
+            finally
+            {
+                Execute("DELETE FROM OperationSet_CheckupRegisteredCarOperation");
+            }
+        }
+
+        [Fact]
         public void RegionAndFullSyncronizeUploadEveryRowAgain()
         {
             Use(A);

@@ -609,12 +609,12 @@ CREATE FUNCTION [dbo].[fnReplicationLogDeleteSetData](@mode int, @inspectorateId
 RETURNS TABLE AS RETURN (SELECT * FROM [dbo].[LogDeleteSet]);
 GO
 
--- 1 - принятые удаления применены: нет строк, записанных в журнал удалений и всё ещё существующих
+-- 0 - в базе есть операции, привязанные к неактивным операциям: осмотры снятых с учёта (архивных) регистраций техники
 CREATE FUNCTION [dbo].[fnCheckActive](@inspectorateId bigint)
 RETURNS bit AS
 BEGIN
-    RETURN (SELECT CASE WHEN EXISTS (SELECT * FROM [dbo].[LogDeleteSet] l WHERE l.[TableName] = N'[dbo].[AutoCompleteTypeSet]'
-        AND EXISTS (SELECT * FROM [dbo].[AutoCompleteTypeSet] t WHERE t.[Id] = l.[RecordDeletedId])) THEN 0 ELSE 1 END);
+    RETURN (SELECT CASE WHEN EXISTS (SELECT * FROM [dbo].[OperationSet_CheckupRegisteredCarOperation] ch
+        JOIN [dbo].[OperationSet_CarOperation] co ON co.[Id] = ch.[CarOperation_Id] WHERE co.[IsArchive] = 1) THEN 0 ELSE 1 END);
 END
 GO
 

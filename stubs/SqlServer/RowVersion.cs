@@ -129,12 +129,12 @@ namespace IS.DaldeNia.Stubs.SqlServer
             DoneFor("INSERT", n);
         }
 
-        /// <summary>DBCC CHECKIDENT ('table', RESEED): the table's identity continues after its greatest key.</summary>
+        /// <summary>DBCC CHECKIDENT ('table', RESEED): an identity behind the table's greatest key continues after it.</summary>
         void CheckIdent(List<Tok> t)
         {
             int i = 0;
             var name = TSql.ObjName(TSql.Lex(t.First(x => x.K == TK.Str || x.K == TK.NStr).S), ref i);
-            Lite("UPDATE sqlite_sequence SET seq = (SELECT ifnull(max(rowid), 0) FROM [" + name + "]) WHERE name = @0", name);
+            Lite("UPDATE sqlite_sequence SET seq = max(seq, (SELECT ifnull(max(rowid), 0) FROM [" + name + "])) WHERE name = @0", name);
             DoneFor("", 0);
         }
     }

@@ -241,3 +241,21 @@ INSERT INTO [dbo].[UserOptionTypeSet] ([Id], [OptionTypeName], [DataType]) VALUE
     (154, N'WriteOffEndDate', N'datetime'),
     (155, N'LastWorkingDay', N'datetime');
 GO
+
+-- Фотокопии ЕПГУ (файлы объектов; содержимое хранится в файловом хранилище СМЭВ сервиса)
+CREATE TABLE [dbo].[EPGUPhotocopySet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [Object_Id] bigint NOT NULL,
+    [ObjectType] nvarchar(max) NULL,
+    [Number] int NULL,
+    [Image] varbinary(max) NULL,
+    [Path] nvarchar(max) NULL,
+    [Type] nvarchar(max) NULL,
+    [FileId] nvarchar(max) NULL,
+    [Name] nvarchar(max) NULL,
+    [DownloadDate] datetime NULL,
+    [Inspector_Id] bigint NULL,
+    CONSTRAINT [PK_EPGUPhotocopySet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_EPGUPhotocopySet_Inspector_Id] FOREIGN KEY ([Inspector_Id]) REFERENCES [dbo].[InspectorSet] ([Id])
+);
+GO

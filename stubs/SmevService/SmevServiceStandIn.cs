@@ -3,7 +3,7 @@
 // ISMEVService that the project calls (namespace http://tempuri.org/, the same actions and parameter names): SendFile and
 // SendFileWithDocumentType keep the bytes they are sent in memory and hand out a path or a file id; GetFile returns them
 // by that path or id; an unknown path or id is a fault.
-// Run: mono SmevService.exe <port>; tests call SmevServiceStandIn.Start(address) in their own process.
+// Run: mono SmevService.exe <port> (address http://127.0.0.1:<port>/SmevService); the tests and the example start it so.
 using System;
 using System.Collections.Concurrent;
 using System.Globalization;
@@ -38,35 +38,26 @@ namespace IS.DaldeNia.Stubs.SmevService
 
     /// <summary>SMEV service stand-in: an in-memory file store behind the contract's file operations.</summary>
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple, IncludeExceptionDetailInFaults = true)]
-    public sealed class SmevServiceStandIn : ISmevFileService, IDisposable
+    public sealed class SmevServiceStandIn : ISmevFileService
     {
         readonly ConcurrentDictionary<string, byte[]> _files = new ConcurrentDictionary<string, byte[]>(StringComparer.OrdinalIgnoreCase);
-        ServiceHost _host;
-
-        /// <summary>Starts the service at <paramref name="address"/>, e.g. http://127.0.0.1:18731/SmevService.</summary>
-        public static SmevServiceStandIn Start(string address)
-        {
-            var service = new SmevServiceStandIn();
-            var binding = new BasicHttpBinding { MaxReceivedMessageSize = int.MaxValue };
-            binding.ReaderQuotas.MaxArrayLength = int.MaxValue;
-            service._host = new ServiceHost(service);
-            service._host.AddServiceEndpoint(typeof(ISmevFileService), binding, address);
-            service._host.Open();
-            return service;
-        }
 
         public static void Main(string[] args)
         {
             if (args.Length != 1) { Console.Error.WriteLine("usage: mono SmevService.exe <port>"); Environment.Exit(2); }
             var address = "http://127.0.0.1:" + int.Parse(args[0], CultureInfo.InvariantCulture) + "/SmevService";
-            Start(address);
+            var binding = new BasicHttpBinding { MaxReceivedMessageSize = int.MaxValue };
+            binding.ReaderQuotas.MaxArrayLength = int.MaxValue;
+            var host = new ServiceHost(new SmevServiceStandIn());
+            host.AddServiceEndpoint(typeof(ISmevFileService), binding, address);
+            host.Open();
             Console.WriteLine("SMEV service stand-in listening on " + address);
             Thread.Sleep(Timeout.Infinite);
         }
 
         public string SendFile(byte[] byteArray, string operationType, string extention, EnumFileModelType enumFileModelType)
         {
-            return Keep(string.Format("{0}/{1}/{2:N}.{3}", enumFileModelType, operationType, Guid.NewGuid(), (extention ?? "").TrimStart('.')), byteArray);
+            return Keep(string.Format("{0}/{1}/{2:N}{3}", enumFileModelType, operationType, Guid.NewGuid(), string.IsNullOrEmpty(extention) ? "" : "." + extention.TrimStart('.')), byteArray);
         }
 
         public string SendFileWithDocumentType(byte[] byteArray, string objectType, string extention, EnumFileModelType fileType, string pguId)
@@ -92,11 +83,6 @@ namespace IS.DaldeNia.Stubs.SmevService
             }
             _files[key] = data;
             return key;
-        }
-
-        public void Dispose()
-        {
-            _host.Close();
         }
     }
 }

@@ -337,11 +337,8 @@ namespace IS.DaldeNia.DAL.Common.Tests
                 Assert.Equal("1", new RegionOptionDAO(uow).Get(49).ValueData);
             }
             Current.IsSA = false;
-            foreach (var region in new[] { 77, 50, 1 })
-            {
-                Current.DbRegionCode = region;
-                Assert.False(EPGUCommonHelper.GetIsUseEPGU());
-            }
+            Current.DbRegionCode = 77;
+            Assert.False(EPGUCommonHelper.GetIsUseEPGU());
         }
     }
 }

@@ -242,6 +242,143 @@ INSERT INTO [dbo].[UserOptionTypeSet] ([Id], [OptionTypeName], [DataType]) VALUE
     (155, N'LastWorkingDay', N'datetime');
 GO
 
+-- Журнал синхронизации, переданные файлы, обмен файлами между инспекторами (issue 7)
+
+CREATE TABLE [dbo].[SynchronizationLogTypeSet] (
+    [Id] bigint NOT NULL,
+    CONSTRAINT [PK_SynchronizationLogTypeSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[SynchronizationLogSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [RecordDate] datetime NOT NULL,
+    [RecordText] nvarchar(max) NULL,
+    [SynchronizationLogType_Id] bigint NOT NULL,
+    [Inspectorate_Id] bigint NULL,
+    CONSTRAINT [PK_SynchronizationLogSet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_SynchronizationLogSet_SynchronizationLogType_Id] FOREIGN KEY ([SynchronizationLogType_Id]) REFERENCES [dbo].[SynchronizationLogTypeSet] ([Id]),
+    CONSTRAINT [FK_SynchronizationLogSet_Inspectorate_Id] FOREIGN KEY ([Inspectorate_Id]) REFERENCES [dbo].[InspectorateSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[TransferedFileSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [Name] nvarchar(max) NULL,
+    [TransferDate] datetime NOT NULL,
+    [IsUploaded] bit NOT NULL,
+    [IsNew] bit NOT NULL,
+    [Inspectorate_Id] bigint NOT NULL,
+    CONSTRAINT [PK_TransferedFileSet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_TransferedFileSet_Inspectorate_Id] FOREIGN KEY ([Inspectorate_Id]) REFERENCES [dbo].[InspectorateSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[FileExchangeMessageSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [Comment] nvarchar(max) NULL,
+    [DateSend] datetime NOT NULL,
+    [IsDeletedBySender] bit NOT NULL,
+    [InspectorSender_Id] bigint NOT NULL,
+    CONSTRAINT [PK_FileExchangeMessageSet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_FileExchangeMessageSet_InspectorSender_Id] FOREIGN KEY ([InspectorSender_Id]) REFERENCES [dbo].[InspectorSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[FileExchangeSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [FileExchangeMessage_Id] bigint NOT NULL,
+    [FileName] nvarchar(max) NULL,
+    [FilePath] nvarchar(max) NULL,
+    CONSTRAINT [PK_FileExchangeSet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_FileExchangeSet_FileExchangeMessage_Id] FOREIGN KEY ([FileExchangeMessage_Id]) REFERENCES [dbo].[FileExchangeMessageSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[FileExchangeMessageInspectorRecipientSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [FileExchangeMessage_Id] bigint NOT NULL,
+    [InspectorRecipient_Id] bigint NOT NULL,
+    [IsDeletedByRecipient] bit NOT NULL,
+    CONSTRAINT [PK_FileExchangeMessageInspectorRecipientSet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_FileExchangeMessageInspectorRecipientSet_FileExchangeMessage_Id] FOREIGN KEY ([FileExchangeMessage_Id]) REFERENCES [dbo].[FileExchangeMessageSet] ([Id]),
+    CONSTRAINT [FK_FileExchangeMessageInspectorRecipientSet_InspectorRecipient_Id] FOREIGN KEY ([InspectorRecipient_Id]) REFERENCES [dbo].[InspectorSet] ([Id])
+);
+GO
+
+INSERT INTO [dbo].[SynchronizationLogTypeSet] ([Id]) VALUES (1), (2), (3), (4), (5), (6), (7), (8), (9), (10), (11), (12), (13), (14);
+GO
+
+-- Техника, владельцы и операции (поиск техники spSearchCar, vwCar, vwOperation; операции - таблица на тип под OperationSet)
+CREATE TABLE [dbo].[MarkSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [Name] nvarchar(max) NULL,
+    CONSTRAINT [PK_MarkSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[PersonSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [Number] bigint NULL,
+    [Name] nvarchar(max) NULL,
+    [Inn] nvarchar(12) NULL,
+    [Ogrn] nvarchar(15) NULL,
+    [Kpp] nvarchar(9) NULL,
+    [OkatoCode] nvarchar(11) NULL,
+    [District] nvarchar(max) NULL,
+    [ActivityType_Id] bigint NULL,
+    [PersonGroup_Id] bigint NULL,
+    CONSTRAINT [PK_PersonSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[CarSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [Mark_Id] bigint NULL,
+    [VIN] nvarchar(max) NULL,
+    [WorkNumber] nvarchar(max) NULL,
+    [EngineNumber] nvarchar(max) NULL,
+    [EngineModel] nvarchar(max) NULL,
+    [TransmissionNumber] nvarchar(max) NULL,
+    [MainAxleNumber] nvarchar(max) NULL,
+    [Color] nvarchar(max) NULL,
+    [EnginePower] int NULL,
+    [IssueYear] int NULL,
+    CONSTRAINT [PK_CarSet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_CarSet_Mark_Id] FOREIGN KEY ([Mark_Id]) REFERENCES [dbo].[MarkSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[OperationSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [OperationDate] datetime NULL,
+    [OperationType_Id] bigint NULL,
+    [Person_Id] bigint NULL,
+    [Inspector_Id] bigint NULL,
+    [Note] nvarchar(max) NULL,
+    CONSTRAINT [PK_OperationSet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_OperationSet_Person_Id] FOREIGN KEY ([Person_Id]) REFERENCES [dbo].[PersonSet] ([Id]),
+    CONSTRAINT [FK_OperationSet_Inspector_Id] FOREIGN KEY ([Inspector_Id]) REFERENCES [dbo].[InspectorSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[OperationSet_CarOperation] (
+    [Id] bigint NOT NULL,
+    [Car_Id] bigint NOT NULL,
+    [GrzSerieNumber] nvarchar(max) NULL,
+    [IssuedSvr] nvarchar(max) NULL,
+    [DiscardSvr] nvarchar(max) NULL,
+    [SvrDate] datetime NULL,
+    [Psm] nvarchar(max) NULL,
+    [RegistrationDate] datetime NULL,
+    [DeregistrationDate] datetime NULL,
+    [IsArchive] bit NOT NULL DEFAULT 0,
+    CONSTRAINT [PK_OperationSet_CarOperation] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_CarOperation_inherits_Operation] FOREIGN KEY ([Id]) REFERENCES [dbo].[OperationSet] ([Id]),
+    CONSTRAINT [FK_OperationSet_CarOperation_Car_Id] FOREIGN KEY ([Car_Id]) REFERENCES [dbo].[CarSet] ([Id])
+);
+GO
+
 -- Фотокопии ЕПГУ (файлы объектов; содержимое хранится в файловом хранилище СМЭВ сервиса)
 CREATE TABLE [dbo].[EPGUPhotocopySet] (
     [Id] bigint IDENTITY(1,1) NOT NULL,

@@ -91,7 +91,11 @@ namespace IS.DaldeNia.DAL.Common.Tests
                     }
                 };
                 closer.Start();
+                // as on a window's thread
+                var context = System.Threading.SynchronizationContext.Current;
+                System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
                 var list = new EPGUPhotocopyDAO(uow).GetByObjectTypeAndId("CarOperation", 18);
+                System.Threading.SynchronizationContext.SetSynchronizationContext(context);
                 Assert.Equal(Scan, list.Single(x => x.Number == 1).Image);
                 Assert.Null(list.Single(x => x.Number == 2).Image);
             }

@@ -5,6 +5,7 @@ namespace IS.DaldeNia.Platform.DAL.Common
     using System.IO;
     using System.Linq;
     using System.ServiceModel.Configuration;
+    using System.Threading;
 
     using IS.DaldeNia.Platform.Common;
     using IS.DaldeNia.Platform.Core.Data.Consts;
@@ -104,6 +105,10 @@ namespace IS.DaldeNia.Platform.DAL.Common
                 return null;
             }
             SMEVServiceClient client = null;
+            // клиент WCF в Mono передаёт завершение вызова в контекст синхронизации вызывающего потока:
+            // поток окна, ждущий ответа, его не выполнил бы, поэтому вызов идёт без контекста
+            var context = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(null);
             try
             {
                 client = new SMEVServiceClient(endpoint.Name);
@@ -119,6 +124,10 @@ namespace IS.DaldeNia.Platform.DAL.Common
                 }
                 error = ex.GetFullMessage();
                 return null;
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(context);
             }
         }
 

@@ -308,3 +308,89 @@ GO
 
 INSERT INTO [dbo].[SynchronizationLogTypeSet] ([Id]) VALUES (1), (2), (3), (4), (5), (6), (7), (8), (9), (10), (11), (12), (13), (14);
 GO
+
+-- Журналы API и интеграции, отчёты по расписанию, обновления, кэш реестров, файлы ИФНС (issue 7)
+
+CREATE TABLE [dbo].[ApiLogSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [Login] nvarchar(max) NULL,
+    [RequestDate] datetime NOT NULL,
+    CONSTRAINT [PK_ApiLogSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[IntegrationLogSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [LogDate] datetime NOT NULL,
+    [LogType] nvarchar(max) NULL,
+    [ServiceType] nvarchar(max) NULL,
+    [Message] nvarchar(max) NULL,
+    CONSTRAINT [PK_IntegrationLogSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[ScheduledReportTypeSet] (
+    [Id] bigint NOT NULL,
+    CONSTRAINT [PK_ScheduledReportTypeSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[ScheduledReportSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_ScheduledReportSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[UpdateFileSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [Version] int NULL,
+    [File] varbinary(max) NULL,
+    CONSTRAINT [PK_UpdateFileSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[RegisterRequestCacheSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [DateRequest] datetime NULL,
+    [Number] int NOT NULL,
+    [Type] nvarchar(max) NULL,
+    [Data] nvarchar(max) NULL,
+    [Inspector_Id] bigint NULL,
+    [Filter] nvarchar(max) NULL,
+    CONSTRAINT [PK_RegisterRequestCacheSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[SendFileImnsSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [FileName] nvarchar(max) NULL,
+    [MessageId] nvarchar(max) NULL,
+    CONSTRAINT [PK_SendFileImnsSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE VIEW [dbo].[vwSynchronizationLog] AS
+SELECT Id, RecordDate, RecordText, SynchronizationLogType_Id, Inspectorate_Id FROM [dbo].[SynchronizationLogSet];
+GO
+
+CREATE PROCEDURE [dbo].[spCleanSynchronizationLogSet] @Date datetime, @InspectorateId bigint = NULL AS
+DELETE FROM [dbo].[SynchronizationLogSet] WHERE RecordDate < @Date AND (@InspectorateId IS NULL OR Inspectorate_Id = @InspectorateId);
+GO
+
+CREATE VIEW [dbo].[vwScheduleReportView] AS
+SELECT Id FROM [dbo].[ScheduledReportSet];
+GO
+
+CREATE VIEW [dbo].[vwInspectorActivity] AS
+SELECT Inspectorate_Id FROM [dbo].[InspectorSet];
+GO
+
+CREATE TABLE [dbo].[UserOptionSet_Log] (
+    [ObjectId] bigint NOT NULL,
+    [ModTime] datetime NOT NULL,
+    [ModInspector_Id] bigint NOT NULL,
+    [Inspector_Id] bigint NOT NULL,
+    [UserOptionType_Id] bigint NOT NULL,
+    [ValueData] nvarchar(max) NULL
+);
+GO

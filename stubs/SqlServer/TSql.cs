@@ -61,7 +61,7 @@ namespace IS.DaldeNia.Stubs.SqlServer
         public TSqlException(int number, string message) : base(message) { Number = number; }
     }
 
-    internal static class TSql
+    internal static partial class TSql
     {
         public static HashSet<string> Set(string s) => new HashSet<string>(s.Split(' '), StringComparer.OrdinalIgnoreCase);
         static readonly HashSet<string> Starts = Set("SELECT INSERT UPDATE DELETE DECLARE SET IF ELSE BEGIN END COMMIT ROLLBACK EXEC EXECUTE PRINT RETURN USE CREATE DROP ALTER MERGE GO BACKUP");
@@ -294,7 +294,7 @@ namespace IS.DaldeNia.Stubs.SqlServer
                 r.AddRange(Lex(f.Kind == "T" ? ")" : ") AS " + f.Returns + ")"));
                 return Expand(r.Concat(t.Skip(close + 1)).ToList(), cat, depth + 1);
             }
-            return t;
+            return CrossApply(t);
         }
         #endregion
 

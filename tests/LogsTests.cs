@@ -60,8 +60,15 @@ namespace IS.DaldeNia.DAL.Common.Tests
                 var today = dao.GetAll(new RegisterQueryParam { StartDate = DateTime.Now, EndDate = DateTime.Now }).Single(x => x.ServiceType == service);
                 Assert.Equal("Нет ответа", today.Message);
                 Assert.DoesNotContain(dao.GetAll(new RegisterQueryParam { StartDate = DateTime.Now.AddDays(1) }), x => x.ServiceType == service);
+            }
+        }
 
-                var error = Assert.Throws<Exception>(() => dao.GetAll(new BaseQueryParam()));
+        [Fact]
+        public void IntegrationLogRegisterRefusesParametersOfAnotherType()
+        {
+            using (var uow = new UnitOfWork())
+            {
+                var error = Assert.Throws<Exception>(() => new IntegrationLogDAO(uow).GetAll(new BaseQueryParam()));
                 Assert.Equal("param не является типом RegisterQueryParam", error.InnerException.Message);
             }
         }

@@ -311,3 +311,99 @@ CREATE TABLE [dbo].[OperationSet_CarOperation] (
     CONSTRAINT [FK_OperationSet_CarOperation_Car_Id] FOREIGN KEY ([Car_Id]) REFERENCES [dbo].[CarSet] ([Id])
 );
 GO
+
+-- Поиск техники (функция импорта spSearchCar модели MainModel, строки CarView): операции регистрации техники по условиям;
+-- NULL - без условия. Списки - XML <list><i>1</i><i>2</i></list> (XmlHelper.BuildXmlString).
+-- @OperationDate - операции, проведённые не позднее даты отчёта; @SearchOnDate - состояние на дату (зарегистрирована
+-- не позднее её); @SelectType 1 - только состоящие на учёте, 2 - только снятые (архив), иначе - все; архивные записи -
+-- при @LoadFullArchive = 1 или снятые с учёта после @SearchOnDate; @SelectTop - не более строк.
+CREATE PROCEDURE [dbo].[spSearchCar]
+    @Inspectorate_Id bigint = NULL,
+    @OperationDate datetime = NULL,
+    @MarkName nvarchar(max) = NULL,
+    @MarkList nvarchar(max) = NULL,
+    @PersonList nvarchar(max) = NULL,
+    @ActivityTypeList nvarchar(max) = NULL,
+    @PersonGroupList nvarchar(max) = NULL,
+    @SelectType int = NULL,
+    @RegistrationDateFrom datetime = NULL,
+    @RegistrationDateTo datetime = NULL,
+    @DeregistrationDateFrom datetime = NULL,
+    @DeregistrationDateTo datetime = NULL,
+    @SvrDateFrom datetime = NULL,
+    @SvrDateTo datetime = NULL,
+    @CheckupDateFrom datetime = NULL,
+    @CheckupDateTo datetime = NULL,
+    @Grz nvarchar(max) = NULL,
+    @Svr nvarchar(max) = NULL,
+    @Psm nvarchar(max) = NULL,
+    @Color nvarchar(max) = NULL,
+    @EngineModel nvarchar(max) = NULL,
+    @VIN nvarchar(max) = NULL,
+    @EngineNumber nvarchar(max) = NULL,
+    @WorkNumber nvarchar(max) = NULL,
+    @TransmissionNumber nvarchar(max) = NULL,
+    @MainAxleNumber nvarchar(max) = NULL,
+    @PersonName nvarchar(max) = NULL,
+    @PersonNumber nvarchar(max) = NULL,
+    @SelectTop int = NULL,
+    @Inn nvarchar(max) = NULL,
+    @Ogrn nvarchar(max) = NULL,
+    @EnginePowerFrom int = NULL,
+    @EnginePowerTo int = NULL,
+    @IssueYearFrom int = NULL,
+    @IssueYearTo int = NULL,
+    @LoadFullArchive bit = NULL,
+    @Kpp nvarchar(max) = NULL,
+    @OkatoCode nvarchar(max) = NULL,
+    @SearchOnDate datetime = NULL,
+    @District nvarchar(max) = NULL
+AS
+SELECT TOP (ISNULL(@SelectTop, 1000000))
+    co.[Id], co.[Car_Id], o.[Person_Id], i.[Code] AS [InspectorateCode], c.[VIN], c.[WorkNumber], p.[Name] AS [PersonName], co.[GrzSerieNumber]
+FROM [dbo].[OperationSet_CarOperation] co
+    JOIN [dbo].[OperationSet] o ON o.[Id] = co.[Id]
+    JOIN [dbo].[CarSet] c ON c.[Id] = co.[Car_Id]
+    JOIN [dbo].[PersonSet] p ON p.[Id] = o.[Person_Id]
+    JOIN [dbo].[InspectorSet] ins ON ins.[Id] = o.[Inspector_Id]
+    JOIN [dbo].[InspectorateSet] i ON i.[Id] = ins.[Inspectorate_Id]
+    LEFT JOIN [dbo].[MarkSet] m ON m.[Id] = c.[Mark_Id]
+WHERE (@Inspectorate_Id IS NULL OR ins.[Inspectorate_Id] = @Inspectorate_Id)
+    AND (@OperationDate IS NULL OR o.[OperationDate] <= @OperationDate)
+    AND (@MarkName IS NULL OR m.[Name] LIKE N'%' + @MarkName + N'%')
+    AND (@MarkList IS NULL OR CHARINDEX(N'<i>' + CAST(c.[Mark_Id] AS nvarchar(20)) + N'</i>', @MarkList) > 0)
+    AND (@PersonList IS NULL OR CHARINDEX(N'<i>' + CAST(o.[Person_Id] AS nvarchar(20)) + N'</i>', @PersonList) > 0)
+    AND (@ActivityTypeList IS NULL OR CHARINDEX(N'<i>' + CAST(p.[ActivityType_Id] AS nvarchar(20)) + N'</i>', @ActivityTypeList) > 0)
+    AND (@PersonGroupList IS NULL OR CHARINDEX(N'<i>' + CAST(p.[PersonGroup_Id] AS nvarchar(20)) + N'</i>', @PersonGroupList) > 0)
+    AND (ISNULL(@SelectType, 0) NOT IN (1, 2) OR (@SelectType = 1 AND co.[IsArchive] = 0) OR (@SelectType = 2 AND co.[IsArchive] = 1))
+    AND (@RegistrationDateFrom IS NULL OR co.[RegistrationDate] >= @RegistrationDateFrom)
+    AND (@RegistrationDateTo IS NULL OR co.[RegistrationDate] <= @RegistrationDateTo)
+    AND (@DeregistrationDateFrom IS NULL OR co.[DeregistrationDate] >= @DeregistrationDateFrom)
+    AND (@DeregistrationDateTo IS NULL OR co.[DeregistrationDate] <= @DeregistrationDateTo)
+    AND (@SvrDateFrom IS NULL OR co.[SvrDate] >= @SvrDateFrom)
+    AND (@SvrDateTo IS NULL OR co.[SvrDate] <= @SvrDateTo)
+    AND (@Grz IS NULL OR co.[GrzSerieNumber] LIKE N'%' + @Grz + N'%')
+    AND (@Svr IS NULL OR co.[IssuedSvr] LIKE N'%' + @Svr + N'%')
+    AND (@Psm IS NULL OR co.[Psm] LIKE N'%' + @Psm + N'%')
+    AND (@Color IS NULL OR c.[Color] LIKE N'%' + @Color + N'%')
+    AND (@EngineModel IS NULL OR c.[EngineModel] LIKE N'%' + @EngineModel + N'%')
+    AND (@VIN IS NULL OR c.[VIN] LIKE N'%' + @VIN + N'%')
+    AND (@EngineNumber IS NULL OR c.[EngineNumber] LIKE N'%' + @EngineNumber + N'%')
+    AND (@WorkNumber IS NULL OR c.[WorkNumber] LIKE N'%' + @WorkNumber + N'%')
+    AND (@TransmissionNumber IS NULL OR c.[TransmissionNumber] LIKE N'%' + @TransmissionNumber + N'%')
+    AND (@MainAxleNumber IS NULL OR c.[MainAxleNumber] LIKE N'%' + @MainAxleNumber + N'%')
+    AND (@PersonName IS NULL OR p.[Name] LIKE N'%' + @PersonName + N'%')
+    AND (@PersonNumber IS NULL OR CAST(p.[Number] AS nvarchar(20)) = @PersonNumber)
+    AND (@Inn IS NULL OR p.[Inn] = @Inn)
+    AND (@Ogrn IS NULL OR p.[Ogrn] = @Ogrn)
+    AND (@EnginePowerFrom IS NULL OR c.[EnginePower] >= @EnginePowerFrom)
+    AND (@EnginePowerTo IS NULL OR c.[EnginePower] <= @EnginePowerTo)
+    AND (@IssueYearFrom IS NULL OR c.[IssueYear] >= @IssueYearFrom)
+    AND (@IssueYearTo IS NULL OR c.[IssueYear] <= @IssueYearTo)
+    AND (@LoadFullArchive = 1 OR co.[IsArchive] = 0 OR co.[DeregistrationDate] > @SearchOnDate)
+    AND (@Kpp IS NULL OR p.[Kpp] = @Kpp)
+    AND (@OkatoCode IS NULL OR p.[OkatoCode] LIKE @OkatoCode + N'%')
+    AND (@SearchOnDate IS NULL OR co.[RegistrationDate] <= @SearchOnDate)
+    AND (@District IS NULL OR p.[District] LIKE N'%' + @District + N'%')
+ORDER BY co.[Id];
+GO

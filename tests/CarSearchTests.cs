@@ -17,12 +17,12 @@ namespace IS.DaldeNia.DAL.Common.Tests
         }
 
         /// <summary>
-        /// Registers a car of a new owner by the inspector; returns the owner's id.
+        /// Registers a car of the owner (a new one, numbered id + 500000, when personId is null) by the inspector; returns the owner's id.
         /// </summary>
         internal static long Register(UnitOfWork uow, long inspectorId, string owner, string plate, string vin, DateTime date, long? personId = null)
         {
             return uow.ExecuteQuery<long>(
-                "DECLARE @p bigint = {5}; IF @p IS NULL BEGIN INSERT INTO PersonSet (Name, Number) VALUES ({1}, {0} * 10); SET @p = SCOPE_IDENTITY(); END; "
+                "DECLARE @p bigint = {5}; IF @p IS NULL BEGIN INSERT INTO PersonSet (Name) VALUES ({1}); SET @p = SCOPE_IDENTITY(); UPDATE PersonSet SET Number = @p + 500000 WHERE Id = @p; END; "
                 + "INSERT INTO CarSet (VIN, WorkNumber) VALUES ({3}, N'W-' + {3}); DECLARE @c bigint = SCOPE_IDENTITY(); "
                 + "INSERT INTO OperationSet (OperationDate, Person_Id, Inspector_Id) VALUES ({4}, @p, {0}); "
                 + "INSERT INTO OperationSet_CarOperation (Id, Car_Id, GrzSerieNumber, RegistrationDate) VALUES (SCOPE_IDENTITY(), @c, {2}, {4}); SELECT @p",

@@ -407,3 +407,94 @@ WHERE (@Inspectorate_Id IS NULL OR ins.[Inspectorate_Id] = @Inspectorate_Id)
     AND (@District IS NULL OR p.[District] LIKE N'%' + @District + N'%')
 ORDER BY co.[Id];
 GO
+
+-- Реестры УСМТ (включения и исключения web-реестров; состояние отправки: 0 - в очереди, 2 - обработано, 3 - ошибка)
+CREATE TABLE [dbo].[USMTCarRestrictionAboutRegistrationSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [CreateDate] datetime NOT NULL,
+    [Inspectorate_Id] bigint NULL,
+    [Car_Id] bigint NULL,
+    [VIN] nvarchar(max) NULL,
+    [WorkNumber] nvarchar(max) NULL,
+    [RestrictionReason] nvarchar(max) NULL,
+    [Status] int NOT NULL DEFAULT 0,
+    [ResultText] nvarchar(max) NULL,
+    CONSTRAINT [PK_USMTCarRestrictionAboutRegistrationSet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_USMTCarRestrictionAboutRegistrationSet_Inspectorate_Id] FOREIGN KEY ([Inspectorate_Id]) REFERENCES [dbo].[InspectorateSet] ([Id]),
+    CONSTRAINT [FK_USMTCarRestrictionAboutRegistrationSet_Car_Id] FOREIGN KEY ([Car_Id]) REFERENCES [dbo].[CarSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[USMTWrittenOrStealingSpecialDocumentSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [CreateDate] datetime NOT NULL,
+    [Inspectorate_Id] bigint NULL,
+    [DocumentSeries] nvarchar(max) NULL,
+    [DocumentNumber] nvarchar(max) NULL,
+    [IsStealing] bit NOT NULL DEFAULT 0,
+    [Status] int NOT NULL DEFAULT 0,
+    [ResultText] nvarchar(max) NULL,
+    CONSTRAINT [PK_USMTWrittenOrStealingSpecialDocumentSet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_USMTWrittenOrStealingSpecialDocumentSet_Inspectorate_Id] FOREIGN KEY ([Inspectorate_Id]) REFERENCES [dbo].[InspectorateSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[USMTUnavailableDocumentsSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [CreateDate] datetime NOT NULL,
+    [Inspectorate_Id] bigint NULL,
+    [DocumentSeries] nvarchar(max) NULL,
+    [DocumentNumber] nvarchar(max) NULL,
+    [Reason] nvarchar(max) NULL,
+    [Status] int NOT NULL DEFAULT 0,
+    [ResultText] nvarchar(max) NULL,
+    CONSTRAINT [PK_USMTUnavailableDocumentsSet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_USMTUnavailableDocumentsSet_Inspectorate_Id] FOREIGN KEY ([Inspectorate_Id]) REFERENCES [dbo].[InspectorateSet] ([Id])
+);
+GO
+
+-- Исключение записи реестра: Type 1 - ограничения регистрации, 2 - списанные или похищенные бланки, 3 - недействительные документы
+CREATE TABLE [dbo].[USMTExcludeDateFromTheRegistrySet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [CreateDate] datetime NOT NULL,
+    [Inspectorate_Id] bigint NULL,
+    [Type] int NOT NULL,
+    [RegistryRecord_Id] bigint NOT NULL,
+    [ExcludeDate] datetime NULL,
+    [Status] int NOT NULL DEFAULT 0,
+    [ResultText] nvarchar(max) NULL,
+    CONSTRAINT [PK_USMTExcludeDateFromTheRegistrySet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_USMTExcludeDateFromTheRegistrySet_Inspectorate_Id] FOREIGN KEY ([Inspectorate_Id]) REFERENCES [dbo].[InspectorateSet] ([Id])
+);
+GO
+
+CREATE VIEW [dbo].[vwUSMTCarRestrictionAboutRegistration] AS
+SELECT r.[Id], r.[CreateDate], r.[Inspectorate_Id], i.[CodeWithName] AS [InspectorateName], r.[Car_Id], r.[VIN], r.[WorkNumber], r.[RestrictionReason], r.[Status], r.[ResultText]
+FROM [dbo].[USMTCarRestrictionAboutRegistrationSet] r
+    LEFT JOIN [dbo].[InspectorateSet] i ON i.[Id] = r.[Inspectorate_Id];
+GO
+
+CREATE VIEW [dbo].[vwUSMTWrittenOrStealingSpecialDocument] AS
+SELECT r.[Id], r.[CreateDate], r.[Inspectorate_Id], i.[CodeWithName] AS [InspectorateName], r.[DocumentSeries], r.[DocumentNumber], r.[IsStealing], r.[Status], r.[ResultText]
+FROM [dbo].[USMTWrittenOrStealingSpecialDocumentSet] r
+    LEFT JOIN [dbo].[InspectorateSet] i ON i.[Id] = r.[Inspectorate_Id];
+GO
+
+CREATE VIEW [dbo].[vwUSMTUnavailableDocuments] AS
+SELECT r.[Id], r.[CreateDate], r.[Inspectorate_Id], i.[CodeWithName] AS [InspectorateName], r.[DocumentSeries], r.[DocumentNumber], r.[Reason], r.[Status], r.[ResultText]
+FROM [dbo].[USMTUnavailableDocumentsSet] r
+    LEFT JOIN [dbo].[InspectorateSet] i ON i.[Id] = r.[Inspectorate_Id];
+GO
+
+CREATE VIEW [dbo].[vwUSMTExcludeDateFromTheRegistry] AS
+SELECT e.[Id], e.[CreateDate], e.[Inspectorate_Id], i.[CodeWithName] AS [InspectorateName], e.[Type], e.[RegistryRecord_Id], e.[ExcludeDate], e.[Status], e.[ResultText]
+FROM [dbo].[USMTExcludeDateFromTheRegistrySet] e
+    LEFT JOIN [dbo].[InspectorateSet] i ON i.[Id] = e.[Inspectorate_Id];
+GO
+
+-- Операции владельца (USMTErrorViewWebDAO)
+CREATE VIEW [dbo].[vwOperation] AS
+SELECT o.[Id], o.[OperationDate], o.[OperationType_Id], o.[Person_Id], p.[Number] AS [PersonNumber], p.[Name] AS [PersonName], o.[Inspector_Id], o.[Note]
+FROM [dbo].[OperationSet] o
+    JOIN [dbo].[PersonSet] p ON p.[Id] = o.[Person_Id];
+GO

@@ -1,9 +1,15 @@
+using System;
+
 namespace IS.DaldeNia.Platform.Core.Data
 {
     /// <summary>
     /// Строка реестра УСМТ vwUSMTUnavailableDocuments
     /// </summary>
-    public class USMTUnavailableDocumentsView
+    public class USMTUnavailableDocumentsView : DomainObject
     {
+        /// <summary>
+        /// Дата создания записи
+        /// </summary>
+        public DateTime CreateDate { get; set; }
     }
 }

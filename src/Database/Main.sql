@@ -242,6 +242,73 @@ INSERT INTO [dbo].[UserOptionTypeSet] ([Id], [OptionTypeName], [DataType]) VALUE
     (155, N'LastWorkingDay', N'datetime');
 GO
 
+-- Журнал синхронизации, переданные файлы, обмен файлами между инспекторами (issue 7)
+
+CREATE TABLE [dbo].[SynchronizationLogTypeSet] (
+    [Id] bigint NOT NULL,
+    CONSTRAINT [PK_SynchronizationLogTypeSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[SynchronizationLogSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [RecordDate] datetime NOT NULL,
+    [RecordText] nvarchar(max) NULL,
+    [SynchronizationLogType_Id] bigint NOT NULL,
+    [Inspectorate_Id] bigint NULL,
+    CONSTRAINT [PK_SynchronizationLogSet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_SynchronizationLogSet_SynchronizationLogType_Id] FOREIGN KEY ([SynchronizationLogType_Id]) REFERENCES [dbo].[SynchronizationLogTypeSet] ([Id]),
+    CONSTRAINT [FK_SynchronizationLogSet_Inspectorate_Id] FOREIGN KEY ([Inspectorate_Id]) REFERENCES [dbo].[InspectorateSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[TransferedFileSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [Name] nvarchar(max) NULL,
+    [TransferDate] datetime NOT NULL,
+    [IsUploaded] bit NOT NULL,
+    [IsNew] bit NOT NULL,
+    [Inspectorate_Id] bigint NOT NULL,
+    CONSTRAINT [PK_TransferedFileSet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_TransferedFileSet_Inspectorate_Id] FOREIGN KEY ([Inspectorate_Id]) REFERENCES [dbo].[InspectorateSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[FileExchangeMessageSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [Comment] nvarchar(max) NULL,
+    [DateSend] datetime NOT NULL,
+    [IsDeletedBySender] bit NOT NULL,
+    [InspectorSender_Id] bigint NOT NULL,
+    CONSTRAINT [PK_FileExchangeMessageSet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_FileExchangeMessageSet_InspectorSender_Id] FOREIGN KEY ([InspectorSender_Id]) REFERENCES [dbo].[InspectorSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[FileExchangeSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [FileExchangeMessage_Id] bigint NOT NULL,
+    [FileName] nvarchar(max) NULL,
+    [FilePath] nvarchar(max) NULL,
+    CONSTRAINT [PK_FileExchangeSet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_FileExchangeSet_FileExchangeMessage_Id] FOREIGN KEY ([FileExchangeMessage_Id]) REFERENCES [dbo].[FileExchangeMessageSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[FileExchangeMessageInspectorRecipientSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [FileExchangeMessage_Id] bigint NOT NULL,
+    [InspectorRecipient_Id] bigint NOT NULL,
+    [IsDeletedByRecipient] bit NOT NULL,
+    CONSTRAINT [PK_FileExchangeMessageInspectorRecipientSet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_FileExchangeMessageInspectorRecipientSet_FileExchangeMessage_Id] FOREIGN KEY ([FileExchangeMessage_Id]) REFERENCES [dbo].[FileExchangeMessageSet] ([Id]),
+    CONSTRAINT [FK_FileExchangeMessageInspectorRecipientSet_InspectorRecipient_Id] FOREIGN KEY ([InspectorRecipient_Id]) REFERENCES [dbo].[InspectorSet] ([Id])
+);
+GO
+
+INSERT INTO [dbo].[SynchronizationLogTypeSet] ([Id]) VALUES (1), (2), (3), (4), (5), (6), (7), (8), (9), (10), (11), (12), (13), (14);
+GO
+
 -- Техника, владельцы и операции (поиск техники spSearchCar, vwCar, vwOperation; операции - таблица на тип под OperationSet)
 CREATE TABLE [dbo].[MarkSet] (
     [Id] bigint IDENTITY(1,1) NOT NULL,
@@ -312,9 +379,182 @@ CREATE TABLE [dbo].[OperationSet_CarOperation] (
 );
 GO
 
+-- USMT: сообщения обмена, уведомления, записи УСМТ (ТО в другом регионе, снятие с учёта, удаление), операции ТО, vwCar
+CREATE TABLE [dbo].[USMTInformationMessageSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [CreatedOn] datetime NOT NULL,
+    [Inspectorate_Id] bigint NULL,
+    [Inspector_Id] bigint NULL,
+    [Content] nvarchar(max) NULL,
+    [MessageId] uniqueidentifier NULL,
+    [ParentId] uniqueidentifier NULL,
+    [ResultEventType] nvarchar(max) NULL,
+    [ResultXml] nvarchar(max) NULL,
+    [ResultText] nvarchar(max) NULL,
+    [ResultShortText] nvarchar(max) NULL,
+    [ResultMessageType] int NULL,
+    [USMTObject_Id] bigint NULL,
+    [ProcessedOn] datetime NULL,
+    [EventType_Id] bigint NULL,
+    [IsSent] bit NOT NULL,
+    [PguId] nvarchar(max) NULL,
+    [USMTDeletedRecords_Id] bigint NULL,
+    CONSTRAINT [PK_USMTInformationMessageSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[NotificationSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [Inspectorate_Id] bigint NOT NULL,
+    [Inspector_Id] bigint NULL,
+    [Text] nvarchar(max) NULL,
+    [NotificationType_Id] bigint NOT NULL,
+    [NotificationTypeForGrouping_Id] bigint NOT NULL,
+    [Date] datetime NOT NULL,
+    [IsImportant] bit NOT NULL,
+    [Priority] int NOT NULL,
+    [IsRead] bit NOT NULL,
+    CONSTRAINT [PK_NotificationSet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_NotificationSet_Inspectorate_Id] FOREIGN KEY ([Inspectorate_Id]) REFERENCES [dbo].[InspectorateSet] ([Id]),
+    CONSTRAINT [FK_NotificationSet_Inspector_Id] FOREIGN KEY ([Inspector_Id]) REFERENCES [dbo].[InspectorSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[USMTCheckupOperationCarSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [IsPassedTechnicalInspection] bit NULL,
+    [InspectionDate] datetime NULL,
+    [InspectionAgency] nvarchar(max) NULL,
+    [InspectionRegionCode] nvarchar(max) NULL,
+    [InspectionCertificateSeries] nvarchar(max) NULL,
+    [InspectionCertificateNumber] nvarchar(max) NULL,
+    [InspectionCertificateValidity] datetime NULL,
+    [InspectionActNumber] nvarchar(max) NULL,
+    [InspectionActDate] datetime NULL,
+    [NumDocRegional] nvarchar(max) NULL,
+    [NumDocAdditional] nvarchar(max) NULL,
+    [NumDocFederal] nvarchar(max) NULL,
+    [VIN] nvarchar(max) NULL,
+    [EngineNumber] nvarchar(max) NULL,
+    [CertificateSeries] nvarchar(max) NULL,
+    [CertificateNumber] nvarchar(max) NULL,
+    [CertificateDate] datetime NULL,
+    [CertificateAgency] nvarchar(max) NULL,
+    [Inspectorate_Id] bigint NULL,
+    [HasOperation] bit NOT NULL,
+    [Note] nvarchar(max) NULL,
+    CONSTRAINT [PK_USMTCheckupOperationCarSet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_USMTCheckupOperationCarSet_Inspectorate_Id] FOREIGN KEY ([Inspectorate_Id]) REFERENCES [dbo].[InspectorateSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[USMTCarDeregistrationOperationSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [NumDocRegional] nvarchar(max) NULL,
+    [NumDocAdditional] nvarchar(max) NULL,
+    [NumDocFederal] nvarchar(max) NULL,
+    [VIN] nvarchar(max) NULL,
+    [EngineNumber] nvarchar(max) NULL,
+    [CertificateSeries] nvarchar(max) NULL,
+    [CertificateNumber] nvarchar(max) NULL,
+    [CertificateDate] datetime NULL,
+    [CertificateAgency] nvarchar(max) NULL,
+    [RegistrationRegionCode] nvarchar(max) NULL,
+    [RegistrationDate] datetime NULL,
+    [RegistrationAction] nvarchar(max) NULL,
+    [CertificateSeriesNew] nvarchar(max) NULL,
+    [CertificateNumberNew] nvarchar(max) NULL,
+    [CertificateDateNew] datetime NULL,
+    [CertificateAgencyNew] nvarchar(max) NULL,
+    [Car_Id] bigint NULL,
+    [Note] nvarchar(max) NULL,
+    CONSTRAINT [PK_USMTCarDeregistrationOperationSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[USMTDeletedRecordsSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [NumDocRegional] nvarchar(max) NULL,
+    [NumDocAdditional] nvarchar(max) NULL,
+    [RegionCode] int NOT NULL,
+    [CreateDate] datetime NOT NULL,
+    [DeletionCause] nvarchar(max) NULL,
+    [TableName] nvarchar(max) NULL,
+    [Status] int NOT NULL,
+    CONSTRAINT [PK_USMTDeletedRecordsSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[OperationTypeSet] (
+    [Id] bigint NOT NULL,
+    CONSTRAINT [PK_OperationTypeSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[CheckupResultSet] (
+    [Id] bigint NOT NULL,
+    CONSTRAINT [PK_CheckupResultSet] PRIMARY KEY ([Id])
+);
+GO
+
+-- Справочники операций ТО (PlatformOperationTypeConsts.CheckupOperation = 2; CheckupResultConsts: 1 - пройден, 2 - прочие неисправности)
+INSERT INTO [dbo].[OperationTypeSet] ([Id]) VALUES (2);
+INSERT INTO [dbo].[CheckupResultSet] ([Id]) VALUES (1), (2);
+GO
+
+-- Инспекция с кодом 0 (центральная база): получатель новых сообщений УСМТ
+IF NOT EXISTS (SELECT * FROM [dbo].[InspectorateSet] WHERE [Code] = 0)
+    INSERT INTO [dbo].[InspectorateSet] ([Code], [CodeWithName]) VALUES (0, N'0 - Центральная база');
+GO
+
+CREATE TABLE [dbo].[OperationSet_CheckupRegisteredCarOperation] (
+    [Id] bigint NOT NULL,
+    [OperationType_Id] bigint NOT NULL,
+    [OperationDate] datetime NULL,
+    [Person_Id] bigint NOT NULL,
+    [Inspector_Id] bigint NULL,
+    [CarOperation_Id] bigint NOT NULL,
+    [CheckupResult_Id] bigint NOT NULL,
+    [NextCheckupDate] datetime NULL,
+    [InspectionCertificateSeries] nvarchar(max) NULL,
+    [InspectionCertificateNumber] nvarchar(max) NULL,
+    [InspectionAgency] nvarchar(max) NULL,
+    [NumberOfAct] nvarchar(max) NULL,
+    [Note] nvarchar(max) NULL,
+    [IsCheckupInOtherRegion] bit NOT NULL,
+    [IsNotPayment] bit NOT NULL,
+    [CheckupTax] bit NOT NULL,
+    [IsIssueAct] bit NOT NULL,
+    [IsNotGetAllTax] bit NOT NULL,
+    [IsNotGetGosTax] bit NOT NULL,
+    [IsNotGetGosTaxAct] bit NOT NULL,
+    [IsNotGetTax] bit NOT NULL,
+    [IsTaxOnCategory] bit NOT NULL,
+    [USMTCheckupOperationCar_Id] bigint NULL,
+    CONSTRAINT [PK_OperationSet_CheckupRegisteredCarOperation] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_OperationSet_CheckupRegisteredCarOperation_OperationType_Id] FOREIGN KEY ([OperationType_Id]) REFERENCES [dbo].[OperationTypeSet] ([Id]),
+    CONSTRAINT [FK_OperationSet_CheckupRegisteredCarOperation_Inspector_Id] FOREIGN KEY ([Inspector_Id]) REFERENCES [dbo].[InspectorSet] ([Id]),
+    CONSTRAINT [FK_OperationSet_CheckupRegisteredCarOperation_CheckupResult_Id] FOREIGN KEY ([CheckupResult_Id]) REFERENCES [dbo].[CheckupResultSet] ([Id]),
+    CONSTRAINT [FK_OperationSet_CheckupRegisteredCarOperation_USMTCheckupOperationCar_Id] FOREIGN KEY ([USMTCheckupOperationCar_Id]) REFERENCES [dbo].[USMTCheckupOperationCarSet] ([Id]),
+    CONSTRAINT [FK_OperationSet_CheckupRegisteredCarOperation_Id] FOREIGN KEY ([Id]) REFERENCES [dbo].[OperationSet] ([Id])
+);
+GO
+
+-- Техника для обмена УСМТ (CarViewForUSMTDAO): операции регистрации с техникой, владельцем, инспекцией и СВР
+CREATE VIEW [dbo].[vwCar] AS
+SELECT co.[Id], co.[Car_Id], o.[Person_Id], i.[Code] AS [InspectorateCode], c.[VIN], c.[WorkNumber], p.[Name] AS [PersonName], co.[GrzSerieNumber],
+    co.[IssuedSvr], co.[DiscardSvr], co.[IsArchive], co.[RegistrationDate], co.[DeregistrationDate]
+FROM [dbo].[OperationSet_CarOperation] co
+    JOIN [dbo].[OperationSet] o ON o.[Id] = co.[Id]
+    JOIN [dbo].[CarSet] c ON c.[Id] = co.[Car_Id]
+    JOIN [dbo].[PersonSet] p ON p.[Id] = o.[Person_Id]
+    JOIN [dbo].[InspectorSet] ins ON ins.[Id] = o.[Inspector_Id]
+    JOIN [dbo].[InspectorateSet] i ON i.[Id] = ins.[Inspectorate_Id];
+GO
+
 -- Поиск техники (функция импорта spSearchCar модели MainModel, строки CarView): операции регистрации техники по условиям;
 -- NULL - без условия. Списки - XML <list><i>1</i><i>2</i></list> (XmlHelper.BuildXmlString).
--- @OperationDate - операции, проведённые не позднее даты отчёта; @SearchOnDate - состояние на дату (зарегистрирована
+-- @OperationDate - операции, проведённые не позднее даты отчёта; @CheckupDate* - с ТО (OperationSet_CheckupRegisteredCarOperation) за период; @SearchOnDate - состояние на дату (зарегистрирована
 -- не позднее её); @SelectType 1 - только состоящие на учёте, 2 - только снятые (архив), иначе - все; архивные записи -
 -- при @LoadFullArchive = 1 или снятые с учёта после @SearchOnDate; @SelectTop - не более строк.
 CREATE PROCEDURE [dbo].[spSearchCar]
@@ -382,6 +622,8 @@ WHERE (@Inspectorate_Id IS NULL OR ins.[Inspectorate_Id] = @Inspectorate_Id)
     AND (@DeregistrationDateTo IS NULL OR co.[DeregistrationDate] <= @DeregistrationDateTo)
     AND (@SvrDateFrom IS NULL OR co.[SvrDate] >= @SvrDateFrom)
     AND (@SvrDateTo IS NULL OR co.[SvrDate] <= @SvrDateTo)
+    AND ((@CheckupDateFrom IS NULL AND @CheckupDateTo IS NULL) OR EXISTS (SELECT 1 FROM [dbo].[OperationSet_CheckupRegisteredCarOperation] ch
+        WHERE ch.[CarOperation_Id] = co.[Id] AND (@CheckupDateFrom IS NULL OR ch.[OperationDate] >= @CheckupDateFrom) AND (@CheckupDateTo IS NULL OR ch.[OperationDate] <= @CheckupDateTo)))
     AND (@Grz IS NULL OR co.[GrzSerieNumber] LIKE N'%' + @Grz + N'%')
     AND (@Svr IS NULL OR co.[IssuedSvr] LIKE N'%' + @Svr + N'%')
     AND (@Psm IS NULL OR co.[Psm] LIKE N'%' + @Psm + N'%')

@@ -552,6 +552,24 @@ FROM [dbo].[OperationSet_CarOperation] co
     JOIN [dbo].[InspectorateSet] i ON i.[Id] = ins.[Inspectorate_Id];
 GO
 
+-- Фотокопии ЕПГУ (файлы объектов; содержимое хранится в файловом хранилище СМЭВ сервиса)
+CREATE TABLE [dbo].[EPGUPhotocopySet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [Object_Id] bigint NOT NULL,
+    [ObjectType] nvarchar(max) NULL,
+    [Number] int NULL,
+    [Image] varbinary(max) NULL,
+    [Path] nvarchar(max) NULL,
+    [Type] nvarchar(max) NULL,
+    [FileId] nvarchar(max) NULL,
+    [Name] nvarchar(max) NULL,
+    [DownloadDate] datetime NULL,
+    [Inspector_Id] bigint NULL,
+    CONSTRAINT [PK_EPGUPhotocopySet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_EPGUPhotocopySet_Inspector_Id] FOREIGN KEY ([Inspector_Id]) REFERENCES [dbo].[InspectorSet] ([Id])
+);
+GO
+
 -- Поиск техники (функция импорта spSearchCar модели MainModel, строки CarView): операции регистрации техники по условиям;
 -- NULL - без условия. Списки - XML <list><i>1</i><i>2</i></list> (XmlHelper.BuildXmlString).
 -- @OperationDate - операции, проведённые не позднее даты отчёта; @CheckupDate* - с ТО (OperationSet_CheckupRegisteredCarOperation) за период; @SearchOnDate - состояние на дату (зарегистрирована

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using IS.DaldeNia.Core.Data;
 using IS.DaldeNia.Platform.Core.Data.Infrastructure.ParamQuery;
 using Xunit;
 
@@ -45,7 +46,7 @@ namespace IS.DaldeNia.DAL.Common.Tests
         }
 
         [Fact]
-        public void PersonOperationsArePagedInTheRequestedOrder()
+        public void PersonOperationsIncludingCheckupsArePagedInTheRequestedOrder()
         {
             var inspector = _db.NewInspector();
             using (var uow = new UnitOfWork())
@@ -55,17 +56,23 @@ namespace IS.DaldeNia.DAL.Common.Tests
                 CarSearchTests.Register(uow, inspector.Id, "Орлов О. О.", "3333 АА 25", "VIN3333", new DateTime(2023, 3, 10), owner);
                 CarSearchTests.Register(uow, inspector.Id, "Волков В. В.", "4444 АА 25", "VIN4444", new DateTime(2023, 4, 10));
                 var all = uow.ExecuteQuery<long>("SELECT Id FROM OperationSet WHERE Person_Id = {0} ORDER BY OperationDate", owner).ToList();
+                var checkup = uow.DbSet<CheckupRegisteredCarOperation>().Add(new CheckupRegisteredCarOperation
+                {
+                    OperationType_Id = 2, CheckupResult_Id = 1, Person_Id = owner, CarOperation_Id = all[0], OperationDate = new DateTime(2023, 4, 1)
+                });
+                uow.SaveChanges();
+                all.Add(checkup.Id);
 
                 var number = owner + 500000;
                 var dao = new USMTErrorViewWebDAO(uow);
                 int count;
                 var page = dao.GetWithPaging(number, 1, 1, "OperationDate:true", null, out count);
-                Assert.Equal(3, count);
-                Assert.Equal(new[] { all[1] }, page.Select(x => x.Id));
+                Assert.Equal(4, count);
+                Assert.Equal(new[] { all[2] }, page.Select(x => x.Id));
                 Assert.Equal(number, page[0].PersonNumber);
 
                 page = dao.GetWithPaging(number, 0, 10, null, " AND OperationDate >= '2023-02-01'", out count);
-                Assert.Equal(2, count);
+                Assert.Equal(3, count);
                 Assert.Equal(all.Skip(1), page.Select(x => x.Id));
             }
         }

@@ -752,9 +752,11 @@ FROM [dbo].[USMTExcludeDateFromTheRegistrySet] e
     LEFT JOIN [dbo].[InspectorateSet] i ON i.[Id] = e.[Inspectorate_Id];
 GO
 
--- Операции владельца (USMTErrorViewWebDAO)
+-- Операции владельца (USMTErrorViewWebDAO); ТО зарегистрированной техники хранит общие поля операции в своей таблице
 CREATE VIEW [dbo].[vwOperation] AS
-SELECT o.[Id], o.[OperationDate], o.[OperationType_Id], o.[Person_Id], p.[Number] AS [PersonNumber], p.[Name] AS [PersonName], o.[Inspector_Id], o.[Note]
+SELECT o.[Id], COALESCE(o.[OperationDate], ch.[OperationDate]) AS [OperationDate], COALESCE(o.[OperationType_Id], ch.[OperationType_Id]) AS [OperationType_Id],
+    p.[Id] AS [Person_Id], p.[Number] AS [PersonNumber], p.[Name] AS [PersonName], COALESCE(o.[Inspector_Id], ch.[Inspector_Id]) AS [Inspector_Id], COALESCE(o.[Note], ch.[Note]) AS [Note]
 FROM [dbo].[OperationSet] o
-    JOIN [dbo].[PersonSet] p ON p.[Id] = o.[Person_Id];
+    LEFT JOIN [dbo].[OperationSet_CheckupRegisteredCarOperation] ch ON ch.[Id] = o.[Id]
+    JOIN [dbo].[PersonSet] p ON p.[Id] = COALESCE(o.[Person_Id], ch.[Person_Id]);
 GO

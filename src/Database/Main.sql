@@ -502,7 +502,7 @@ INSERT INTO [dbo].[OperationTypeSet] ([Id]) VALUES (2);
 INSERT INTO [dbo].[CheckupResultSet] ([Id]) VALUES (1), (2);
 GO
 
--- Инспекция с кодом 0 (центральная база): получатель новых сообщений УСМТ
+-- Инспекция с кодом 0 (центральная база): получатель новых сообщений УСМТ, владелец файлов, принятых при синхронизации
 IF NOT EXISTS (SELECT * FROM [dbo].[InspectorateSet] WHERE [Code] = 0)
     INSERT INTO [dbo].[InspectorateSet] ([Code], [CodeWithName]) VALUES (0, N'0 - Центральная база');
 GO
@@ -913,11 +913,6 @@ BEGIN
 END
 GO
 
--- Инспекция с кодом 0 (центральная база) - владелец файлов, принятых при синхронизации
-IF NOT EXISTS (SELECT * FROM [dbo].[InspectorateSet] WHERE [Code] = 0)
-    INSERT INTO [dbo].[InspectorateSet] ([Code], [CodeWithName]) VALUES (0, N'0 - Центральная база');
-GO
-
 -- Синхронизируемые таблицы со столбцом IDENTITY (явная вставка Id при приёме)
 CREATE VIEW [dbo].[vwIdentityTable] AS
 SELECT N'[dbo].[RegionOptionSet]' AS [name]
@@ -939,7 +934,6 @@ BEGIN
     DBCC CHECKIDENT ('[dbo].[LogDeleteSet]', RESEED);
 END
 GO
-
 
 -- Спецдокументы (ПСМ и выданное СВР) действующей регистрации техники, заполняются после приёма данных
 ALTER TABLE [dbo].[CarSet] ADD [SpecialDocuments] nvarchar(max) NULL;

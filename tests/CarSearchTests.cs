@@ -16,19 +16,6 @@ namespace IS.DaldeNia.DAL.Common.Tests
             _db = db;
         }
 
-        /// <summary>
-        /// Registers a car of the owner (a new one, numbered id + 500000, when personId is null) by the inspector; returns the owner's id.
-        /// </summary>
-        internal static long Register(UnitOfWork uow, long inspectorId, string owner, string plate, string vin, DateTime date, long? personId = null)
-        {
-            return uow.ExecuteQuery<long>(
-                "DECLARE @p bigint = {5}; IF @p IS NULL BEGIN INSERT INTO PersonSet (Name) VALUES ({1}); SET @p = SCOPE_IDENTITY(); UPDATE PersonSet SET Number = @p + 500000 WHERE Id = @p; END; "
-                + "INSERT INTO CarSet (VIN, WorkNumber) VALUES ({3}, N'W-' + {3}); DECLARE @c bigint = SCOPE_IDENTITY(); "
-                + "INSERT INTO OperationSet (OperationDate, Person_Id, Inspector_Id) VALUES ({4}, @p, {0}); "
-                + "INSERT INTO OperationSet_CarOperation (Id, Car_Id, GrzSerieNumber, RegistrationDate) VALUES (SCOPE_IDENTITY(), @c, {2}, {4}); SELECT @p",
-                inspectorId, owner, plate, vin, date, (object)personId ?? DBNull.Value).Single();
-        }
-
         private static List<CarView> Search(UnitOfWork uow, long inspectorateId, string grz = null, List<long> personList = null, DateTime? from = null, DateTime? to = null)
         {
             return uow.spSearchCar(inspectorateId, null, null, null, personList, null, null, 0, from, to, null, null, null, null, null, null,
@@ -41,9 +28,9 @@ namespace IS.DaldeNia.DAL.Common.Tests
             var inspector = _db.NewInspector();
             using (var uow = new UnitOfWork())
             {
-                var petrov = Register(uow, inspector.Id, "Петров П. П.", "1234 АВ 25", "VIN0001", new DateTime(2024, 3, 10));
-                Register(uow, inspector.Id, "Петров П. П.", "5678 АВ 25", "VIN0002", new DateTime(2025, 1, 20), petrov);
-                Register(uow, inspector.Id, "Сидоров С. С.", "9012 ВС 25", "VIN0003", new DateTime(2024, 4, 1));
+                var petrov = DatabaseFixture.RegisterCar(inspector.Id, "Петров П. П.", "1234 АВ 25", "VIN0001", new DateTime(2024, 3, 10));
+                DatabaseFixture.RegisterCar(inspector.Id, "Петров П. П.", "5678 АВ 25", "VIN0002", new DateTime(2025, 1, 20), petrov);
+                DatabaseFixture.RegisterCar(inspector.Id, "Сидоров С. С.", "9012 ВС 25", "VIN0003", new DateTime(2024, 4, 1));
 
                 var byPlate = Search(uow, inspector.Inspectorate_Id, grz: "5678").Single();
                 Assert.Equal(new object[] { "VIN0002", "W-VIN0002", "Петров П. П.", "5678 АВ 25", petrov, inspector.Inspectorate.Code },

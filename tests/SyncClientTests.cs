@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using IS.DaldeNia.Core.Data;
 using IS.DaldeNia.Platform.Common.Delegates;
 using IS.DaldeNia.Platform.Core.Data;
@@ -25,7 +23,7 @@ namespace IS.DaldeNia.DAL.Common.Tests
         private static readonly string Folder = Path.Combine(Path.GetTempPath(), "daldenia-sync-" + Guid.NewGuid().ToString("N"));
         private static readonly Lazy<string> Address = new Lazy<string>(() =>
         {
-            var port = FreePort();
+            var port = DatabaseFixture.FreePort();
             SyncService.Start(port, Path.Combine(Folder, "service"), 2021);
             return "net.tcp://127.0.0.1:" + port + "/DaldeNiaSyncService";
         });
@@ -36,15 +34,6 @@ namespace IS.DaldeNia.DAL.Common.Tests
         public SyncClientTests(DatabaseFixture db)
         {
             Fixture = db;
-        }
-
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
         }
 
         private static SyncClient Open(string db, string address = null)
@@ -272,7 +261,7 @@ namespace IS.DaldeNia.DAL.Common.Tests
         [Fact]
         public void AFailedConnectionIsWrittenToTheSyncLog()
         {
-            using (var a = Open(A, "net.tcp://127.0.0.1:" + FreePort() + "/DaldeNiaSyncService")) a.StandartSyncronize(Callback);
+            using (var a = Open(A, "net.tcp://127.0.0.1:" + DatabaseFixture.FreePort() + "/DaldeNiaSyncService")) a.StandartSyncronize(Callback);
             Assert.StartsWith("Ошибка при соединении.", Log(SynchronizationLogTypeConsts.ErrorConnectionUpload).Last(x => x.StartsWith("Ошибка при")));
             Assert.Empty(_messages);
         }

@@ -51,10 +51,10 @@ namespace IS.DaldeNia.DAL.Common.Tests
             var inspector = _db.NewInspector();
             using (var uow = new UnitOfWork())
             {
-                var owner = CarSearchTests.Register(uow, inspector.Id, "Орлов О. О.", "1111 АА 25", "VIN1111", new DateTime(2023, 1, 10));
-                CarSearchTests.Register(uow, inspector.Id, "Орлов О. О.", "2222 АА 25", "VIN2222", new DateTime(2023, 2, 10), owner);
-                CarSearchTests.Register(uow, inspector.Id, "Орлов О. О.", "3333 АА 25", "VIN3333", new DateTime(2023, 3, 10), owner);
-                CarSearchTests.Register(uow, inspector.Id, "Волков В. В.", "4444 АА 25", "VIN4444", new DateTime(2023, 4, 10));
+                var owner = DatabaseFixture.RegisterCar(inspector.Id, "Орлов О. О.", "1111 АА 25", "VIN1111", new DateTime(2023, 1, 10));
+                DatabaseFixture.RegisterCar(inspector.Id, "Орлов О. О.", "2222 АА 25", "VIN2222", new DateTime(2023, 2, 10), owner);
+                DatabaseFixture.RegisterCar(inspector.Id, "Орлов О. О.", "3333 АА 25", "VIN3333", new DateTime(2023, 3, 10), owner);
+                DatabaseFixture.RegisterCar(inspector.Id, "Волков В. В.", "4444 АА 25", "VIN4444", new DateTime(2023, 4, 10));
                 var all = uow.ExecuteQuery<long>("SELECT Id FROM OperationSet WHERE Person_Id = {0} ORDER BY OperationDate", owner).ToList();
                 var checkup = uow.DbSet<CheckupRegisteredCarOperation>().Add(new CheckupRegisteredCarOperation
                 {

@@ -44,15 +44,10 @@ namespace IS.DaldeNia.DAL.Common.Tests
             _db = db;
         }
 
-        private static string UsmtConnectionString
-        {
-            get { return new SqlConnectionStringBuilder(UnitOfWorkBase.BuildAdminConnectionString()) { InitialCatalog = Current.UsmtDatabaseName }.ConnectionString; }
-        }
-
         private static Guid Queue(Guid? parentId, string eventType, string content, int kind)
         {
             var id = Guid.NewGuid();
-            using (var c = new SqlConnection(UsmtConnectionString))
+            using (var c = new SqlConnection(DatabaseFixture.UsmtConnectionString))
             using (var cmd = new SqlCommand("INSERT INTO dbo.IncomingMessage (MessageId, ParentId, EventType, Content, MessageType, ProcessedOn) VALUES (@m, @p, @e, @c, @k, @d)", c))
             {
                 cmd.Parameters.AddWithValue("@m", id);
@@ -146,7 +141,7 @@ namespace IS.DaldeNia.DAL.Common.Tests
             {
                 Assert.NotNull(new USMTInformationMessageDAO(uow).GetByMessageId(good).ResultText);
             }
-            using (var c = new SqlConnection(UsmtConnectionString))
+            using (var c = new SqlConnection(DatabaseFixture.UsmtConnectionString))
             using (var cmd = new SqlCommand("SELECT MessageId FROM dbo.IncomingMessage WHERE IsRead = 0", c))
             {
                 c.Open();
@@ -157,18 +152,11 @@ namespace IS.DaldeNia.DAL.Common.Tests
         }
 
         /// <summary>
-        /// A registered car (vwCar row) of the inspector's inspectorate; returns its registration operation id.
+        /// A registered car (vwCar row) of the inspector's inspectorate.
         /// </summary>
-        private static long NewCar(Inspector inspector, string vin, string svr)
+        private static void NewCar(Inspector inspector, string vin, string svr)
         {
-            using (var uow = new UnitOfWorkPlatform())
-            {
-                return uow.ExecuteQuery<long>(@"INSERT INTO PersonSet (Name) VALUES (N'ООО Агро');
-                    INSERT INTO CarSet (VIN, WorkNumber) VALUES ({0}, N'W-1');
-                    INSERT INTO OperationSet (Person_Id, Inspector_Id) VALUES ((SELECT MAX(Id) FROM PersonSet), {1});
-                    INSERT INTO OperationSet_CarOperation (Id, Car_Id, GrzSerieNumber, IssuedSvr, IsArchive) VALUES ((SELECT MAX(Id) FROM OperationSet), (SELECT MAX(Id) FROM CarSet), N'77 КА 1234', {2}, 0);
-                    SELECT MAX(Id) FROM OperationSet_CarOperation", vin, inspector.Id, svr).Single();
-            }
+            DatabaseFixture.RegisterCar(inspector.Id, "ООО Агро", "77 КА 1234", vin, null, null, svr);
         }
 
         private static USMTCheckupOperationCar Checkup(string vin)
@@ -184,7 +172,7 @@ namespace IS.DaldeNia.DAL.Common.Tests
         public void CheckupInAnotherRegionCreatesALinkedOperationOnlyForASingleCar()
         {
             var inspector = _db.NewInspector();
-            var carOperationId = NewCar(inspector, "XTA-ONE", "ВА 654321");
+            NewCar(inspector, "XTA-ONE", "ВА 654321");
             NewCar(inspector, "XTA-TWO", "ВА 654321");
             NewCar(inspector, "XTA-TWO", "ВА 654321");
             var logic = new USMTQueryInfoForOperation();
@@ -198,6 +186,7 @@ namespace IS.DaldeNia.DAL.Common.Tests
 
             using (var uow = new UnitOfWorkPlatform())
             {
+                var carOperationId = uow.ExecuteQuery<long>("SELECT co.Id FROM OperationSet_CarOperation co JOIN CarSet c ON c.Id = co.Car_Id WHERE c.VIN = N'XTA-ONE'").Single();
                 var operation = logic.FindCheckupOperation(uow, Checkup("XTA-ONE"));
                 Assert.Equal(usmtId, operation.USMTCheckupOperationCar_Id);
                 Assert.Equal(carOperationId, operation.CarOperation_Id);
@@ -342,7 +331,7 @@ namespace IS.DaldeNia.DAL.Common.Tests
             Assert.Matches(@"Archive_DaldeNiaUSMT_date_\d\d_\d\d_\d{4}_\d\d_\d\d_\d\d\.bak$", file);
             using (var c = new Mono.Data.Sqlite.SqliteConnection("Data Source=" + file))
             using (var cmd = new Mono.Data.Sqlite.SqliteCommand("SELECT COUNT(*) FROM IncomingMessage", c))
-            using (var server = new SqlConnection(UsmtConnectionString))
+            using (var server = new SqlConnection(DatabaseFixture.UsmtConnectionString))
             using (var serverCmd = new SqlCommand("SELECT COUNT(*) FROM dbo.IncomingMessage", server))
             {
                 c.Open();

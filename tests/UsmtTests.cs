@@ -21,21 +21,15 @@ namespace IS.DaldeNia.DAL.Common.Tests
             + "<CERTIFICATE_SERIES>ВА</CERTIFICATE_SERIES><CERTIFICATE_NUMBER>123456</CERTIFICATE_NUMBER><CERTIFICATE_DATE>2020-03-04</CERTIFICATE_DATE>"
             + "</VehicleInformation><MESSAGE_TEXT>Техника в розыске</MESSAGE_TEXT></Body></I03></Message>";
 
-        private static string I01(string vin, string number)
-        {
-            return "<Message><I01><Body><TechnicalInspectionInformation><IS_PASSED_TECHNICAL_INSPECTION>false</IS_PASSED_TECHNICAL_INSPECTION>"
-                + "<INSPECTION_DATE>2024-02-03</INSPECTION_DATE><INSPECTION_AGENCY>Гостехнадзор области</INSPECTION_AGENCY><INSPECTION_CERTIFICATE_SERIES>ТО</INSPECTION_CERTIFICATE_SERIES>"
-                + "<INSPECTION_CERTIFICATE_NUMBER>" + vin + "</INSPECTION_CERTIFICATE_NUMBER></TechnicalInspectionInformation><VehicleInformation><VIN>" + vin + "</VIN>"
-                + "<CERTIFICATE_SERIES>ВС</CERTIFICATE_SERIES><CERTIFICATE_NUMBER>" + number + "</CERTIFICATE_NUMBER><CERTIFICATE_DATE>2019-01-01</CERTIFICATE_DATE></VehicleInformation></Body></I01></Message>";
-        }
+        private const string I01 = "<Message><I01><Body><TechnicalInspectionInformation><IS_PASSED_TECHNICAL_INSPECTION>false</IS_PASSED_TECHNICAL_INSPECTION>"
+            + "<INSPECTION_DATE>2024-02-03</INSPECTION_DATE><INSPECTION_AGENCY>Гостехнадзор области</INSPECTION_AGENCY><INSPECTION_CERTIFICATE_SERIES>ТО</INSPECTION_CERTIFICATE_SERIES>"
+            + "<INSPECTION_CERTIFICATE_NUMBER>XTD-I01</INSPECTION_CERTIFICATE_NUMBER></TechnicalInspectionInformation><VehicleInformation><VIN>XTD-I01</VIN>"
+            + "<CERTIFICATE_SERIES>ВС</CERTIFICATE_SERIES><CERTIFICATE_NUMBER>100001</CERTIFICATE_NUMBER><CERTIFICATE_DATE>2019-01-01</CERTIFICATE_DATE></VehicleInformation></Body></I01></Message>";
 
-        private static string I02(string vin, string number)
-        {
-            return "<Message><I02><Body><VehicleInformation><NUM_DOC_REGIONAL>77-0400</NUM_DOC_REGIONAL><VIN>" + vin + "</VIN>"
-                + "<CERTIFICATE_SERIES>ВС</CERTIFICATE_SERIES><CERTIFICATE_NUMBER>" + number + "</CERTIFICATE_NUMBER><CERTIFICATE_DATE>2019-01-01</CERTIFICATE_DATE></VehicleInformation>"
-                + "<NewRegistrationInformation><REGISTRATION_REGION_CODE>50</REGISTRATION_REGION_CODE><REGISTRATION_DATE>2024-03-01</REGISTRATION_DATE>"
-                + "<CERTIFICATE_SERIES>ВК</CERTIFICATE_SERIES><CERTIFICATE_NUMBER>777</CERTIFICATE_NUMBER><CERTIFICATE_DATE>2024-03-01</CERTIFICATE_DATE></NewRegistrationInformation></Body></I02></Message>";
-        }
+        private const string I02 = "<Message><I02><Body><VehicleInformation><NUM_DOC_REGIONAL>77-0400</NUM_DOC_REGIONAL><VIN>XTD-I02</VIN>"
+            + "<CERTIFICATE_SERIES>ВС</CERTIFICATE_SERIES><CERTIFICATE_NUMBER>100002</CERTIFICATE_NUMBER><CERTIFICATE_DATE>2019-01-01</CERTIFICATE_DATE></VehicleInformation>"
+            + "<NewRegistrationInformation><REGISTRATION_REGION_CODE>50</REGISTRATION_REGION_CODE><REGISTRATION_DATE>2024-03-01</REGISTRATION_DATE>"
+            + "<CERTIFICATE_SERIES>ВК</CERTIFICATE_SERIES><CERTIFICATE_NUMBER>777</CERTIFICATE_NUMBER><CERTIFICATE_DATE>2024-03-01</CERTIFICATE_DATE></NewRegistrationInformation></Body></I02></Message>";
 
         private readonly DatabaseFixture _db;
 
@@ -94,8 +88,8 @@ namespace IS.DaldeNia.DAL.Common.Tests
 
             NewCar(inspector, "XTD-I01", "ВС 100001");
             NewCar(inspector, "XTD-I02", "ВС 100002");
-            var news01 = Queue(null, "I01", I01("XTD-I01", "100001"), 0);
-            var news02 = Queue(null, "I02", I02("XTD-I02", "100002"), 0);
+            var news01 = Queue(null, "I01", I01, 0);
+            var news02 = Queue(null, "I02", I02, 0);
             var news = Queue(null, "I03", I03, 0);
             var receipt1 = Queue(accepted.ParentId, "AK1", "<Receipt><Status>Обработано успешно</Status></Receipt>", 2);
             var receipt2 = Queue(delivered.ParentId, "AK1", "<Receipt><Status>Доставлено</Status></Receipt>", 2);
@@ -113,9 +107,16 @@ namespace IS.DaldeNia.DAL.Common.Tests
                 var i01 = messages.Single(x => x.MessageId == news01);
                 Assert.Equal(8, i01.EventType_Id);
                 Assert.True(uow.DbSet<USMTCheckupOperationCar>().Single(x => x.Id == i01.USMTObject_Id).HasOperation);
+                Assert.Contains("\tПрошла технический осмотр: Нет" + Environment.NewLine + "\tДата технического осмотра: 03.02.2024", i01.ResultText);
+                Assert.Contains("\t\tСерия: ВС", i01.ResultShortText);
+                Assert.Equal(CheckupResultConsts.OtherTrouble, uow.DbSet<CheckupRegisteredCarOperation>().Single(x => x.USMTCheckupOperationCar_Id == i01.USMTObject_Id).CheckupResult_Id);
                 var i02 = messages.Single(x => x.MessageId == news02);
                 Assert.Equal(9, i02.EventType_Id);
-                Assert.NotNull(uow.DbSet<USMTCarDeregistrationOperation>().Single(x => x.Id == i02.USMTObject_Id).Car_Id);
+                Assert.Contains("Номер заголовка документа региональный: 77-0400", i02.ResultText);
+                var notice = uow.DbSet<USMTCarDeregistrationOperation>().Single(x => x.Id == i02.USMTObject_Id);
+                Assert.Equal("50", notice.RegistrationRegionCode);
+                Assert.Equal("ВК", notice.CertificateSeriesNew);
+                Assert.NotNull(notice.Car_Id);
                 var stored = messages.Single(x => x.MessageId == news);
                 Assert.Equal(10, stored.EventType_Id);
                 Assert.Equal("Техника в розыске", stored.ResultShortText);
@@ -231,36 +232,11 @@ namespace IS.DaldeNia.DAL.Common.Tests
         }
 
         [Fact]
-        public void InformationMessagesGiveTextsAndStoreTheirRecords()
+        public void InformationMessageWithoutDataIsReportedAndOneOfNoKnownKindRefused()
         {
-            var inspector = _db.NewInspector();
-            NewCar(inspector, "XTC-I01", "ВС 333444");
-            NewCar(inspector, "XTC-I02", "ВС 555666");
             var info = new USMTQueryInfo();
             string shortText;
             long? objectId;
-
-            var i01 = info.ResponseTextInformationMessage(I01("XTC-I01", "333444"),
-                out shortText, out objectId);
-            Assert.Contains("\tПрошла технический осмотр: Нет" + Environment.NewLine + "\tДата технического осмотра: 03.02.2024", i01);
-            Assert.Contains("\t\tСерия: ВС", shortText);
-            using (var uow = new UnitOfWorkPlatform())
-            {
-                var operation = uow.DbSet<CheckupRegisteredCarOperation>().Single(x => x.USMTCheckupOperationCar_Id == objectId);
-                Assert.Equal(CheckupResultConsts.OtherTrouble, operation.CheckupResult_Id);
-            }
-
-            var i02 = info.ResponseTextInformationMessage(I02("XTC-I02", "555666"),
-                out shortText, out objectId);
-            Assert.Contains("Номер заголовка документа региональный: 77-0400", i02);
-            using (var uow = new UnitOfWorkPlatform())
-            {
-                var notice = uow.DbSet<USMTCarDeregistrationOperation>().Single(x => x.Id == objectId);
-                Assert.Equal("50", notice.RegistrationRegionCode);
-                Assert.Equal("ВК", notice.CertificateSeriesNew);
-                Assert.NotNull(notice.Car_Id);
-            }
-
             Assert.Equal("Данные отсутствуют.", info.ResponseTextInformationMessage("<Message><I03 /></Message>", out shortText, out objectId));
             Assert.Null(objectId);
             Assert.Throws<ApplicationException>(() => info.ResponseTextInformationMessage("<Message />", out shortText, out objectId));

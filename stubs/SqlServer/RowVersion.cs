@@ -19,7 +19,7 @@ namespace IS.DaldeNia.Stubs.SqlServer
 
         /// <summary>A binary(8) value compared with rowversions is bound as the integer it stands for.</summary>
         static object RowVersionParam(string type, object value) =>
-            value is byte[] b && b.Length == 8 && Regex.IsMatch(type ?? "", @"^(var)?binary\(8\)$|^rowversion$|^timestamp$", RegexOptions.IgnoreCase)
+            value is byte[] b && b.Length == 8 && (IsRowVersion(type) || Regex.IsMatch(type ?? "", @"^(var)?binary\(8\)$", RegexOptions.IgnoreCase))
                 ? b.Aggregate(0L, (v, x) => v << 8 | x) : value;
 
         /// <summary>A rowversion column of a new table defaults to 0 until its trigger stamps the row.</summary>
@@ -77,7 +77,7 @@ namespace IS.DaldeNia.Stubs.SqlServer
         }
 
         /// <summary>ALTER TABLE t ADD column type [NULL | NOT NULL], ...; ALTER INDEX ALL ON t REBUILD.</summary>
-        void AlterTable(List<Tok> t, Frame f, string what, int i)
+        void AlterTable(List<Tok> t, string what, int i)
         {
             if (what == "INDEX")
             {

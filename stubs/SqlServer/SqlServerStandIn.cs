@@ -503,7 +503,8 @@ namespace IS.DaldeNia.Stubs.SqlServer
                 DoneFor("", 0);
             }
             else if (head == "BACKUP") Backup(t);
-            else if (head == "MERGE" || head == "DBCC") { if (head == "MERGE") Merge(t, f); else CheckIdent(t); }
+            else if (head == "MERGE") Merge(t, f);
+            else if (head == "DBCC") CheckIdent(t);
             else if (head == "SELECT" && t.Count > 2 && t[1].K == TK.Var && t[2].Op("="))
             {
                 // SELECT @a = x, @b = y FROM ...: the last row's values go to the variables
@@ -587,7 +588,7 @@ namespace IS.DaldeNia.Stubs.SqlServer
                 if (!replace && Cat.Routines.ContainsKey(routine.Name)) throw new TSqlException(2714, "There is already an object named '" + routine.Name + "' in the database.");
                 Lite("INSERT OR REPLACE INTO __routines VALUES (@0, @1)", routine.Name, string.Join(" ", t));
             }
-            else if (head == "ALTER" && (what == "TABLE" || what == "INDEX")) AlterTable(t, f, what, i);
+            else if (head == "ALTER" && (what == "TABLE" || what == "INDEX")) AlterTable(t, what, i);
             else if (head == "CREATE" && what == "TRIGGER") CreateTrigger(t, f, name, i);
             else if (!(head == "ALTER" && what == "DATABASE"))
                 throw new TSqlException(102, "'" + head + " " + what + "' is not supported by the stand-in.");

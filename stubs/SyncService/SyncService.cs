@@ -199,11 +199,12 @@ namespace IS.DaldeNia.Stubs.SyncService
         /// <summary>Keeps the received file and puts a copy in the IN folder of every other inspectorate.</summary>
         public bool SaveFile(string filename, string InspectorateCode, long inspectorate_Id)
         {
-            File.WriteAllBytes(Path.Combine(Box("OUT", InspectorateCode, out _), filename), _file.ToArray());
+            var data = _file.ToArray();
+            File.WriteAllBytes(Path.Combine(Box("OUT", InspectorateCode, out _), filename), data);
             _file = new MemoryStream();
             Directory.CreateDirectory(Path.Combine(Folder, "IN"));
             foreach (var inbox in Directory.GetDirectories(Path.Combine(Folder, "IN")).Where(d => Path.GetFileName(d) != InspectorateCode))
-                File.WriteAllBytes(Path.Combine(inbox, filename), File.ReadAllBytes(Path.Combine(Folder, "OUT", InspectorateCode, filename)));
+                File.WriteAllBytes(Path.Combine(inbox, filename), data);
             return true;
         }
 

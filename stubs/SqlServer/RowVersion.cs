@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Mono.Data.Sqlite;
 
 namespace IS.DaldeNia.Stubs.SqlServer
 {
@@ -40,14 +39,11 @@ namespace IS.DaldeNia.Stubs.SqlServer
         /// A view reading one table (no join, grouping or union) takes inserts and updates of its columns, as in SQL Server:
         /// INSTEAD OF triggers hand them to the table (rows found by Id; rowversion columns left to the table).
         /// </summary>
-        void UpdatableView(string view, List<Tok> body)
+        void UpdatableView(string view, List<Tok> body, List<string> viewCols)
         {
             int from = TSql.TopLevel(body, 0, body.Count, "FROM") + 1, i = from;
             if (from >= body.Count || body.Any(k => k.Is("JOIN") || k.Is("GROUP") || k.Is("UNION") || k.Is("DISTINCT")) || body.Skip(from).Any(k => k.Op(","))) return;
             var table = TSql.ObjName(body, ref i);
-            var viewCols = new List<string>();
-            using (var r = new SqliteCommand("SELECT col FROM __cols WHERE tbl = '" + view.Replace("'", "''") + "'", _conn).ExecuteReader())
-                while (r.Read()) viewCols.Add(r.GetString(0));
             if (!Cat.Cols.TryGetValue(table, out var tableCols) || !viewCols.Contains("Id", StringComparer.OrdinalIgnoreCase)) return;
             var cols = viewCols.Where(c => tableCols.TryGetValue(c, out var type) && !IsRowVersion(type)).Select(c => "[" + c + "]").ToList();
             Lite("CREATE TRIGGER [__vw_" + view + "_INSERT] INSTEAD OF INSERT ON [" + view + "] BEGIN INSERT INTO [" + table + "] (" + string.Join(", ", cols)

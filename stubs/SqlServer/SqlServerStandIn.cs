@@ -577,10 +577,14 @@ namespace IS.DaldeNia.Stubs.SqlServer
                 if (replace) { Lite("DROP VIEW IF EXISTS [" + name + "]"); Lite("DELETE FROM __cols WHERE tbl = @0", name); }
                 var ctx = NewCtx(f);
                 Lite("CREATE VIEW [" + name + "] AS " + TSql.ToSqlite(body, ctx));
+                var viewCols = new List<string>();
                 using (var r = new SqliteCommand("SELECT * FROM [" + name + "] LIMIT 0", _conn).ExecuteReader())
                     for (int c = 0; c < r.FieldCount; c++)
+                    {
+                        viewCols.Add(r.GetName(c));
                         Lite("INSERT INTO __cols VALUES (@0, @1, @2)", name, r.GetName(c), ColType.Parse(r.GetDataTypeName(c)) != null ? r.GetDataTypeName(c) : ctx.ColumnType(body, c, r.GetName(c), r.FieldCount));
-                UpdatableView(name, body);
+                    }
+                UpdatableView(name, body, viewCols);
             }
             else if ((what == "PROCEDURE" || what == "FUNCTION") && head != "DROP")
             {

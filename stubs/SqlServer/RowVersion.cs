@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Mono.Data.Sqlite;
 
 namespace IS.DaldeNia.Stubs.SqlServer
 {
@@ -19,7 +18,7 @@ namespace IS.DaldeNia.Stubs.SqlServer
 
         /// <summary>A binary(8) value compared with rowversions is bound as the integer it stands for.</summary>
         static object RowVersionParam(string type, object value) =>
-            value is byte[] b && b.Length == 8 && Regex.IsMatch(type ?? "", @"^(var)?binary\(8\)$|^rowversion$|^timestamp$", RegexOptions.IgnoreCase)
+            value is byte[] b && b.Length == 8 && (IsRowVersion(type) || Regex.IsMatch(type ?? "", @"^(var)?binary\(8\)$", RegexOptions.IgnoreCase))
                 ? b.Aggregate(0L, (v, x) => v << 8 | x) : value;
 
         /// <summary>A rowversion column of a new table defaults to 0 until its trigger stamps the row.</summary>
@@ -40,14 +39,11 @@ namespace IS.DaldeNia.Stubs.SqlServer
         /// A view reading one table (no join, grouping or union) takes inserts and updates of its columns, as in SQL Server:
         /// INSTEAD OF triggers hand them to the table (rows found by Id; rowversion columns left to the table).
         /// </summary>
-        void UpdatableView(string view, List<Tok> body)
+        void UpdatableView(string view, List<Tok> body, List<string> viewCols)
         {
             int from = TSql.TopLevel(body, 0, body.Count, "FROM") + 1, i = from;
             if (from >= body.Count || body.Any(k => k.Is("JOIN") || k.Is("GROUP") || k.Is("UNION") || k.Is("DISTINCT")) || body.Skip(from).Any(k => k.Op(","))) return;
             var table = TSql.ObjName(body, ref i);
-            var viewCols = new List<string>();
-            using (var r = new SqliteCommand("SELECT col FROM __cols WHERE tbl = '" + view.Replace("'", "''") + "'", _conn).ExecuteReader())
-                while (r.Read()) viewCols.Add(r.GetString(0));
             if (!Cat.Cols.TryGetValue(table, out var tableCols) || !viewCols.Contains("Id", StringComparer.OrdinalIgnoreCase)) return;
             var cols = viewCols.Where(c => tableCols.TryGetValue(c, out var type) && !IsRowVersion(type)).Select(c => "[" + c + "]").ToList();
             Lite("CREATE TRIGGER [__vw_" + view + "_INSERT] INSTEAD OF INSERT ON [" + view + "] BEGIN INSERT INTO [" + table + "] (" + string.Join(", ", cols)
@@ -77,7 +73,7 @@ namespace IS.DaldeNia.Stubs.SqlServer
         }
 
         /// <summary>ALTER TABLE t ADD column type [NULL | NOT NULL], ...; ALTER INDEX ALL ON t REBUILD.</summary>
-        void AlterTable(List<Tok> t, Frame f, string what, int i)
+        void AlterTable(List<Tok> t, string what, int i)
         {
             if (what == "INDEX")
             {

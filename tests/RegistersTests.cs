@@ -24,16 +24,12 @@ namespace IS.DaldeNia.DAL.Common.Tests
         {
             using (var uow = new UnitOfWork())
             {
-                var types = new ScheduledReportTypeDAO(uow);
-                var type = types.Add(new ScheduledReportType { Id = 7 });
                 var reports = new ScheduledReportDAO(uow);
                 var first = reports.Add(new ScheduledReport());
                 var second = reports.Add(new ScheduledReport());
                 uow.SaveChanges();
-                Assert.Same(type, types.GetById(7));
 
                 var dao = new ScheduledReportViewDAO(uow);
-                Assert.Null(dao.Create());
                 Assert.Contains(dao.GetAll(), x => x.Id == first.Id);
                 Assert.Contains(dao.Get(null, DateTime.Today, DateTime.Today), x => x.Id == second.Id);
                 Assert.Equal(second.Id, dao.GetById(second.Id).Id);

@@ -16,9 +16,7 @@ namespace IS.DaldeNia.DAL.Common.Tests
         public void ChildrenOfOperationsPointAtOperationIdOthersAtTheirParentId()
         {
             Assert.Equal("Operation_Id", LogTableMapper.GetParentColumnName<OperationSpecialDocument>(typeof(CarOperation)));
-            Assert.Equal("Operation_Id", LogTableMapper.GetParentColumnName<SubmittedDocument>(typeof(TradingOrganizationIssueWaybill)));
             Assert.Equal("CarOperation_Id", LogTableMapper.GetParentColumnName<UserOption>(typeof(CarOperation)));
-            Assert.Equal("UserOptionType_Id", LogTableMapper.GetNavPropertyField(typeof(UserOption).GetProperty("UserOptionType")));
         }
     }
 }

@@ -1,3 +1,4 @@
+// Part of the SQL Server stand-in (see SqlServerStandIn.cs): what the sync client needs beyond plain statements.
 using System;
 using System.Collections.Generic;
 using System.Linq;

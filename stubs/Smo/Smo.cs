@@ -57,7 +57,7 @@ namespace Microsoft.SqlServer.Management.Smo
         {
             ConnectionContext = serverConnection;
             Databases = new DatabaseCollection(this);
-            ActiveDirectory = new ServerActiveDirectory(this);
+            ActiveDirectory = new ServerActiveDirectory();
         }
 
         internal ServerConnection ConnectionContext { get; }
@@ -87,32 +87,17 @@ namespace Microsoft.SqlServer.Management.Smo
             get
             {
                 var id = _server.ConnectionContext.ExecuteScalar("SELECT DB_ID(@name)", new SqlParameter("name", name));
-                return id == null || id is System.DBNull ? null : new Database(_server, name);
+                return id == null || id is System.DBNull ? null : new Database();
             }
         }
     }
 
     public class Database
     {
-        internal Database(Server parent, string name)
-        {
-            Parent = parent;
-            Name = name;
-        }
-
-        public Server Parent { get; }
-
-        public string Name { get; }
     }
 
     public class ServerActiveDirectory
     {
-        internal ServerActiveDirectory(Server parent)
-        {
-            Parent = parent;
-        }
-
-        public Server Parent { get; }
     }
 
     /// <summary>

@@ -20,7 +20,7 @@ namespace IS.DaldeNia.Platform.Core.Data
         public string TableName { get; set; }
 
         /// <summary>
-        /// Состояние: 0 - ожидает отправки, 2 - удалено, 3 - ошибка
+        /// Состояние: 1 - не поставлена в очередь отправки, 0 - ожидает отправки, 2 - удалено, 3 - ошибка
         /// </summary>
         public int Status { get; set; }
     }

@@ -194,6 +194,7 @@ namespace IS.DaldeNia.DAL.Common.Tests
         {
             using (var uow = new UnitOfWork())
             {
+                Assert.Equal("[dbo].[OperationSet_CarOperation]", uow.GetTableName<CarView>());
                 Assert.Equal("[dbo].[ScheduledReportSet]", uow.GetTableName<ScheduledReportView>());
                 Assert.Equal("[dbo].[SynchronizationLogSet]", uow.GetTableName<SynchronizationLog>());
                 Assert.Equal("[dbo].[OperationSet]", uow.GetTableName<OperationView>());

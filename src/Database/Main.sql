@@ -962,3 +962,330 @@ GO
 CREATE VIEW [dbo].[vwLogDeleteSet] AS
 SELECT * FROM [dbo].[LogDeleteSet];
 GO
+
+-- Сущности, названные в UnitOfWork.GetTableName (issue 14), только ключ: виды операций - таблица на тип OperationSet_<Имя> под OperationSet
+-- (OperationSet_CarOperation выше; OperationSet_AdministrativeViolation создаётся в блоке синхронизации), остальные - <Имя>Set
+CREATE TABLE [dbo].[OperationSet_CarDeregistrationOperation] (
+    [Id] bigint NOT NULL,
+    CONSTRAINT [PK_OperationSet_CarDeregistrationOperation] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_OperationSet_CarDeregistrationOperation_Id] FOREIGN KEY ([Id]) REFERENCES [dbo].[OperationSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[OperationSet_MortgageOperation] (
+    [Id] bigint NOT NULL,
+    CONSTRAINT [PK_OperationSet_MortgageOperation] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_OperationSet_MortgageOperation_Id] FOREIGN KEY ([Id]) REFERENCES [dbo].[OperationSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[OperationSet_TransitIssuance] (
+    [Id] bigint NOT NULL,
+    CONSTRAINT [PK_OperationSet_TransitIssuance] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_OperationSet_TransitIssuance_Id] FOREIGN KEY ([Id]) REFERENCES [dbo].[OperationSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[OperationSet_AttractionOperation] (
+    [Id] bigint NOT NULL,
+    CONSTRAINT [PK_OperationSet_AttractionOperation] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_OperationSet_AttractionOperation_Id] FOREIGN KEY ([Id]) REFERENCES [dbo].[OperationSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[OperationSet_CheckupRegisteredAttractionOperation] (
+    [Id] bigint NOT NULL,
+    CONSTRAINT [PK_OperationSet_CheckupRegisteredAttractionOperation] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_OperationSet_CheckupRegisteredAttractionOperation_Id] FOREIGN KEY ([Id]) REFERENCES [dbo].[OperationSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[OperationSet_AttractionCheckupOtherInspectorate] (
+    [Id] bigint NOT NULL,
+    CONSTRAINT [PK_OperationSet_AttractionCheckupOtherInspectorate] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_OperationSet_AttractionCheckupOtherInspectorate_Id] FOREIGN KEY ([Id]) REFERENCES [dbo].[OperationSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[OperationSet_TempRegistrationOperation] (
+    [Id] bigint NOT NULL,
+    CONSTRAINT [PK_OperationSet_TempRegistrationOperation] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_OperationSet_TempRegistrationOperation_Id] FOREIGN KEY ([Id]) REFERENCES [dbo].[OperationSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[OperationSet_TimeResolutionIssueOperation] (
+    [Id] bigint NOT NULL,
+    CONSTRAINT [PK_OperationSet_TimeResolutionIssueOperation] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_OperationSet_TimeResolutionIssueOperation_Id] FOREIGN KEY ([Id]) REFERENCES [dbo].[OperationSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[OperationSet_Taxi] (
+    [Id] bigint NOT NULL,
+    CONSTRAINT [PK_OperationSet_Taxi] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_OperationSet_Taxi_Id] FOREIGN KEY ([Id]) REFERENCES [dbo].[OperationSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[OperationSet_AdministrativePrescription] (
+    [Id] bigint NOT NULL,
+    CONSTRAINT [PK_OperationSet_AdministrativePrescription] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_OperationSet_AdministrativePrescription_Id] FOREIGN KEY ([Id]) REFERENCES [dbo].[OperationSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[OperationSet_Presentment] (
+    [Id] bigint NOT NULL,
+    CONSTRAINT [PK_OperationSet_Presentment] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_OperationSet_Presentment_Id] FOREIGN KEY ([Id]) REFERENCES [dbo].[OperationSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[OperationSet_AdministrativeAdmonishment] (
+    [Id] bigint NOT NULL,
+    CONSTRAINT [PK_OperationSet_AdministrativeAdmonishment] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_OperationSet_AdministrativeAdmonishment_Id] FOREIGN KEY ([Id]) REFERENCES [dbo].[OperationSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[OperationSet_AttractionDeregistrationOperation] (
+    [Id] bigint NOT NULL,
+    CONSTRAINT [PK_OperationSet_AttractionDeregistrationOperation] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_OperationSet_AttractionDeregistrationOperation_Id] FOREIGN KEY ([Id]) REFERENCES [dbo].[OperationSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[PaymentDocumentSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_PaymentDocumentSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[LeasingSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_LeasingSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[ExamSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_ExamSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[EPGUCarCheckupStatementSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_EPGUCarCheckupStatementSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[EPGUCarRegistrationStatementSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_EPGUCarRegistrationStatementSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[EPGUCertificateIssueStatementSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_EPGUCertificateIssueStatementSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[EPGUEducationLicenseStatementSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_EPGUEducationLicenseStatementSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[EPGUMortgageStatementSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_EPGUMortgageStatementSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[EPGUTempCertificateIssueStatementSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_EPGUTempCertificateIssueStatementSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[EPGUTimeResolutionIssueStatementSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_EPGUTimeResolutionIssueStatementSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[EPGUTechnicalEstimationSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_EPGUTechnicalEstimationSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[EPGUPretentionComissionSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_EPGUPretentionComissionSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[EPGUIssueBlankToManufacturerSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_EPGUIssueBlankToManufacturerSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[EPGUAttractionStatementSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_EPGUAttractionStatementSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[EPGUCheckupCarSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_EPGUCheckupCarSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[GISGMPChargeSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_GISGMPChargeSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[GISGMPPaymentSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_GISGMPPaymentSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[EPGUStatementStatusNoteSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_EPGUStatementStatusNoteSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[ExamineeSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_ExamineeSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[ExamineeExamSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_ExamineeExamSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[Exam_UserSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_Exam_UserSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[WorkOnLineSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_WorkOnLineSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[WorkOnLineRaidSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_WorkOnLineRaidSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[ClaimCheckSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_ClaimCheckSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[WriteOffActSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_WriteOffActSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[GISGMPServiceCatalogSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_GISGMPServiceCatalogSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[GuardControlSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_GuardControlSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[GibddDeprivationSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_GibddDeprivationSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[CertificationSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_CertificationSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[EquipmentSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_EquipmentSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[RevisionSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_RevisionSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[RevisionPlanSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_RevisionPlanSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[PrescriptionObjectViolationSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_PrescriptionObjectViolationSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[AddMarkRequestSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_AddMarkRequestSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[CarTypeSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_CarTypeSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[FSSPRequestServiceSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_FSSPRequestServiceSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[GEPSMessageSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_GEPSMessageSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[SmsMessageSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_SmsMessageSet] PRIMARY KEY ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[QuadcopterCarSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    CONSTRAINT [PK_QuadcopterCarSet] PRIMARY KEY ([Id])
+);
+GO

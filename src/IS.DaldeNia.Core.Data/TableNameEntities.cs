@@ -27,45 +27,45 @@ namespace IS.DaldeNia.Core.Data
     // Документы и действия операций
     public class OperationSpecialDocument { }
     public class PaidAction { }
-    public class PaymentDocument { }
+    public class PaymentDocument : DomainObject { }
     public class SubmittedDocument { }
 
     // Сущности модели, названные в UnitOfWork.GetTableName
-    public class AddMarkRequest { }
-    public class CarType { }
-    public class Certification { }
-    public class ClaimCheck { }
-    public class EPGUAttractionStatement { }
-    public class EPGUCarCheckupStatement { }
-    public class EPGUCarRegistrationStatement { }
-    public class EPGUCertificateIssueStatement { }
-    public class EPGUCheckupCar { }
-    public class EPGUEducationLicenseStatement { }
-    public class EPGUIssueBlankToManufacturer { }
-    public class EPGUMortgageStatement { }
-    public class EPGUPretentionComission { }
-    public class EPGUStatementStatusNote { }
-    public class EPGUTechnicalEstimation { }
-    public class EPGUTempCertificateIssueStatement { }
-    public class EPGUTimeResolutionIssueStatement { }
-    public class Equipment { }
-    public class Exam { }
-    public class Exam_User { }
-    public class Examinee { }
-    public class ExamineeExam { }
-    public class FSSPRequestService { }
+    public class AddMarkRequest : DomainObject { }
+    public class CarType : DomainObject { }
+    public class Certification : DomainObject { }
+    public class ClaimCheck : DomainObject { }
+    public class EPGUAttractionStatement : DomainObject { }
+    public class EPGUCarCheckupStatement : DomainObject { }
+    public class EPGUCarRegistrationStatement : DomainObject { }
+    public class EPGUCertificateIssueStatement : DomainObject { }
+    public class EPGUCheckupCar : DomainObject { }
+    public class EPGUEducationLicenseStatement : DomainObject { }
+    public class EPGUIssueBlankToManufacturer : DomainObject { }
+    public class EPGUMortgageStatement : DomainObject { }
+    public class EPGUPretentionComission : DomainObject { }
+    public class EPGUStatementStatusNote : DomainObject { }
+    public class EPGUTechnicalEstimation : DomainObject { }
+    public class EPGUTempCertificateIssueStatement : DomainObject { }
+    public class EPGUTimeResolutionIssueStatement : DomainObject { }
+    public class Equipment : DomainObject { }
+    public class Exam : DomainObject { }
+    public class Exam_User : DomainObject { }
+    public class Examinee : DomainObject { }
+    public class ExamineeExam : DomainObject { }
+    public class FSSPRequestService : DomainObject { }
     public class FSSPRequestServiceCancel { }
-    public class GEPSMessage { }
-    public class GibddDeprivation { }
-    public class GuardControl { }
-    public class Leasing { }
-    public class PrescriptionObjectViolation { }
-    public class QuadcopterCar { }
-    public class Revision { }
-    public class RevisionPlan { }
-    public class SmsMessage { }
+    public class GEPSMessage : DomainObject { }
+    public class GibddDeprivation : DomainObject { }
+    public class GuardControl : DomainObject { }
+    public class Leasing : DomainObject { }
+    public class PrescriptionObjectViolation : DomainObject { }
+    public class QuadcopterCar : DomainObject { }
+    public class Revision : DomainObject { }
+    public class RevisionPlan : DomainObject { }
+    public class SmsMessage : DomainObject { }
     public class TradingSpecialDocumentBlock { }
-    public class WorkOnLine { }
-    public class WorkOnLineRaid { }
-    public class WriteOffAct { }
+    public class WorkOnLine : DomainObject { }
+    public class WorkOnLineRaid : DomainObject { }
+    public class WriteOffAct : DomainObject { }
 }

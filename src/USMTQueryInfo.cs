@@ -158,9 +158,9 @@ namespace IS.DaldeNia.DAL.Common
             {
                 if (body != null)
                 {
-                    USMTCarDeregistrationOperation garage_object = new USMTCarDeregistrationOperation();
                     foreach (T_I02Body b in body)
                     {
+                        USMTCarDeregistrationOperation garage_object = new USMTCarDeregistrationOperation();
                         #region Информация об автомобиле
 
                         if (b.VehicleInformation != null)

@@ -29,7 +29,8 @@ namespace IS.DaldeNia.DAL.Common.Tests
         private const string I02 = "<Message><I02><Body><VehicleInformation><NUM_DOC_REGIONAL>77-0400</NUM_DOC_REGIONAL><VIN>XTD-I02</VIN>"
             + "<CERTIFICATE_SERIES>ВС</CERTIFICATE_SERIES><CERTIFICATE_NUMBER>100002</CERTIFICATE_NUMBER><CERTIFICATE_DATE>2019-01-01</CERTIFICATE_DATE></VehicleInformation>"
             + "<NewRegistrationInformation><REGISTRATION_REGION_CODE>50</REGISTRATION_REGION_CODE><REGISTRATION_DATE>2024-03-01</REGISTRATION_DATE>"
-            + "<CERTIFICATE_SERIES>ВК</CERTIFICATE_SERIES><CERTIFICATE_NUMBER>777</CERTIFICATE_NUMBER><CERTIFICATE_DATE>2024-03-01</CERTIFICATE_DATE></NewRegistrationInformation></Body></I02></Message>";
+            + "<CERTIFICATE_SERIES>ВК</CERTIFICATE_SERIES><CERTIFICATE_NUMBER>777</CERTIFICATE_NUMBER><CERTIFICATE_DATE>2024-03-01</CERTIFICATE_DATE></NewRegistrationInformation></Body>"
+            + "<Body><VehicleInformation><VIN>XTD-I02-NONE</VIN><CERTIFICATE_SERIES>ВС</CERTIFICATE_SERIES><CERTIFICATE_NUMBER>999999</CERTIFICATE_NUMBER><CERTIFICATE_DATE>2019-01-01</CERTIFICATE_DATE></VehicleInformation></Body></I02></Message>";
 
         private readonly DatabaseFixture _db;
 
@@ -113,10 +114,15 @@ namespace IS.DaldeNia.DAL.Common.Tests
                 var i02 = messages.Single(x => x.MessageId == news02);
                 Assert.Equal(9, i02.EventType_Id);
                 Assert.Contains("Номер заголовка документа региональный: 77-0400", i02.ResultText);
-                var notice = uow.DbSet<USMTCarDeregistrationOperation>().Single(x => x.Id == i02.USMTObject_Id);
+                var notice = uow.DbSet<USMTCarDeregistrationOperation>().Single(x => x.VIN == "XTD-I02");
                 Assert.Equal("50", notice.RegistrationRegionCode);
                 Assert.Equal("ВК", notice.CertificateSeriesNew);
                 Assert.NotNull(notice.Car_Id);
+                Assert.Equal(USMTCarFoundTextConst.FoundVinAndSvr, notice.Note);
+                var unknown = uow.DbSet<USMTCarDeregistrationOperation>().Single(x => x.Id == i02.USMTObject_Id);
+                Assert.Equal("XTD-I02-NONE", unknown.VIN);
+                Assert.Null(unknown.Car_Id);
+                Assert.Null(unknown.Note);
                 var stored = messages.Single(x => x.MessageId == news);
                 Assert.Equal(10, stored.EventType_Id);
                 Assert.Equal("Техника в розыске", stored.ResultShortText);

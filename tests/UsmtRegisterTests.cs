@@ -16,7 +16,7 @@ namespace IS.DaldeNia.DAL.Common.Tests
             _db = db;
         }
 
-        private static long Add(UnitOfWork uow, string table, DateTime createDate, int type = 0)
+        internal static long Add(UnitOfWork uow, string table, DateTime createDate, int type = 0)
         {
             return uow.ExecuteQuery<long>("INSERT INTO " + table + (type > 0
                 ? " (CreateDate, Type, RegistryRecord_Id) VALUES ({0}, {1}, 1)"

@@ -57,7 +57,7 @@ namespace IS.DaldeNia.DAL.Common.Tests
             return id;
         }
 
-        private static USMTInformationMessage Sent(Inspector inspector, string pguId = null, long? deletedRecordId = null)
+        private static USMTInformationMessage Sent(Inspector inspector, string pguId = null, long? deletedRecordId = null, long? eventType = null, long? objectId = null)
         {
             using (var uow = new UnitOfWorkPlatform())
             {
@@ -68,6 +68,8 @@ namespace IS.DaldeNia.DAL.Common.Tests
                 m.ParentId = Guid.NewGuid();
                 m.PguId = pguId;
                 m.USMTDeletedRecords_Id = deletedRecordId;
+                m.EventType_Id = eventType;
+                m.USMTObject_Id = objectId;
                 uow.SaveChanges();
                 return m;
             }
@@ -155,6 +157,38 @@ namespace IS.DaldeNia.DAL.Common.Tests
                 var unread = new List<Guid>();
                 using (var reader = cmd.ExecuteReader()) while (reader.Read()) unread.Add(reader.GetGuid(0));
                 Assert.Equal(new[] { broken }, unread);
+            }
+        }
+
+        [Fact]
+        public void DeleteAnswersForRegisterRecordsSetTheirStatusAndTextAndAreConfirmed()
+        {
+            var inspector = _db.NewInspector();
+            using (var c = new SqlConnection(DatabaseFixture.UsmtConnectionString))
+            {
+                c.Open();
+                new SqlCommand("UPDATE dbo.IncomingMessage SET IsRead = 1", c).ExecuteNonQuery(); // the queue-reading test leaves a broken message
+            }
+            var tables = new[] { "USMTCarRestrictionAboutRegistrationSet", "USMTWrittenOrStealingSpecialDocumentSet", "USMTUnavailableDocumentsSet", "USMTExcludeDateFromTheRegistrySet" };
+            var records = new long[4];
+            var answers = new Guid[4];
+            for (var i = 0; i < 4; i++)
+            {
+                using (var uow = new UnitOfWork())
+                {
+                    records[i] = UsmtRegisterTests.Add(uow, tables[i], DateTime.Now, i / 3);
+                }
+                answers[i] = Queue(Sent(inspector, null, null, 19 + i, records[i]).ParentId, "R05",
+                    i < 3 ? "<DeleteResponse><Status>Удалено</Status></DeleteResponse>" : "<DeleteResponse><Error>Запись не найдена</Error></DeleteResponse>", 4);
+            }
+
+            List<USMTInformationMessage> withPguId;
+            Assert.Equal(answers.OrderBy(x => x), new USMTFunction().ReadMessagge(out withPguId).OrderBy(x => x));
+            Assert.Empty(new USMTFunction().ReadMessagge(out withPguId));
+            using (var uow = new UnitOfWork())
+            {
+                var stored = tables.Select((t, i) => uow.ExecuteQuery<string>("SELECT CAST(Status AS nvarchar(10)) + N' ' + ResultText FROM " + t + " WHERE Id = {0}", records[i]).Single());
+                Assert.Equal(new[] { "2 Удалено", "2 Удалено", "2 Удалено", "3 Ошибка" + Environment.NewLine + "\tОшибка: Запись не найдена" }, stored);
             }
         }
 

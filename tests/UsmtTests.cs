@@ -29,7 +29,8 @@ namespace IS.DaldeNia.DAL.Common.Tests
         private const string I02 = "<Message><I02><Body><VehicleInformation><NUM_DOC_REGIONAL>77-0400</NUM_DOC_REGIONAL><VIN>XTD-I02</VIN>"
             + "<CERTIFICATE_SERIES>ВС</CERTIFICATE_SERIES><CERTIFICATE_NUMBER>100002</CERTIFICATE_NUMBER><CERTIFICATE_DATE>2019-01-01</CERTIFICATE_DATE></VehicleInformation>"
             + "<NewRegistrationInformation><REGISTRATION_REGION_CODE>50</REGISTRATION_REGION_CODE><REGISTRATION_DATE>2024-03-01</REGISTRATION_DATE>"
-            + "<CERTIFICATE_SERIES>ВК</CERTIFICATE_SERIES><CERTIFICATE_NUMBER>777</CERTIFICATE_NUMBER><CERTIFICATE_DATE>2024-03-01</CERTIFICATE_DATE></NewRegistrationInformation></Body></I02></Message>";
+            + "<CERTIFICATE_SERIES>ВК</CERTIFICATE_SERIES><CERTIFICATE_NUMBER>777</CERTIFICATE_NUMBER><CERTIFICATE_DATE>2024-03-01</CERTIFICATE_DATE></NewRegistrationInformation></Body>"
+            + "<Body><VehicleInformation><VIN>XTD-I02-NONE</VIN><CERTIFICATE_SERIES>ВС</CERTIFICATE_SERIES><CERTIFICATE_NUMBER>999999</CERTIFICATE_NUMBER><CERTIFICATE_DATE>2019-01-01</CERTIFICATE_DATE></VehicleInformation></Body></I02></Message>";
 
         private readonly DatabaseFixture _db;
 
@@ -56,7 +57,7 @@ namespace IS.DaldeNia.DAL.Common.Tests
             return id;
         }
 
-        private static USMTInformationMessage Sent(Inspector inspector, string pguId = null, long? deletedRecordId = null)
+        private static USMTInformationMessage Sent(Inspector inspector, string pguId = null, long? deletedRecordId = null, long? eventType = null, long? objectId = null)
         {
             using (var uow = new UnitOfWorkPlatform())
             {
@@ -67,6 +68,8 @@ namespace IS.DaldeNia.DAL.Common.Tests
                 m.ParentId = Guid.NewGuid();
                 m.PguId = pguId;
                 m.USMTDeletedRecords_Id = deletedRecordId;
+                m.EventType_Id = eventType;
+                m.USMTObject_Id = objectId;
                 uow.SaveChanges();
                 return m;
             }
@@ -113,10 +116,15 @@ namespace IS.DaldeNia.DAL.Common.Tests
                 var i02 = messages.Single(x => x.MessageId == news02);
                 Assert.Equal(9, i02.EventType_Id);
                 Assert.Contains("Номер заголовка документа региональный: 77-0400", i02.ResultText);
-                var notice = uow.DbSet<USMTCarDeregistrationOperation>().Single(x => x.Id == i02.USMTObject_Id);
+                var notice = uow.DbSet<USMTCarDeregistrationOperation>().Single(x => x.VIN == "XTD-I02");
                 Assert.Equal("50", notice.RegistrationRegionCode);
                 Assert.Equal("ВК", notice.CertificateSeriesNew);
                 Assert.NotNull(notice.Car_Id);
+                Assert.Equal(USMTCarFoundTextConst.FoundVinAndSvr, notice.Note);
+                var unknown = uow.DbSet<USMTCarDeregistrationOperation>().Single(x => x.Id == i02.USMTObject_Id);
+                Assert.Equal("XTD-I02-NONE", unknown.VIN);
+                Assert.Null(unknown.Car_Id);
+                Assert.Null(unknown.Note);
                 var stored = messages.Single(x => x.MessageId == news);
                 Assert.Equal(10, stored.EventType_Id);
                 Assert.Equal("Техника в розыске", stored.ResultShortText);
@@ -149,6 +157,38 @@ namespace IS.DaldeNia.DAL.Common.Tests
                 var unread = new List<Guid>();
                 using (var reader = cmd.ExecuteReader()) while (reader.Read()) unread.Add(reader.GetGuid(0));
                 Assert.Equal(new[] { broken }, unread);
+            }
+        }
+
+        [Fact]
+        public void DeleteAnswersForRegisterRecordsSetTheirStatusAndTextAndAreConfirmed()
+        {
+            var inspector = _db.NewInspector();
+            using (var c = new SqlConnection(DatabaseFixture.UsmtConnectionString))
+            {
+                c.Open();
+                new SqlCommand("UPDATE dbo.IncomingMessage SET IsRead = 1", c).ExecuteNonQuery(); // the queue-reading test leaves a broken message
+            }
+            var tables = new[] { "USMTCarRestrictionAboutRegistrationSet", "USMTWrittenOrStealingSpecialDocumentSet", "USMTUnavailableDocumentsSet", "USMTExcludeDateFromTheRegistrySet" };
+            var records = new long[4];
+            var answers = new Guid[4];
+            for (var i = 0; i < 4; i++)
+            {
+                using (var uow = new UnitOfWork())
+                {
+                    records[i] = UsmtRegisterTests.Add(uow, tables[i], DateTime.Now, i / 3);
+                }
+                answers[i] = Queue(Sent(inspector, null, null, 19 + i, records[i]).ParentId, "R05",
+                    i < 3 ? "<DeleteResponse><Status>Удалено</Status></DeleteResponse>" : "<DeleteResponse><Error>Запись не найдена</Error></DeleteResponse>", 4);
+            }
+
+            List<USMTInformationMessage> withPguId;
+            Assert.Equal(answers.OrderBy(x => x), new USMTFunction().ReadMessagge(out withPguId).OrderBy(x => x));
+            Assert.Empty(new USMTFunction().ReadMessagge(out withPguId));
+            using (var uow = new UnitOfWork())
+            {
+                var stored = tables.Select((t, i) => uow.ExecuteQuery<string>("SELECT CAST(Status AS nvarchar(10)) + N' ' + ResultText FROM " + t + " WHERE Id = {0}", records[i]).Single());
+                Assert.Equal(new[] { "2 Удалено", "2 Удалено", "2 Удалено", "3 Ошибка" + Environment.NewLine + "\tОшибка: Запись не найдена" }, stored);
             }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using IS.DaldeNia.Core.Data;
@@ -81,12 +82,24 @@ namespace IS.DaldeNia.DAL.Common.Tests
             }
         }
 
-        private static string Title(long autoCompleteTypeId)
+        private static string Query(string sql)
         {
-            using (var uow = new UnitOfWork())
+            using (var uow = UnitOfWork.AsAdmin())
             {
-                return uow.DbSet<AutoCompleteType>().Where(x => x.Id == autoCompleteTypeId).Select(x => x.Title).FirstOrDefault();
+                return uow.ExecuteQuery<string>(sql).SingleOrDefault();
             }
+        }
+
+        private static string Name(long personId) => Query("SELECT Name FROM PersonSet WHERE Id = " + personId);
+
+        private static void AddPerson(long id, string name) =>
+            Execute("SET IDENTITY_INSERT PersonSet ON; INSERT INTO PersonSet (Id, Name) VALUES (" + id + ", N'" + name + "'); SET IDENTITY_INSERT PersonSet OFF");
+
+        /// <summary>Standard syncs of the databases in turn.</summary>
+        private void Sync(params string[] dbs)
+        {
+            foreach (var db in dbs)
+                using (var client = Open(db)) client.StandartSyncronize(Callback);
         }
 
         [Fact]
@@ -103,30 +116,61 @@ namespace IS.DaldeNia.DAL.Common.Tests
         [Fact]
         public void StandartSyncronizeCarriesARowChangedInOneInspectorateToAnother()
         {
+            var options = new DataTable();
+            options.Columns.Add("Id", typeof(long));
+            options.Columns.Add("RegionOptionType_Id", typeof(long));
+            options.Columns.Add("ValueData");
+            options.Columns.Add("UpdateTimestamp", typeof(byte[]));
+            options.Rows.Add(6401L, 64L, "Регион", null);
+            SyncService.Seed("[dbo].[RegionOptionSet]", options);
+            Use(B);
+            Execute("INSERT INTO RegionOptionSet (RegionOptionType_Id, ValueData) VALUES (64, N'Своё')");
             Use(A);
-            Execute("INSERT INTO AutoCompleteTypeSet (Id, Code, Title) VALUES (9001, N'Sync9001', N'Марка')");
-            using (var a = Open(A))
-            {
-                a.StandartSyncronize(Callback);
-                Assert.Contains(Log(SynchronizationLogTypeConsts.ActionUpload), x => x.StartsWith("Данные на сервере успешно добавлены."));
-            }
-            using (var b = Open(B))
-            {
-                b.StandartSyncronize(Callback);
-                Assert.Equal("Марка", Title(9001));
-                Assert.Contains("Приём данных с сервера завершен корректно.", Log(SynchronizationLogTypeConsts.SystemMessage));
-            }
-            Assert.Equal(2, _messages.Count(x => x.StartsWith("Обмен данными был завершен корректно.")));
+            AddPerson(7301, "Петров П. П.");
+            Execute("SET IDENTITY_INSERT CarSet ON; INSERT INTO CarSet (Id, VIN) VALUES (7301, N'VIN-7301'); SET IDENTITY_INSERT CarSet OFF;"
+                + " SET IDENTITY_INSERT CertificateSet ON; INSERT INTO CertificateSet (Id, Person_Id, Number) VALUES (7301, 7301, N'АА 7301'); SET IDENTITY_INSERT CertificateSet OFF;"
+                + " SET IDENTITY_INSERT OperationSet ON; INSERT INTO OperationSet (Id, OperationDate, Person_Id, Note) VALUES (7301, '2024-05-01', 7301, N'регистрация'),"
+                + " (7302, '2024-05-02', 7301, N'нарушение'), (7303, '2024-05-03', 7301, N'осмотр'); SET IDENTITY_INSERT OperationSet OFF;"
+                + " INSERT INTO OperationSet_AdministrativeViolation (Id, Car_Id, Article) VALUES (7302, 7301, N'9.3');"
+                + " INSERT INTO OperationSet_CheckupTempRegistrationCarOperation (Id, Car_Id) VALUES (7303, 7301)");
+            Sync(A, B);
+            Use(B);
+            Assert.Equal("Петров П. П.|VIN-7301|АА 7301|регистрация|9.3|7301", Query("SELECT p.Name + '|' + c.VIN + '|' + s.Number + '|' + o.Note + '|' + v.Article + '|' + CAST(t.Car_Id AS nvarchar(20))"
+                + " FROM PersonSet p, CarSet c, CertificateSet s, OperationSet o, OperationSet_AdministrativeViolation v, OperationSet_CheckupTempRegistrationCarOperation t"
+                + " WHERE p.Id = 7301 AND c.Id = 7301 AND s.Id = 7301 AND o.Id = 7301 AND v.Id = 7302 AND t.Id = 7303"));
+
+            // B's change to A's car reaches A, and A does not send back the copy it received: it stays in B
+            Execute("UPDATE CarSet SET Color = N'Красный' WHERE Id = 7301");
+            Sync(B, A, A, B);
+            Assert.Equal("Красный", Query("SELECT Color FROM CarSet WHERE Id = 7301"));
+            Use(A);
+            Assert.Equal("Красный", Query("SELECT Color FROM CarSet WHERE Id = 7301"));
+            Assert.EndsWith("Количество строк для передачи: 0", Log(SynchronizationLogTypeConsts.ActionUpload).Last(x => x.StartsWith("Данные для передачи из таблицы Техника")));
+
+            Execute("DELETE FROM CertificateSet WHERE Id = 7301");
+            Sync(A, B);
+            Assert.Null(Query("SELECT Number FROM CertificateSet WHERE Id = 7301"));
+            Sync(A, B, A, B); // twelve syncs in a row against one service process, each leaving its sessions open
+
+            // region options come whole from the service to both and are never uploaded
+            Assert.Equal("Регион", Query("SELECT ValueData FROM RegionOptionSet WHERE RegionOptionType_Id = 64"));
+            Assert.DoesNotContain(Log(SynchronizationLogTypeConsts.ActionUpload), x => x.Contains("Настройки региона"));
+            Use(A);
+            Assert.Equal("Регион", Query("SELECT ValueData FROM RegionOptionSet WHERE RegionOptionType_Id = 64"));
+            Assert.Contains("Приём данных с сервера завершен корректно.", Log(SynchronizationLogTypeConsts.SystemMessage));
+            Assert.Equal(12, _messages.Count(x => x.StartsWith("Обмен данными был завершен корректно.")));
         }
 
         [Fact]
         public void StandartSyncronizeReportsOperationsLinkedToInactiveOperations()
         {
             Use(B);
-            Execute("INSERT INTO CarSet (VIN) VALUES (N'ARCHIVE-VIN'); INSERT INTO OperationSet (OperationDate) VALUES ('2020-01-01'); INSERT INTO OperationSet (OperationDate) VALUES ('2021-01-01');"
-                + " INSERT INTO OperationSet_CarOperation (Id, Car_Id, IsArchive) SELECT MAX(o.Id) - 1, MAX(c.Id), 1 FROM OperationSet o, CarSet c;"
+            // the archived registration is the inspectorate's; ids apart from the other database's rows, as both exchange them
+            Execute("SET IDENTITY_INSERT CarSet ON; INSERT INTO CarSet (Id, VIN) VALUES (8101, N'ARCHIVE-VIN'); SET IDENTITY_INSERT CarSet OFF; SET IDENTITY_INSERT OperationSet ON;"
+                + " INSERT INTO OperationSet (Id, OperationDate, Inspector_Id) VALUES (8101, '2020-01-01', " + Current.Inspector.Id + "), (8102, '2021-01-01', NULL); SET IDENTITY_INSERT OperationSet OFF;"
+                + " INSERT INTO OperationSet_CarOperation (Id, Car_Id, IsArchive) VALUES (8101, 8101, 1);"
                 + " INSERT INTO OperationSet_CheckupRegisteredCarOperation (Id, OperationType_Id, Person_Id, CarOperation_Id, CheckupResult_Id, IsCheckupInOtherRegion, IsNotPayment, CheckupTax, IsIssueAct,"
-                + " IsNotGetAllTax, IsNotGetGosTax, IsNotGetGosTaxAct, IsNotGetTax, IsTaxOnCategory) SELECT MAX(Id), 2, 1, MAX(Id) - 1, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0 FROM OperationSet");
+                + " IsNotGetAllTax, IsNotGetGosTax, IsNotGetGosTaxAct, IsNotGetTax, IsTaxOnCategory) VALUES (8102, 2, 1, 8101, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0)");
             try
             {
                 using (var b = Open(B)) b.StandartSyncronize(Callback);
@@ -142,32 +186,32 @@ namespace IS.DaldeNia.DAL.Common.Tests
         public void RegionAndFullSyncronizeUploadEveryRowAgain()
         {
             Use(A);
-            Execute("INSERT INTO AutoCompleteTypeSet (Id, Code, Title) VALUES (9101, N'Sync9101', N'Модель')");
+            AddPerson(9101, "Модель");
             using (var a = Open(A)) a.StandartSyncronize(Callback);
-            var rows = Log(SynchronizationLogTypeConsts.ActionUpload).Count(x => x.StartsWith("Данные для передачи из таблицы Типы автозаполнения"));
+            var rows = Log(SynchronizationLogTypeConsts.ActionUpload).Count(x => x.StartsWith("Данные для передачи из таблицы Лица"));
             using (var a = Open(A)) a.RegionSyncronize(Callback);
             using (var a = Open(A)) a.FullSyncronize(Callback);
-            var counts = Log(SynchronizationLogTypeConsts.ActionUpload).Where(x => x.StartsWith("Данные для передачи из таблицы Типы автозаполнения")).Skip(rows).ToList();
+            var counts = Log(SynchronizationLogTypeConsts.ActionUpload).Where(x => x.StartsWith("Данные для передачи из таблицы Лица")).Skip(rows).ToList();
             Assert.Equal(2, counts.Count);
             Assert.All(counts, x => Assert.NotEqual("0", x.Split(' ').Last()));
             Assert.Equal(2, _messages.Count(x => x.StartsWith("Синхронизация была завершена корректно.")));
         }
 
         // the row is lost, not deleted: no deletion is logged
-        private const string LoseRow = "INSERT INTO DisableTriggersSet (disable) VALUES (1); DELETE FROM AutoCompleteTypeSet WHERE Id = 9201; DELETE FROM DisableTriggersSet";
+        private const string LoseRow = "INSERT INTO DisableTriggersSet (disable) VALUES (1); DELETE FROM PersonSet WHERE Id = 9201; DELETE FROM DisableTriggersSet";
 
         [Fact]
         public void RecoverySyncronizeRestoresTheInspectoratesRowsFromTheService()
         {
             Use(A);
-            Execute("INSERT INTO AutoCompleteTypeSet (Id, Code, Title) VALUES (9201, N'Sync9201', N'Тип')");
+            AddPerson(9201, "Тип");
             using (var a = Open(A)) a.StandartSyncronize(Callback);
             Execute(LoseRow);
             using (var a = Open(A)) a.RecoverySyncronize(Callback);
-            Assert.Equal("Тип", Title(9201));
+            Assert.Equal("Тип", Name(9201));
             Execute(LoseRow);
             using (var a = Open(A)) a.RecoveryRegionSyncronize(Callback);
-            Assert.Equal("Тип", Title(9201));
+            Assert.Equal("Тип", Name(9201));
             Assert.Equal(2, _messages.Count(x => x.StartsWith("Восстановление было завершено корректно.")));
         }
 
@@ -175,16 +219,16 @@ namespace IS.DaldeNia.DAL.Common.Tests
         public void UploadAndDownloadTableCarryARowAndItsDeletion()
         {
             Use(A);
-            Execute("INSERT INTO AutoCompleteTypeSet (Id, Code, Title) VALUES (9301, N'Sync9301', N'Вид')");
-            using (var a = Open(A)) Assert.Equal(1, a.UploadTable("[dbo].[AutoCompleteTypeSet]", false, Current.Inspectorate_Id, out _));
-            using (var b = Open(B)) Assert.Equal(1, b.DownloadTable("[dbo].[AutoCompleteTypeSet]", false, false, Current.Inspectorate_Id, Current.InspectorateCode, out _));
-            Assert.Equal("Вид", Title(9301));
+            AddPerson(9301, "Вид");
+            using (var a = Open(A)) Assert.Equal(1, a.UploadTable("[dbo].[PersonSet]", false, Current.Inspectorate_Id, out _));
+            using (var b = Open(B)) Assert.Equal(1, b.DownloadTable("[dbo].[PersonSet]", false, false, Current.Inspectorate_Id, Current.InspectorateCode, out _));
+            Assert.Equal("Вид", Name(9301));
 
             Use(A);
-            Execute("DELETE FROM AutoCompleteTypeSet WHERE Id = 9301");
+            Execute("DELETE FROM PersonSet WHERE Id = 9301");
             using (var a = Open(A)) Assert.Equal(1, a.UploadTable("[dbo].[LogDeleteSet]", false, Current.Inspectorate_Id, out _));
             using (var b = Open(B)) Assert.Equal(1, b.DownloadTable("[dbo].[LogDeleteSet]", false, false, Current.Inspectorate_Id, Current.InspectorateCode, out _));
-            Assert.Null(Title(9301));
+            Assert.Null(Name(9301));
             using (var uow = UnitOfWork.AsAdmin())
             {
                 Assert.Equal(1, uow.ExecuteQuery<int>("SELECT COUNT(*) FROM LogDeleteSet WHERE RecordDeletedId = 9301").Single());
@@ -242,9 +286,10 @@ namespace IS.DaldeNia.DAL.Common.Tests
         public void TablesToDownloadAreTheViewsWhenSyncIsOptimizedAndEachOfThemDownloads()
         {
             Use(B);
-            Execute("INSERT INTO AutoCompleteTypeSet (Id, Code, Title) VALUES (9401, N'Sync9401', N'Класс')");
+            AddPerson(9401, "Класс");
             Use(A);
-            Execute("INSERT INTO AutoCompleteTypeSet (Id, Code, Title) VALUES (9401, N'Sync9401', N'Класс'); DELETE FROM AutoCompleteTypeSet WHERE Id = 9401");
+            AddPerson(9401, "Класс");
+            Execute("DELETE FROM PersonSet WHERE Id = 9401");
             using (var a = Open(A)) a.UploadTable("[dbo].[LogDeleteSet]", false, Current.Inspectorate_Id, out _);
             Use(B);
             using (var plain = new SyncClient(Address.Value, false, false, Folder, false, false, true, true, false, 1, false))
@@ -255,7 +300,7 @@ namespace IS.DaldeNia.DAL.Common.Tests
                 Assert.Contains("[dbo].[vwLogDeleteSet]", optimized.TablesToDownload);
                 Assert.All(optimized.TablesToDownload, t => Assert.Equal(1, optimized.DownloadTable(t, false, false, Current.Inspectorate_Id, Current.InspectorateCode, out _)));
             }
-            Assert.Null(Title(9401));
+            Assert.Null(Name(9401));
         }
 
         [Fact]

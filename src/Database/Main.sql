@@ -357,8 +357,7 @@ CREATE TABLE [dbo].[OperationSet] (
     [Inspector_Id] bigint NULL,
     [Note] nvarchar(max) NULL,
     CONSTRAINT [PK_OperationSet] PRIMARY KEY ([Id]),
-    CONSTRAINT [FK_OperationSet_Person_Id] FOREIGN KEY ([Person_Id]) REFERENCES [dbo].[PersonSet] ([Id]),
-    CONSTRAINT [FK_OperationSet_Inspector_Id] FOREIGN KEY ([Inspector_Id]) REFERENCES [dbo].[InspectorSet] ([Id])
+    CONSTRAINT [FK_OperationSet_Person_Id] FOREIGN KEY ([Person_Id]) REFERENCES [dbo].[PersonSet] ([Id])
 );
 GO
 
@@ -851,15 +850,13 @@ GO
 ALTER TABLE [dbo].[RegionOptionSet] ADD [UpdateTimestamp] rowversion NOT NULL, [ReplicateTimestamp] binary(8) NULL;
 GO
 
-ALTER TABLE [dbo].[AutoCompleteTypeSet] ADD [UpdateTimestamp] rowversion NOT NULL, [ReplicateTimestamp] binary(8) NULL;
-GO
-
 CREATE TABLE [dbo].[LogDeleteSet] (
     [Id] bigint IDENTITY(1,1) NOT NULL,
     [TableName] nvarchar(256) NOT NULL,
     [RecordDeletedId] bigint NOT NULL,
     [UpdateTimestamp] rowversion NOT NULL,
     [ReplicateTimestamp] binary(8) NULL,
+    [LocalTimestamp] binary(8) NULL,
     CONSTRAINT [PK_LogDeleteSet] PRIMARY KEY ([Id])
 );
 GO
@@ -896,33 +893,34 @@ CREATE FUNCTION [dbo].[fnReplicationRegionOptionSetData](@mode int, @inspectorat
 RETURNS TABLE AS RETURN (SELECT [Id], [RegionOptionType_Id], [ValueData], [UpdateTimestamp], CASE WHEN @mode = 1 THEN [ReplicateTimestamp] END AS [ReplicateTimestamp] FROM [dbo].[RegionOptionSet]);
 GO
 
-CREATE FUNCTION [dbo].[fnReplicationAutoCompleteTypeSetData](@mode int, @inspectorateId bigint)
-RETURNS TABLE AS RETURN (SELECT * FROM [dbo].[AutoCompleteTypeSet]);
-GO
-
 CREATE FUNCTION [dbo].[fnReplicationLogDeleteSetData](@mode int, @inspectorateId bigint)
-RETURNS TABLE AS RETURN (SELECT * FROM [dbo].[LogDeleteSet]);
+RETURNS TABLE AS RETURN (SELECT [Id], [TableName], [RecordDeletedId], [LocalTimestamp] AS [UpdateTimestamp], [ReplicateTimestamp] FROM [dbo].[LogDeleteSet]
+    WHERE @mode = 0 OR [LocalTimestamp] IS NOT NULL);
 GO
 
--- 0 - в базе есть операции, привязанные к неактивным операциям: осмотры снятых с учёта (архивных) регистраций техники
+-- 0 - в базе есть операции, привязанные к неактивным операциям: осмотры снятых с учёта (архивных) регистраций техники инспекции
 CREATE FUNCTION [dbo].[fnCheckActive](@inspectorateId bigint)
 RETURNS bit AS
 BEGIN
     RETURN (SELECT CASE WHEN EXISTS (SELECT * FROM [dbo].[OperationSet_CheckupRegisteredCarOperation] ch
-        JOIN [dbo].[OperationSet_CarOperation] co ON co.[Id] = ch.[CarOperation_Id] WHERE co.[IsArchive] = 1) THEN 0 ELSE 1 END);
+        JOIN [dbo].[OperationSet_CarOperation] co ON co.[Id] = ch.[CarOperation_Id] JOIN [dbo].[OperationSet] o ON o.[Id] = co.[Id]
+        JOIN [dbo].[InspectorSet] ins ON ins.[Id] = o.[Inspector_Id] WHERE co.[IsArchive] = 1 AND ins.[Inspectorate_Id] = @inspectorateId) THEN 0 ELSE 1 END);
 END
 GO
 
 -- Синхронизируемые таблицы со столбцом IDENTITY (явная вставка Id при приёме)
 CREATE VIEW [dbo].[vwIdentityTable] AS
 SELECT N'[dbo].[RegionOptionSet]' AS [name]
-UNION ALL SELECT N'[dbo].[LogDeleteSet]';
+UNION ALL SELECT N'[dbo].[LogDeleteSet]'
+UNION ALL SELECT N'[dbo].[PersonSet]' UNION ALL SELECT N'[dbo].[CarSet]' UNION ALL SELECT N'[dbo].[CertificateSet]' UNION ALL SELECT N'[dbo].[OperationSet]';
 GO
 
 CREATE PROCEDURE [dbo].[spRebuildIndexes] AS
 BEGIN
     ALTER INDEX ALL ON [dbo].[RegionOptionSet] REBUILD;
-    ALTER INDEX ALL ON [dbo].[AutoCompleteTypeSet] REBUILD;
+    ALTER INDEX ALL ON [dbo].[PersonSet] REBUILD;
+    ALTER INDEX ALL ON [dbo].[CarSet] REBUILD;
+    ALTER INDEX ALL ON [dbo].[OperationSet] REBUILD;
     ALTER INDEX ALL ON [dbo].[LogDeleteSet] REBUILD;
 END
 GO
@@ -932,6 +930,10 @@ CREATE PROCEDURE [dbo].[spRecalcGenerators] AS
 BEGIN
     DBCC CHECKIDENT ('[dbo].[RegionOptionSet]', RESEED);
     DBCC CHECKIDENT ('[dbo].[LogDeleteSet]', RESEED);
+    DBCC CHECKIDENT ('[dbo].[PersonSet]', RESEED);
+    DBCC CHECKIDENT ('[dbo].[CarSet]', RESEED);
+    DBCC CHECKIDENT ('[dbo].[CertificateSet]', RESEED);
+    DBCC CHECKIDENT ('[dbo].[OperationSet]', RESEED);
 END
 GO
 
@@ -941,24 +943,158 @@ GO
 
 CREATE PROCEDURE [dbo].[spFillCarSetSpecialDocuments] AS
 BEGIN
+    -- не локальное изменение техники: не передаётся на сервер
+    INSERT INTO [dbo].[DisableTriggersSet] ([disable]) VALUES (1);
     UPDATE [dbo].[CarSet] SET [SpecialDocuments] = (SELECT TOP 1 ISNULL(co.[Psm], N'') + N' ' + ISNULL(co.[IssuedSvr], N'')
         FROM [dbo].[OperationSet_CarOperation] co JOIN [dbo].[OperationSet] o ON o.[Id] = co.[Id]
         WHERE co.[Car_Id] = [CarSet].[Id] AND co.[IsArchive] = 0 ORDER BY o.[OperationDate] DESC);
+    DELETE FROM [dbo].[DisableTriggersSet];
 END
-GO
-
--- Удаление строки синхронизируемой таблицы записывается в журнал удалений, кроме удалений при приёме (DisableTriggersSet)
-CREATE TRIGGER [dbo].[trRegionOptionSetDelete] ON [dbo].[RegionOptionSet] AFTER DELETE AS
-INSERT INTO [dbo].[LogDeleteSet] ([TableName], [RecordDeletedId])
-SELECT N'[dbo].[RegionOptionSet]', [Id] FROM deleted WHERE NOT EXISTS (SELECT * FROM [dbo].[DisableTriggersSet]);
-GO
-
-CREATE TRIGGER [dbo].[trAutoCompleteTypeSetDelete] ON [dbo].[AutoCompleteTypeSet] AFTER DELETE AS
-INSERT INTO [dbo].[LogDeleteSet] ([TableName], [RecordDeletedId])
-SELECT N'[dbo].[AutoCompleteTypeSet]', [Id] FROM deleted WHERE NOT EXISTS (SELECT * FROM [dbo].[DisableTriggersSet]);
 GO
 
 -- Журнал удалений для приёма через представления (TablesToDownloadViews)
 CREATE VIEW [dbo].[vwLogDeleteSet] AS
 SELECT * FROM [dbo].[LogDeleteSet];
+GO
+
+-- Синхронизация данных инспекций (issue 15): лица, техника, удостоверения, операции (в том числе административные
+-- правонарушения и осмотры временно зарегистрированной техники). UpdateTimestamp - версия строки, ReplicateTimestamp -
+-- версия строки на сервере (принятой), LocalTimestamp - версия последнего локального изменения (NULL у принятых строк)
+CREATE TABLE [dbo].[CertificateSet] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [Person_Id] bigint NOT NULL,
+    [Series] nvarchar(max) NULL,
+    [Number] nvarchar(max) NULL,
+    [IssueDate] datetime NULL,
+    CONSTRAINT [PK_CertificateSet] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_CertificateSet_Person_Id] FOREIGN KEY ([Person_Id]) REFERENCES [dbo].[PersonSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[OperationSet_AdministrativeViolation] (
+    [Id] bigint NOT NULL,
+    [Car_Id] bigint NULL,
+    [Article] nvarchar(max) NULL,
+    CONSTRAINT [PK_OperationSet_AdministrativeViolation] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_OperationSet_AdministrativeViolation_Id] FOREIGN KEY ([Id]) REFERENCES [dbo].[OperationSet] ([Id]),
+    CONSTRAINT [FK_OperationSet_AdministrativeViolation_Car_Id] FOREIGN KEY ([Car_Id]) REFERENCES [dbo].[CarSet] ([Id])
+);
+GO
+
+CREATE TABLE [dbo].[OperationSet_CheckupTempRegistrationCarOperation] (
+    [Id] bigint NOT NULL,
+    [Car_Id] bigint NOT NULL,
+    [NextCheckupDate] datetime NULL,
+    CONSTRAINT [PK_OperationSet_CheckupTempRegistrationCarOperation] PRIMARY KEY ([Id]),
+    CONSTRAINT [FK_OperationSet_CheckupTempRegistrationCarOperation_Id] FOREIGN KEY ([Id]) REFERENCES [dbo].[OperationSet] ([Id]),
+    CONSTRAINT [FK_OperationSet_CheckupTempRegistrationCarOperation_Car_Id] FOREIGN KEY ([Car_Id]) REFERENCES [dbo].[CarSet] ([Id])
+);
+GO
+
+ALTER TABLE [dbo].[PersonSet] ADD [UpdateTimestamp] rowversion NOT NULL, [ReplicateTimestamp] binary(8) NULL, [LocalTimestamp] binary(8) NULL;
+GO
+ALTER TABLE [dbo].[CarSet] ADD [UpdateTimestamp] rowversion NOT NULL, [ReplicateTimestamp] binary(8) NULL, [LocalTimestamp] binary(8) NULL;
+GO
+ALTER TABLE [dbo].[CertificateSet] ADD [UpdateTimestamp] rowversion NOT NULL, [ReplicateTimestamp] binary(8) NULL, [LocalTimestamp] binary(8) NULL;
+GO
+ALTER TABLE [dbo].[OperationSet] ADD [UpdateTimestamp] rowversion NOT NULL, [ReplicateTimestamp] binary(8) NULL, [LocalTimestamp] binary(8) NULL;
+GO
+ALTER TABLE [dbo].[OperationSet_AdministrativeViolation] ADD [UpdateTimestamp] rowversion NOT NULL, [ReplicateTimestamp] binary(8) NULL, [LocalTimestamp] binary(8) NULL;
+GO
+ALTER TABLE [dbo].[OperationSet_CheckupTempRegistrationCarOperation] ADD [UpdateTimestamp] rowversion NOT NULL, [ReplicateTimestamp] binary(8) NULL, [LocalTimestamp] binary(8) NULL;
+GO
+
+-- Строки для обмена: @mode 1 - передача, только созданные или изменённые в этой базе (версия локального изменения
+-- передаётся как UpdateTimestamp), 0 - приём (ReplicateTimestamp)
+CREATE FUNCTION [dbo].[fnReplicationPersonSetData](@mode int, @inspectorateId bigint)
+RETURNS TABLE AS RETURN (SELECT [Id], [Number], [Name], [Inn], [Ogrn], [Kpp], [OkatoCode], [District], [ActivityType_Id], [PersonGroup_Id],
+    [LocalTimestamp] AS [UpdateTimestamp], [ReplicateTimestamp] FROM [dbo].[PersonSet] WHERE @mode = 0 OR [LocalTimestamp] IS NOT NULL);
+GO
+
+CREATE FUNCTION [dbo].[fnReplicationCarSetData](@mode int, @inspectorateId bigint)
+RETURNS TABLE AS RETURN (SELECT [Id], [Mark_Id], [VIN], [WorkNumber], [EngineNumber], [EngineModel], [TransmissionNumber], [MainAxleNumber], [Color],
+    [EnginePower], [IssueYear], [LocalTimestamp] AS [UpdateTimestamp], [ReplicateTimestamp] FROM [dbo].[CarSet] WHERE @mode = 0 OR [LocalTimestamp] IS NOT NULL);
+GO
+
+CREATE FUNCTION [dbo].[fnReplicationCertificateSetData](@mode int, @inspectorateId bigint)
+RETURNS TABLE AS RETURN (SELECT [Id], [Person_Id], [Series], [Number], [IssueDate],
+    [LocalTimestamp] AS [UpdateTimestamp], [ReplicateTimestamp] FROM [dbo].[CertificateSet] WHERE @mode = 0 OR [LocalTimestamp] IS NOT NULL);
+GO
+
+CREATE FUNCTION [dbo].[fnReplicationOperationSetData](@mode int, @inspectorateId bigint)
+RETURNS TABLE AS RETURN (SELECT [Id], [OperationDate], [OperationType_Id], [Person_Id], [Inspector_Id], [Note],
+    [LocalTimestamp] AS [UpdateTimestamp], [ReplicateTimestamp] FROM [dbo].[OperationSet] WHERE @mode = 0 OR [LocalTimestamp] IS NOT NULL);
+GO
+
+CREATE FUNCTION [dbo].[fnReplicationOperationSet_AdministrativeViolationData](@mode int, @inspectorateId bigint)
+RETURNS TABLE AS RETURN (SELECT [Id], [Car_Id], [Article], [LocalTimestamp] AS [UpdateTimestamp], [ReplicateTimestamp]
+    FROM [dbo].[OperationSet_AdministrativeViolation] WHERE @mode = 0 OR [LocalTimestamp] IS NOT NULL);
+GO
+
+CREATE FUNCTION [dbo].[fnReplicationOperationSet_CheckupTempRegistrationCarOperationData](@mode int, @inspectorateId bigint)
+RETURNS TABLE AS RETURN (SELECT [Id], [Car_Id], [NextCheckupDate], [LocalTimestamp] AS [UpdateTimestamp], [ReplicateTimestamp]
+    FROM [dbo].[OperationSet_CheckupTempRegistrationCarOperation] WHERE @mode = 0 OR [LocalTimestamp] IS NOT NULL);
+GO
+
+-- Запись в синхронизируемую таблицу вне приёма (DisableTriggersSet пуст) отмечается версией локального изменения
+CREATE TRIGGER [dbo].[trPersonSetLocal] ON [dbo].[PersonSet] AFTER INSERT, UPDATE AS
+UPDATE [dbo].[PersonSet] SET [LocalTimestamp] = [UpdateTimestamp] WHERE [Id] IN (SELECT [Id] FROM inserted) AND NOT EXISTS (SELECT * FROM [dbo].[DisableTriggersSet]);
+GO
+CREATE TRIGGER [dbo].[trCarSetLocal] ON [dbo].[CarSet] AFTER INSERT, UPDATE AS
+UPDATE [dbo].[CarSet] SET [LocalTimestamp] = [UpdateTimestamp] WHERE [Id] IN (SELECT [Id] FROM inserted) AND NOT EXISTS (SELECT * FROM [dbo].[DisableTriggersSet]);
+GO
+CREATE TRIGGER [dbo].[trCertificateSetLocal] ON [dbo].[CertificateSet] AFTER INSERT, UPDATE AS
+UPDATE [dbo].[CertificateSet] SET [LocalTimestamp] = [UpdateTimestamp] WHERE [Id] IN (SELECT [Id] FROM inserted) AND NOT EXISTS (SELECT * FROM [dbo].[DisableTriggersSet]);
+GO
+CREATE TRIGGER [dbo].[trOperationSetLocal] ON [dbo].[OperationSet] AFTER INSERT, UPDATE AS
+UPDATE [dbo].[OperationSet] SET [LocalTimestamp] = [UpdateTimestamp] WHERE [Id] IN (SELECT [Id] FROM inserted) AND NOT EXISTS (SELECT * FROM [dbo].[DisableTriggersSet]);
+GO
+CREATE TRIGGER [dbo].[trAdministrativeViolationLocal] ON [dbo].[OperationSet_AdministrativeViolation] AFTER INSERT, UPDATE AS
+UPDATE [dbo].[OperationSet_AdministrativeViolation] SET [LocalTimestamp] = [UpdateTimestamp] WHERE [Id] IN (SELECT [Id] FROM inserted) AND NOT EXISTS (SELECT * FROM [dbo].[DisableTriggersSet]);
+GO
+CREATE TRIGGER [dbo].[trCheckupTempRegistrationLocal] ON [dbo].[OperationSet_CheckupTempRegistrationCarOperation] AFTER INSERT, UPDATE AS
+UPDATE [dbo].[OperationSet_CheckupTempRegistrationCarOperation] SET [LocalTimestamp] = [UpdateTimestamp] WHERE [Id] IN (SELECT [Id] FROM inserted) AND NOT EXISTS (SELECT * FROM [dbo].[DisableTriggersSet]);
+GO
+CREATE TRIGGER [dbo].[trLogDeleteSetLocal] ON [dbo].[LogDeleteSet] AFTER INSERT, UPDATE AS
+UPDATE [dbo].[LogDeleteSet] SET [LocalTimestamp] = [UpdateTimestamp] WHERE [Id] IN (SELECT [Id] FROM inserted) AND NOT EXISTS (SELECT * FROM [dbo].[DisableTriggersSet]);
+GO
+
+-- Удаление строки синхронизируемой таблицы записывается в журнал удалений, кроме удалений при приёме (DisableTriggersSet)
+CREATE TRIGGER [dbo].[trPersonSetDelete] ON [dbo].[PersonSet] AFTER DELETE AS
+INSERT INTO [dbo].[LogDeleteSet] ([TableName], [RecordDeletedId])
+SELECT N'[dbo].[PersonSet]', [Id] FROM deleted WHERE NOT EXISTS (SELECT * FROM [dbo].[DisableTriggersSet]);
+GO
+CREATE TRIGGER [dbo].[trCarSetDelete] ON [dbo].[CarSet] AFTER DELETE AS
+INSERT INTO [dbo].[LogDeleteSet] ([TableName], [RecordDeletedId])
+SELECT N'[dbo].[CarSet]', [Id] FROM deleted WHERE NOT EXISTS (SELECT * FROM [dbo].[DisableTriggersSet]);
+GO
+CREATE TRIGGER [dbo].[trCertificateSetDelete] ON [dbo].[CertificateSet] AFTER DELETE AS
+INSERT INTO [dbo].[LogDeleteSet] ([TableName], [RecordDeletedId])
+SELECT N'[dbo].[CertificateSet]', [Id] FROM deleted WHERE NOT EXISTS (SELECT * FROM [dbo].[DisableTriggersSet]);
+GO
+CREATE TRIGGER [dbo].[trOperationSetDelete] ON [dbo].[OperationSet] AFTER DELETE AS
+INSERT INTO [dbo].[LogDeleteSet] ([TableName], [RecordDeletedId])
+SELECT N'[dbo].[OperationSet]', [Id] FROM deleted WHERE NOT EXISTS (SELECT * FROM [dbo].[DisableTriggersSet]);
+GO
+CREATE TRIGGER [dbo].[trAdministrativeViolationDelete] ON [dbo].[OperationSet_AdministrativeViolation] AFTER DELETE AS
+INSERT INTO [dbo].[LogDeleteSet] ([TableName], [RecordDeletedId])
+SELECT N'[dbo].[OperationSet_AdministrativeViolation]', [Id] FROM deleted WHERE NOT EXISTS (SELECT * FROM [dbo].[DisableTriggersSet]);
+GO
+CREATE TRIGGER [dbo].[trCheckupTempRegistrationDelete] ON [dbo].[OperationSet_CheckupTempRegistrationCarOperation] AFTER DELETE AS
+INSERT INTO [dbo].[LogDeleteSet] ([TableName], [RecordDeletedId])
+SELECT N'[dbo].[OperationSet_CheckupTempRegistrationCarOperation]', [Id] FROM deleted WHERE NOT EXISTS (SELECT * FROM [dbo].[DisableTriggersSet]);
+GO
+
+-- Представления для приёма (TablesToDownloadViews): принятые строки записываются в таблицы
+CREATE VIEW [dbo].[vwCarSet] AS
+SELECT * FROM [dbo].[CarSet];
+GO
+CREATE VIEW [dbo].[vwCertificateSet] AS
+SELECT * FROM [dbo].[CertificateSet];
+GO
+CREATE VIEW [dbo].[vwAdministrativeViolationSet] AS
+SELECT * FROM [dbo].[OperationSet_AdministrativeViolation];
+GO
+CREATE VIEW [dbo].[vwCheckupTempRegistrationSet] AS
+SELECT * FROM [dbo].[OperationSet_CheckupTempRegistrationCarOperation];
 GO

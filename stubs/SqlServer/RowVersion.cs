@@ -21,6 +21,9 @@ namespace IS.DaldeNia.Stubs.SqlServer
             value is byte[] b && b.Length == 8 && (IsRowVersion(type) || Regex.IsMatch(type ?? "", @"^(var)?binary\(8\)$", RegexOptions.IgnoreCase))
                 ? b.Aggregate(0L, (v, x) => v << 8 | x) : value;
 
+        /// <summary>A binary(8) column holds such an integer and is read back as it (sent as binary(8)).</summary>
+        static object RowVersionValue(System.Data.IDataRecord r, int i) => Regex.IsMatch(r.GetDataTypeName(i) ?? "", @"^binary\(8\)$", RegexOptions.IgnoreCase) ? r.GetInt64(i) : r.GetValue(i);
+
         /// <summary>A rowversion column of a new table defaults to 0 until its trigger stamps the row.</summary>
         static string RowVersionDefault(string createTable) => Regex.Replace(createTable, @"(\] (rowversion|timestamp))\b", "$1 DEFAULT 0", RegexOptions.IgnoreCase);
 

@@ -474,7 +474,7 @@ namespace IS.DaldeNia.Stubs.SqlServer
             using (var r = cmd.ExecuteReader())
             {
                 int n = r.FieldCount;
-                while (r.Read()) rows.Add(Enumerable.Range(0, n).Select(i => r.IsDBNull(i) ? null : r.GetValue(i)).ToArray());
+                while (r.Read()) rows.Add(Enumerable.Range(0, n).Select(i => r.IsDBNull(i) ? null : RowVersionValue(r, i)).ToArray());
                 var all = Enumerable.Range(0, n).Select(r.GetName).ToList();
                 names = all.Select(x => x.Contains("(") ? "" : x).ToList();
                 types = Enumerable.Range(0, n).Select(i => ColType.Parse(r.GetDataTypeName(i)) ?? ColType.Parse(ctx.ColumnType(t, i, all[i], n))

@@ -9,6 +9,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.ServiceModel;
+using System.ServiceModel.Description;
 using System.Text;
 using System.Threading;
 using System.Xml;
@@ -53,6 +54,9 @@ namespace IS.DaldeNia.Stubs.SyncService
             var binding = new NetTcpBinding(SecurityMode.None) { MaxReceivedMessageSize = 4 * MessageMaxSize };
             binding.ReaderQuotas.MaxArrayLength = 4 * MessageMaxSize;
             _host = new ServiceHost(typeof(SyncService));
+            // WCF's default throttling (.NET 4): sessions the clients leave open take no more than their share until ReceiveTimeout
+            _host.Description.Behaviors.Add(new ServiceThrottlingBehavior { MaxConcurrentSessions = 100 * Environment.ProcessorCount,
+                MaxConcurrentCalls = 16 * Environment.ProcessorCount, MaxConcurrentInstances = 116 * Environment.ProcessorCount });
             _host.AddServiceEndpoint(typeof(IDaldeNiaSyncService), binding, "net.tcp://127.0.0.1:" + port + "/DaldeNiaSyncService");
             _host.Open();
         }
@@ -71,7 +75,8 @@ namespace IS.DaldeNia.Stubs.SyncService
             Thread.Sleep(Timeout.Infinite);
         }
 
-        static string Key(string tableName) => tableName.Replace("[vw", "[");
+        /// <summary>Table of an upload or download key: a download view stands for the table at its place in the download lists.</summary>
+        static string Key(string tableName) => Consts.TablesToDownloadViews.IndexOf(tableName) is int i && i >= 0 ? Consts.TablesToDownload[i] : tableName;
 
         static long Stamp(object v) => v is byte[] b ? b.Aggregate(0L, (x, y) => x << 8 | y) : v == null || v is DBNull ? 0 : Convert.ToInt64(v);
 
@@ -110,6 +115,15 @@ namespace IS.DaldeNia.Stubs.SyncService
             var data = new DataSet();
             data.ReadXml(new XmlTextReader(new StringReader(Encoding.UTF8.GetString(ZipMethods.Extract(m).ToArray()))), XmlReadMode.ReadSchema);
             var rows = data.Tables[0];
+            long last = Store(tableName, rows, inspectorate_Id, optimize);
+            return new List<ServerResult> { new ServerResult { Result = ServerResultConsts.Success, NumberRecords = rows.Rows.Count, LastTimestamp = Bytes(last) } };
+        }
+
+        /// <summary>Rows the service itself holds (the region's options), served to every inspectorate.</summary>
+        public static void Seed(string tableName, DataTable rows) => Store(tableName, rows, 0, false);
+
+        static long Store(string tableName, DataTable rows, long inspectorate_Id, bool optimize)
+        {
             if (rows.Columns.Contains("ReplicateTimestamp")) rows.Columns.Remove("ReplicateTimestamp");
             long last = 0;
             lock (Lock)
@@ -129,7 +143,7 @@ namespace IS.DaldeNia.Stubs.SyncService
                         if (Tables.TryGetValue((string)row["TableName"], out var logged)) logged.Rows.Remove(Convert.ToInt64(row["RecordDeletedId"]));
                 if (last > 0) UploadedVersions[Key(tableName) + inspectorate_Id] = last;
             }
-            return new List<ServerResult> { new ServerResult { Result = ServerResultConsts.Success, NumberRecords = rows.Rows.Count, LastTimestamp = Bytes(last) } };
+            return last;
         }
 
         /// <summary>

@@ -13,8 +13,12 @@ namespace IS.DaldeNia.Platform.SyncDB
         /// </summary>
         public static List<string> TablesToUpload = new List<string>
         {
-            "[dbo].[RegionOptionSet]",
-            "[dbo].[AutoCompleteTypeSet]",
+            "[dbo].[PersonSet]",
+            "[dbo].[CarSet]",
+            "[dbo].[CertificateSet]",
+            "[dbo].[OperationSet]",
+            "[dbo].[OperationSet_AdministrativeViolation]",
+            "[dbo].[OperationSet_CheckupTempRegistrationCarOperation]",
             "[dbo].[LogDeleteSet]"
         };
 
@@ -24,7 +28,12 @@ namespace IS.DaldeNia.Platform.SyncDB
         public static List<string> TablesToDownload = new List<string>
         {
             "[dbo].[RegionOptionSet]",
-            "[dbo].[AutoCompleteTypeSet]",
+            "[dbo].[PersonSet]",
+            "[dbo].[CarSet]",
+            "[dbo].[CertificateSet]",
+            "[dbo].[OperationSet]",
+            "[dbo].[OperationSet_AdministrativeViolation]",
+            "[dbo].[OperationSet_CheckupTempRegistrationCarOperation]",
             "[dbo].[LogDeleteSet]"
         };
 
@@ -34,7 +43,12 @@ namespace IS.DaldeNia.Platform.SyncDB
         public static List<string> TablesToDownloadViews = new List<string>
         {
             "[dbo].[RegionOptionSet]",
-            "[dbo].[AutoCompleteTypeSet]",
+            "[dbo].[PersonSet]",
+            "[dbo].[vwCarSet]",
+            "[dbo].[vwCertificateSet]",
+            "[dbo].[OperationSet]",
+            "[dbo].[vwAdministrativeViolationSet]",
+            "[dbo].[vwCheckupTempRegistrationSet]",
             "[dbo].[vwLogDeleteSet]"
         };
 
@@ -44,7 +58,16 @@ namespace IS.DaldeNia.Platform.SyncDB
         public static IDictionary<string, string> TableNames = new Dictionary<string, string>
         {
             { "[dbo].[RegionOptionSet]", "Настройки региона" },
-            { "[dbo].[AutoCompleteTypeSet]", "Типы автозаполнения" },
+            { "[dbo].[PersonSet]", "Лица" },
+            { "[dbo].[CarSet]", "Техника" },
+            { "[dbo].[vwCarSet]", "Техника" },
+            { "[dbo].[CertificateSet]", "Удостоверения" },
+            { "[dbo].[vwCertificateSet]", "Удостоверения" },
+            { "[dbo].[OperationSet]", "Операции" },
+            { "[dbo].[OperationSet_AdministrativeViolation]", "Административные правонарушения" },
+            { "[dbo].[vwAdministrativeViolationSet]", "Административные правонарушения" },
+            { "[dbo].[OperationSet_CheckupTempRegistrationCarOperation]", "Осмотры временно зарегистрированной техники" },
+            { "[dbo].[vwCheckupTempRegistrationSet]", "Осмотры временно зарегистрированной техники" },
             { "[dbo].[LogDeleteSet]", "Удалённые записи" },
             { "[dbo].[vwLogDeleteSet]", "Удалённые записи" }
         };
@@ -55,7 +78,16 @@ namespace IS.DaldeNia.Platform.SyncDB
         public static IDictionary<string, int> TableCountRecords = new Dictionary<string, int>
         {
             { "[dbo].[RegionOptionSet]", 10000 },
-            { "[dbo].[AutoCompleteTypeSet]", 1000 },
+            { "[dbo].[PersonSet]", 1000 },
+            { "[dbo].[CarSet]", 1000 },
+            { "[dbo].[vwCarSet]", 1000 },
+            { "[dbo].[CertificateSet]", 1000 },
+            { "[dbo].[vwCertificateSet]", 1000 },
+            { "[dbo].[OperationSet]", 1000 },
+            { "[dbo].[OperationSet_AdministrativeViolation]", 1000 },
+            { "[dbo].[vwAdministrativeViolationSet]", 1000 },
+            { "[dbo].[OperationSet_CheckupTempRegistrationCarOperation]", 1000 },
+            { "[dbo].[vwCheckupTempRegistrationSet]", 1000 },
             { "[dbo].[LogDeleteSet]", 5000 },
             { "[dbo].[vwLogDeleteSet]", 5000 }
         };

@@ -10,7 +10,7 @@ using IS.DaldeNia.Stubs.SyncService;
 
 /// <summary>
 /// Example of the sync client: the inspectorate of database DaldeNia exchanges its rows with the sync service stand-in
-/// (port + 1), then a second inspectorate (database DaldeNia2) receives them.
+/// (port + 1), then a second inspectorate (database DaldeNia2) receives them (a person added here).
 /// </summary>
 public static class SyncExample
 {
@@ -20,6 +20,7 @@ public static class SyncExample
         var address = "net.tcp://127.0.0.1:" + (port + 1) + "/DaldeNiaSyncService";
         try
         {
+            using (var uow = UnitOfWork.AsAdmin()) uow.ExecuteCommand("INSERT INTO PersonSet (Name) VALUES (N'Петров П. П.')");
             Exchange(address, dataFolder);
             Current.DatabaseName = "DaldeNia2";
             SqlServerStandIn.Deploy(UnitOfWorkBase.BuildAdminConnectionString(), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database", "Main.sql"));
@@ -31,7 +32,7 @@ public static class SyncExample
             Exchange(address, dataFolder);
             using (var uow = new UnitOfWork())
             {
-                Console.WriteLine("DaldeNia2 received autocomplete types: " + string.Join(", ", uow.DbSet<AutoCompleteType>().Select(x => x.Code).ToList()));
+                Console.WriteLine("DaldeNia2 received persons: " + string.Join(", ", uow.ExecuteQuery<string>("SELECT Name FROM PersonSet").ToList()));
             }
         }
         finally

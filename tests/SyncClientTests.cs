@@ -121,10 +121,10 @@ namespace IS.DaldeNia.DAL.Common.Tests
             options.Columns.Add("RegionOptionType_Id", typeof(long));
             options.Columns.Add("ValueData");
             options.Columns.Add("UpdateTimestamp", typeof(byte[]));
-            options.Rows.Add(6401L, 64L, "Регион", null);
+            options.Rows.Add(15001L, 150L, "Регион", null);
             SyncService.Seed("[dbo].[RegionOptionSet]", options);
             Use(B);
-            Execute("INSERT INTO RegionOptionSet (RegionOptionType_Id, ValueData) VALUES (64, N'Своё')");
+            Execute("INSERT INTO RegionOptionSet (RegionOptionType_Id, ValueData) VALUES (150, N'Своё')");
             Use(A);
             AddPerson(7301, "Петров П. П.");
             Execute("SET IDENTITY_INSERT CarSet ON; INSERT INTO CarSet (Id, VIN) VALUES (7301, N'VIN-7301'); SET IDENTITY_INSERT CarSet OFF;"
@@ -153,10 +153,10 @@ namespace IS.DaldeNia.DAL.Common.Tests
             Sync(A, B, A, B); // twelve syncs in a row against one service process, each leaving its sessions open
 
             // region options come whole from the service to both and are never uploaded
-            Assert.Equal("Регион", Query("SELECT ValueData FROM RegionOptionSet WHERE RegionOptionType_Id = 64"));
+            Assert.Equal("Регион", Query("SELECT ValueData FROM RegionOptionSet WHERE RegionOptionType_Id = 150"));
             Assert.DoesNotContain(Log(SynchronizationLogTypeConsts.ActionUpload), x => x.Contains("Настройки региона"));
             Use(A);
-            Assert.Equal("Регион", Query("SELECT ValueData FROM RegionOptionSet WHERE RegionOptionType_Id = 64"));
+            Assert.Equal("Регион", Query("SELECT ValueData FROM RegionOptionSet WHERE RegionOptionType_Id = 150"));
             Assert.Contains("Приём данных с сервера завершен корректно.", Log(SynchronizationLogTypeConsts.SystemMessage));
             Assert.Equal(12, _messages.Count(x => x.StartsWith("Обмен данными был завершен корректно.")));
         }

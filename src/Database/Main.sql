@@ -921,6 +921,9 @@ BEGIN
     ALTER INDEX ALL ON [dbo].[PersonSet] REBUILD;
     ALTER INDEX ALL ON [dbo].[CarSet] REBUILD;
     ALTER INDEX ALL ON [dbo].[OperationSet] REBUILD;
+    ALTER INDEX ALL ON [dbo].[CertificateSet] REBUILD;
+    ALTER INDEX ALL ON [dbo].[OperationSet_AdministrativeViolation] REBUILD;
+    ALTER INDEX ALL ON [dbo].[OperationSet_CheckupTempRegistrationCarOperation] REBUILD;
     ALTER INDEX ALL ON [dbo].[LogDeleteSet] REBUILD;
 END
 GO

@@ -54,9 +54,12 @@ namespace IS.DaldeNia.Stubs.SyncService
             var binding = new NetTcpBinding(SecurityMode.None) { MaxReceivedMessageSize = 4 * MessageMaxSize };
             binding.ReaderQuotas.MaxArrayLength = 4 * MessageMaxSize;
             _host = new ServiceHost(typeof(SyncService));
-            // WCF's default throttling (.NET 4): sessions the clients leave open take no more than their share until ReceiveTimeout
-            _host.Description.Behaviors.Add(new ServiceThrottlingBehavior { MaxConcurrentSessions = 100 * Environment.ProcessorCount,
-                MaxConcurrentCalls = 16 * Environment.ProcessorCount, MaxConcurrentInstances = 116 * Environment.ProcessorCount });
+            // WCF's default session throttling (.NET 4: 100 sessions per processor; a session left open by its client closes
+            // after the binding's ReceiveTimeout, 10 minutes). Mono admits min(MaxConcurrentSessions, MaxConcurrentCalls)
+            // open sessions, so calls get the sessions' bound.
+            var sessions = 100 * Environment.ProcessorCount;
+            _host.Description.Behaviors.Add(new ServiceThrottlingBehavior { MaxConcurrentSessions = sessions, MaxConcurrentCalls = sessions,
+                MaxConcurrentInstances = sessions + 16 * Environment.ProcessorCount });
             _host.AddServiceEndpoint(typeof(IDaldeNiaSyncService), binding, "net.tcp://127.0.0.1:" + port + "/DaldeNiaSyncService");
             _host.Open();
         }

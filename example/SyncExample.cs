@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using IS.DaldeNia.Core.Data;
 using IS.DaldeNia.DAL.Common;
 using IS.DaldeNia.Platform.Core.Data;
 using IS.DaldeNia.Platform.DAL.Common;

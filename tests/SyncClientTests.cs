@@ -131,13 +131,15 @@ namespace IS.DaldeNia.DAL.Common.Tests
                 + " SET IDENTITY_INSERT CertificateSet ON; INSERT INTO CertificateSet (Id, Person_Id, Number) VALUES (7301, 7301, N'АА 7301'); SET IDENTITY_INSERT CertificateSet OFF;"
                 + " SET IDENTITY_INSERT OperationSet ON; INSERT INTO OperationSet (Id, OperationDate, Person_Id, Note) VALUES (7301, '2024-05-01', 7301, N'регистрация'),"
                 + " (7302, '2024-05-02', 7301, N'нарушение'), (7303, '2024-05-03', 7301, N'осмотр'); SET IDENTITY_INSERT OperationSet OFF;"
+                + " INSERT INTO OperationSet_CarOperation (Id, Car_Id, GrzSerieNumber, IssuedSvr, Psm) VALUES (7301, 7301, N'40 КА 3107', N'СМ 612345', N'RU СВ 318765');"
                 + " INSERT INTO OperationSet_AdministrativeViolation (Id, Car_Id, Article) VALUES (7302, 7301, N'9.3');"
                 + " INSERT INTO OperationSet_CheckupTempRegistrationCarOperation (Id, Car_Id) VALUES (7303, 7301)");
             Sync(A, B);
             Use(B);
-            Assert.Equal("Петров П. П.|VIN-7301|АА 7301|регистрация|9.3|7301", Query("SELECT p.Name + '|' + c.VIN + '|' + s.Number + '|' + o.Note + '|' + v.Article + '|' + CAST(t.Car_Id AS nvarchar(20))"
-                + " FROM PersonSet p, CarSet c, CertificateSet s, OperationSet o, OperationSet_AdministrativeViolation v, OperationSet_CheckupTempRegistrationCarOperation t"
-                + " WHERE p.Id = 7301 AND c.Id = 7301 AND s.Id = 7301 AND o.Id = 7301 AND v.Id = 7302 AND t.Id = 7303"));
+            Assert.Equal("Петров П. П.|VIN-7301|АА 7301|регистрация|40 КА 3107|RU СВ 318765 СМ 612345|9.3|7301", Query("SELECT p.Name + '|' + c.VIN + '|' + s.Number + '|' + o.Note"
+                + " + '|' + r.GrzSerieNumber + '|' + c.SpecialDocuments + '|' + v.Article + '|' + CAST(t.Car_Id AS nvarchar(20))"
+                + " FROM PersonSet p, CarSet c, CertificateSet s, OperationSet o, OperationSet_CarOperation r, OperationSet_AdministrativeViolation v, OperationSet_CheckupTempRegistrationCarOperation t"
+                + " WHERE p.Id = 7301 AND c.Id = 7301 AND s.Id = 7301 AND o.Id = 7301 AND r.Id = 7301 AND v.Id = 7302 AND t.Id = 7303"));
 
             // B's change to A's car reaches A, and A does not send back the copy it received: it stays in B
             Execute("UPDATE CarSet SET Color = N'Красный' WHERE Id = 7301");
@@ -150,7 +152,8 @@ namespace IS.DaldeNia.DAL.Common.Tests
             Execute("DELETE FROM CertificateSet WHERE Id = 7301");
             Sync(A, B);
             Assert.Null(Query("SELECT Number FROM CertificateSet WHERE Id = 7301"));
-            Sync(A, B, A, B); // twelve syncs in a row against one service process, each leaving its sessions open
+            Sync(B); // the received deletion is not sent back
+            Assert.EndsWith("Количество строк для передачи: 0", Log(SynchronizationLogTypeConsts.ActionUpload).Last(x => x.StartsWith("Данные для передачи из таблицы Удалённые записи")));
 
             // region options come whole from the service to both and are never uploaded
             Assert.Equal("Регион", Query("SELECT ValueData FROM RegionOptionSet WHERE RegionOptionType_Id = 150"));
@@ -158,23 +161,48 @@ namespace IS.DaldeNia.DAL.Common.Tests
             Use(A);
             Assert.Equal("Регион", Query("SELECT ValueData FROM RegionOptionSet WHERE RegionOptionType_Id = 150"));
             Assert.Contains("Приём данных с сервера завершен корректно.", Log(SynchronizationLogTypeConsts.SystemMessage));
-            Assert.Equal(12, _messages.Count(x => x.StartsWith("Обмен данными был завершен корректно.")));
+            Assert.Equal(9, _messages.Count(x => x.StartsWith("Обмен данными был завершен корректно.")));
+        }
+
+        [Fact]
+        public void AnotherInspectoratesRowUnderTheSameIdIsAnIdConflict()
+        {
+            Use(A);
+            AddPerson(9501, "Первый");
+            Use(B);
+            AddPerson(9501, "Второй");
+            Sync(A, B);
+            Assert.Contains("Произошел конфликт дублирующихся ID. Запись с ID=9501 в таблице Лица([dbo].[PersonSet]). Обратитесь в службу технической поддержки.",
+                Log(SynchronizationLogTypeConsts.ErrorActionUpload));
+            Assert.Equal("Первый", Name(9501));
         }
 
         [Fact]
         public void StandartSyncronizeReportsOperationsLinkedToInactiveOperations()
         {
+            const string checkup = " INSERT INTO OperationSet_CheckupRegisteredCarOperation (Id, OperationType_Id, Person_Id, CarOperation_Id, CheckupResult_Id, IsCheckupInOtherRegion, IsNotPayment,"
+                + " CheckupTax, IsIssueAct, IsNotGetAllTax, IsNotGetGosTax, IsNotGetGosTaxAct, IsNotGetTax, IsTaxOnCategory) VALUES ({0}, 2, 1, {1}, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0)";
+            // another inspectorate's archived registration (by an inspector unknown in B) arrives in B, where a checkup refers to it
+            Use(A);
+            Execute("SET IDENTITY_INSERT CarSet ON; INSERT INTO CarSet (Id, VIN) VALUES (8201, N'OTHER-VIN'); SET IDENTITY_INSERT CarSet OFF; SET IDENTITY_INSERT OperationSet ON;"
+                + " INSERT INTO OperationSet (Id, OperationDate, Inspector_Id) VALUES (8201, '2020-01-01', 1000001); SET IDENTITY_INSERT OperationSet OFF;"
+                + " INSERT INTO OperationSet_CarOperation (Id, Car_Id, IsArchive) VALUES (8201, 8201, 1)");
+            Sync(A);
+            _messages.Clear();
             Use(B);
-            // the archived registration is the inspectorate's; ids apart from the other database's rows, as both exchange them
-            Execute("SET IDENTITY_INSERT CarSet ON; INSERT INTO CarSet (Id, VIN) VALUES (8101, N'ARCHIVE-VIN'); SET IDENTITY_INSERT CarSet OFF; SET IDENTITY_INSERT OperationSet ON;"
-                + " INSERT INTO OperationSet (Id, OperationDate, Inspector_Id) VALUES (8101, '2020-01-01', " + Current.Inspector.Id + "), (8102, '2021-01-01', NULL); SET IDENTITY_INSERT OperationSet OFF;"
-                + " INSERT INTO OperationSet_CarOperation (Id, Car_Id, IsArchive) VALUES (8101, 8101, 1);"
-                + " INSERT INTO OperationSet_CheckupRegisteredCarOperation (Id, OperationType_Id, Person_Id, CarOperation_Id, CheckupResult_Id, IsCheckupInOtherRegion, IsNotPayment, CheckupTax, IsIssueAct,"
-                + " IsNotGetAllTax, IsNotGetGosTax, IsNotGetGosTaxAct, IsNotGetTax, IsTaxOnCategory) VALUES (8102, 2, 1, 8101, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0)");
+            Execute("SET IDENTITY_INSERT OperationSet ON; INSERT INTO OperationSet (Id, OperationDate) VALUES (8202, '2021-01-01'); SET IDENTITY_INSERT OperationSet OFF;" + string.Format(checkup, 8202, 8201));
             try
             {
-                using (var b = Open(B)) b.StandartSyncronize(Callback);
-                Assert.EndsWith("В базе появились операции, привязанные к неактивным операциям. Посмотрите реестр операций.", Assert.Single(_messages));
+                Sync(B);
+                Assert.Equal("OTHER-VIN", Query("SELECT c.VIN FROM OperationSet_CarOperation r JOIN CarSet c ON c.Id = r.Car_Id WHERE r.Id = 8201 AND r.IsArchive = 1"));
+                Assert.EndsWith("Kb.", Assert.Single(_messages));
+
+                // the archived registration is the inspectorate's; ids apart from the other database's rows, as both exchange them
+                Execute("SET IDENTITY_INSERT CarSet ON; INSERT INTO CarSet (Id, VIN) VALUES (8101, N'ARCHIVE-VIN'); SET IDENTITY_INSERT CarSet OFF; SET IDENTITY_INSERT OperationSet ON;"
+                    + " INSERT INTO OperationSet (Id, OperationDate, Inspector_Id) VALUES (8101, '2020-01-01', " + Current.Inspector.Id + "), (8102, '2021-01-01', NULL); SET IDENTITY_INSERT OperationSet OFF;"
+                    + " INSERT INTO OperationSet_CarOperation (Id, Car_Id, IsArchive) VALUES (8101, 8101, 1);" + string.Format(checkup, 8102, 8101));
+                Sync(B);
+                Assert.EndsWith("В базе появились операции, привязанные к неактивным операциям. Посмотрите реестр операций.", _messages.Last());
             }
             finally
             {

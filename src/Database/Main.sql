@@ -242,7 +242,7 @@ INSERT INTO [dbo].[UserOptionTypeSet] ([Id], [OptionTypeName], [DataType]) VALUE
     (155, N'LastWorkingDay', N'datetime');
 GO
 
--- Журнал синхронизации, переданные файлы, обмен файлами между инспекторами (issue 7)
+-- Журнал синхронизации, переданные файлы, обмен файлами между инспекторами
 
 CREATE TABLE [dbo].[SynchronizationLogTypeSet] (
     [Id] bigint NOT NULL,
@@ -569,7 +569,7 @@ CREATE TABLE [dbo].[EPGUPhotocopySet] (
 );
 GO
 
--- Журналы API и интеграции, отчёты по расписанию, обновления, кэш реестров, файлы ИФНС (issue 7)
+-- Журналы API и интеграции, отчёты по расписанию, обновления, кэш реестров, файлы ИФНС
 
 CREATE TABLE [dbo].[ApiLogSet] (
     [Id] bigint IDENTITY(1,1) NOT NULL,
@@ -847,7 +847,7 @@ FROM [dbo].[OperationSet] o
 GO
 
 -- Синхронизация (SyncClient): версии строк синхронизируемых таблиц, журнал удалений, функции выборки, процедуры после приёма
-ALTER TABLE [dbo].[RegionOptionSet] ADD [UpdateTimestamp] rowversion NOT NULL, [ReplicateTimestamp] binary(8) NULL;
+ALTER TABLE [dbo].[RegionOptionSet] ADD [ReplicateTimestamp] binary(8) NULL;
 GO
 
 CREATE TABLE [dbo].[LogDeleteSet] (
@@ -887,10 +887,10 @@ GO
 INSERT INTO [dbo].[DbVersionSet] ([Version], [RegionCode], [InspectorateCode]) VALUES (2021, 77, 1);
 GO
 
--- Строки таблицы для обмена: @mode 1 - передача (UpdateTimestamp), 0 - приём (ReplicateTimestamp).
+-- Строки таблицы для обмена: @mode 0 - приём (ReplicateTimestamp).
 -- Настройки региона очищаются перед приёмом и принимаются целиком: при приёме их ReplicateTimestamp не учитывается.
 CREATE FUNCTION [dbo].[fnReplicationRegionOptionSetData](@mode int, @inspectorateId bigint)
-RETURNS TABLE AS RETURN (SELECT [Id], [RegionOptionType_Id], [ValueData], [UpdateTimestamp], CASE WHEN @mode = 1 THEN [ReplicateTimestamp] END AS [ReplicateTimestamp] FROM [dbo].[RegionOptionSet]);
+RETURNS TABLE AS RETURN (SELECT CAST(NULL AS binary(8)) AS [ReplicateTimestamp] FROM [dbo].[RegionOptionSet]);
 GO
 
 CREATE FUNCTION [dbo].[fnReplicationLogDeleteSetData](@mode int, @inspectorateId bigint)
@@ -922,6 +922,7 @@ BEGIN
     ALTER INDEX ALL ON [dbo].[CarSet] REBUILD;
     ALTER INDEX ALL ON [dbo].[OperationSet] REBUILD;
     ALTER INDEX ALL ON [dbo].[CertificateSet] REBUILD;
+    ALTER INDEX ALL ON [dbo].[OperationSet_CarOperation] REBUILD;
     ALTER INDEX ALL ON [dbo].[OperationSet_AdministrativeViolation] REBUILD;
     ALTER INDEX ALL ON [dbo].[OperationSet_CheckupTempRegistrationCarOperation] REBUILD;
     ALTER INDEX ALL ON [dbo].[LogDeleteSet] REBUILD;
@@ -947,11 +948,13 @@ GO
 CREATE PROCEDURE [dbo].[spFillCarSetSpecialDocuments] AS
 BEGIN
     -- не локальное изменение техники: не передаётся на сервер
+    BEGIN TRANSACTION;
     INSERT INTO [dbo].[DisableTriggersSet] ([disable]) VALUES (1);
     UPDATE [dbo].[CarSet] SET [SpecialDocuments] = (SELECT TOP 1 ISNULL(co.[Psm], N'') + N' ' + ISNULL(co.[IssuedSvr], N'')
         FROM [dbo].[OperationSet_CarOperation] co JOIN [dbo].[OperationSet] o ON o.[Id] = co.[Id]
         WHERE co.[Car_Id] = [CarSet].[Id] AND co.[IsArchive] = 0 ORDER BY o.[OperationDate] DESC);
     DELETE FROM [dbo].[DisableTriggersSet];
+    COMMIT;
 END
 GO
 
@@ -960,7 +963,7 @@ CREATE VIEW [dbo].[vwLogDeleteSet] AS
 SELECT * FROM [dbo].[LogDeleteSet];
 GO
 
--- Сущности, названные в UnitOfWork.GetTableName (issue 14), только ключ: виды операций - таблица на тип OperationSet_<Имя> под OperationSet
+-- Сущности, названные в UnitOfWork.GetTableName, только ключ: виды операций - таблица на тип OperationSet_<Имя> под OperationSet
 -- (OperationSet_CarOperation выше; OperationSet_AdministrativeViolation создаётся в блоке синхронизации), остальные - <Имя>Set
 CREATE TABLE [dbo].[OperationSet_CarDeregistrationOperation] (
     [Id] bigint NOT NULL,
@@ -1287,7 +1290,7 @@ CREATE TABLE [dbo].[QuadcopterCarSet] (
 );
 GO
 
--- Синхронизация данных инспекций (issue 15): лица, техника, удостоверения, операции (в том числе административные
+-- Синхронизация данных инспекций: лица, техника, удостоверения, операции (в том числе регистрации техники, административные
 -- правонарушения и осмотры временно зарегистрированной техники). UpdateTimestamp - версия строки, ReplicateTimestamp -
 -- версия строки на сервере (принятой), LocalTimestamp - версия последнего локального изменения (NULL у принятых строк)
 CREATE TABLE [dbo].[CertificateSet] (
@@ -1329,6 +1332,8 @@ ALTER TABLE [dbo].[CertificateSet] ADD [UpdateTimestamp] rowversion NOT NULL, [R
 GO
 ALTER TABLE [dbo].[OperationSet] ADD [UpdateTimestamp] rowversion NOT NULL, [ReplicateTimestamp] binary(8) NULL, [LocalTimestamp] binary(8) NULL;
 GO
+ALTER TABLE [dbo].[OperationSet_CarOperation] ADD [UpdateTimestamp] rowversion NOT NULL, [ReplicateTimestamp] binary(8) NULL, [LocalTimestamp] binary(8) NULL;
+GO
 ALTER TABLE [dbo].[OperationSet_AdministrativeViolation] ADD [UpdateTimestamp] rowversion NOT NULL, [ReplicateTimestamp] binary(8) NULL, [LocalTimestamp] binary(8) NULL;
 GO
 ALTER TABLE [dbo].[OperationSet_CheckupTempRegistrationCarOperation] ADD [UpdateTimestamp] rowversion NOT NULL, [ReplicateTimestamp] binary(8) NULL, [LocalTimestamp] binary(8) NULL;
@@ -1356,6 +1361,11 @@ RETURNS TABLE AS RETURN (SELECT [Id], [OperationDate], [OperationType_Id], [Pers
     [LocalTimestamp] AS [UpdateTimestamp], [ReplicateTimestamp] FROM [dbo].[OperationSet] WHERE @mode = 0 OR [LocalTimestamp] IS NOT NULL);
 GO
 
+CREATE FUNCTION [dbo].[fnReplicationOperationSet_CarOperationData](@mode int, @inspectorateId bigint)
+RETURNS TABLE AS RETURN (SELECT [Id], [Car_Id], [GrzSerieNumber], [IssuedSvr], [DiscardSvr], [SvrDate], [Psm], [RegistrationDate], [DeregistrationDate], [IsArchive],
+    [LocalTimestamp] AS [UpdateTimestamp], [ReplicateTimestamp] FROM [dbo].[OperationSet_CarOperation] WHERE @mode = 0 OR [LocalTimestamp] IS NOT NULL);
+GO
+
 CREATE FUNCTION [dbo].[fnReplicationOperationSet_AdministrativeViolationData](@mode int, @inspectorateId bigint)
 RETURNS TABLE AS RETURN (SELECT [Id], [Car_Id], [Article], [LocalTimestamp] AS [UpdateTimestamp], [ReplicateTimestamp]
     FROM [dbo].[OperationSet_AdministrativeViolation] WHERE @mode = 0 OR [LocalTimestamp] IS NOT NULL);
@@ -1378,6 +1388,9 @@ UPDATE [dbo].[CertificateSet] SET [LocalTimestamp] = [UpdateTimestamp] WHERE [Id
 GO
 CREATE TRIGGER [dbo].[trOperationSetLocal] ON [dbo].[OperationSet] AFTER INSERT, UPDATE AS
 UPDATE [dbo].[OperationSet] SET [LocalTimestamp] = [UpdateTimestamp] WHERE [Id] IN (SELECT [Id] FROM inserted) AND NOT EXISTS (SELECT * FROM [dbo].[DisableTriggersSet]);
+GO
+CREATE TRIGGER [dbo].[trCarOperationLocal] ON [dbo].[OperationSet_CarOperation] AFTER INSERT, UPDATE AS
+UPDATE [dbo].[OperationSet_CarOperation] SET [LocalTimestamp] = [UpdateTimestamp] WHERE [Id] IN (SELECT [Id] FROM inserted) AND NOT EXISTS (SELECT * FROM [dbo].[DisableTriggersSet]);
 GO
 CREATE TRIGGER [dbo].[trAdministrativeViolationLocal] ON [dbo].[OperationSet_AdministrativeViolation] AFTER INSERT, UPDATE AS
 UPDATE [dbo].[OperationSet_AdministrativeViolation] SET [LocalTimestamp] = [UpdateTimestamp] WHERE [Id] IN (SELECT [Id] FROM inserted) AND NOT EXISTS (SELECT * FROM [dbo].[DisableTriggersSet]);
@@ -1405,6 +1418,10 @@ GO
 CREATE TRIGGER [dbo].[trOperationSetDelete] ON [dbo].[OperationSet] AFTER DELETE AS
 INSERT INTO [dbo].[LogDeleteSet] ([TableName], [RecordDeletedId])
 SELECT N'[dbo].[OperationSet]', [Id] FROM deleted WHERE NOT EXISTS (SELECT * FROM [dbo].[DisableTriggersSet]);
+GO
+CREATE TRIGGER [dbo].[trCarOperationDelete] ON [dbo].[OperationSet_CarOperation] AFTER DELETE AS
+INSERT INTO [dbo].[LogDeleteSet] ([TableName], [RecordDeletedId])
+SELECT N'[dbo].[OperationSet_CarOperation]', [Id] FROM deleted WHERE NOT EXISTS (SELECT * FROM [dbo].[DisableTriggersSet]);
 GO
 CREATE TRIGGER [dbo].[trAdministrativeViolationDelete] ON [dbo].[OperationSet_AdministrativeViolation] AFTER DELETE AS
 INSERT INTO [dbo].[LogDeleteSet] ([TableName], [RecordDeletedId])

@@ -1,7 +1,7 @@
 // Stand-in for the central DaldeNia sync service (not part of the product): hosts the IDaldeNiaSyncService contract on
 // net.tcp://127.0.0.1:<port>/DaldeNiaSyncService with a sessionful NetTcpBinding (no security), keeps in memory the rows
 // each inspectorate uploads, stamps them with its own row version, applies uploaded deletion logs and serves the rows
-// back; files go through a folder.
+// back; refuses another inspectorate's Id (IDConflict); files go through a folder.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -23,11 +23,14 @@ namespace IS.DaldeNia.Stubs.SyncService
     {
         const int MessageMaxSize = 524288;
 
-        /// <summary>Rows of one table as uploaded: columns of the last package, and per Id the values, the service's stamp and the uploader.</summary>
+        /// <summary>
+        /// Rows of one table as uploaded: columns of the last package, and per Id the values, the service's stamp, the uploader
+        /// and the inspectorate the service first received the row from.
+        /// </summary>
         sealed class Table
         {
             public DataTable Schema;
-            public readonly Dictionary<long, (object[] Values, long Stamp, long Uploader)> Rows = new Dictionary<long, (object[], long, long)>();
+            public readonly Dictionary<long, (object[] Values, long Stamp, long Uploader, long Origin)> Rows = new Dictionary<long, (object[], long, long, long)>();
         }
 
         static readonly object Lock = new object();
@@ -109,7 +112,10 @@ namespace IS.DaldeNia.Stubs.SyncService
             m.Write(data, 0, data.Length);
         }
 
-        /// <summary>Stores the uploaded package's rows; with optimize, a row equal to the stored one keeps its stamp.</summary>
+        /// <summary>
+        /// Stores the uploaded package's rows; with optimize, a row equal to the stored one keeps its stamp. A row the uploader
+        /// never received (no ReplicateTimestamp) under the Id of another inspectorate's row is not stored: IDConflict.
+        /// </summary>
         public List<ServerResult> UploadPackage(string tableName, long inspectorate_Id, bool optimize)
         {
             if (!_uploads.TryGetValue(tableName, out var m)) return new List<ServerResult> { new ServerResult { Result = ServerResultConsts.Error, Value = "Пакет не получен." } };
@@ -118,16 +124,25 @@ namespace IS.DaldeNia.Stubs.SyncService
             var data = new DataSet();
             data.ReadXml(new XmlTextReader(new StringReader(Encoding.UTF8.GetString(ZipMethods.Extract(m).ToArray()))), XmlReadMode.ReadSchema);
             var rows = data.Tables[0];
-            long last = Store(tableName, rows, inspectorate_Id, optimize);
-            return new List<ServerResult> { new ServerResult { Result = ServerResultConsts.Success, NumberRecords = rows.Rows.Count, LastTimestamp = Bytes(last) } };
+            var conflicts = new List<long>();
+            long last = Store(tableName, rows, inspectorate_Id, optimize, conflicts);
+            var results = conflicts.Select(id => new ServerResult { Result = ServerResultConsts.IDConflict, Value = id }).ToList();
+            if (rows.Rows.Count == 0 || conflicts.Count < rows.Rows.Count) results.Insert(0, new ServerResult { Result = ServerResultConsts.Success });
+            results.ForEach(r => { r.NumberRecords = rows.Rows.Count; r.LastTimestamp = Bytes(last); });
+            return results;
         }
 
         /// <summary>Rows the service itself holds (the region's options), served to every inspectorate.</summary>
-        public static void Seed(string tableName, DataTable rows) => Store(tableName, rows, 0, false);
+        public static void Seed(string tableName, DataTable rows) => Store(tableName, rows, 0, false, new List<long>());
 
-        static long Store(string tableName, DataTable rows, long inspectorate_Id, bool optimize)
+        static long Store(string tableName, DataTable rows, long inspectorate_Id, bool optimize, List<long> conflicts)
         {
-            if (rows.Columns.Contains("ReplicateTimestamp")) rows.Columns.Remove("ReplicateTimestamp");
+            var own = new HashSet<long>();
+            if (rows.Columns.Contains("ReplicateTimestamp"))
+            {
+                own.UnionWith(rows.Rows.Cast<DataRow>().Where(r => r["ReplicateTimestamp"] is DBNull).Select(r => Convert.ToInt64(r["Id"])));
+                rows.Columns.Remove("ReplicateTimestamp");
+            }
             long last = 0;
             lock (Lock)
             {
@@ -138,12 +153,14 @@ namespace IS.DaldeNia.Stubs.SyncService
                     long id = Convert.ToInt64(row["Id"]);
                     last = Math.Max(last, Stamp(row["UpdateTimestamp"]));
                     var values = rows.Columns.Cast<DataColumn>().Select(c => c.ColumnName.EndsWith("Timestamp") ? null : row[c]).ToArray();
-                    if (optimize && table.Rows.TryGetValue(id, out var old) && old.Values.SequenceEqual(values)) continue;
-                    table.Rows[id] = (values, ++_stamp, inspectorate_Id);
+                    var held = table.Rows.TryGetValue(id, out var old);
+                    if (held && old.Origin != inspectorate_Id && own.Contains(id)) { conflicts.Add(id); continue; }
+                    if (optimize && held && old.Values.SequenceEqual(values)) continue;
+                    table.Rows[id] = (values, ++_stamp, inspectorate_Id, held ? old.Origin : inspectorate_Id);
                 }
                 if (Key(tableName) == "[dbo].[LogDeleteSet]")
                     foreach (DataRow row in rows.Rows)
-                        if (Tables.TryGetValue((string)row["TableName"], out var logged)) logged.Rows.Remove(Convert.ToInt64(row["RecordDeletedId"]));
+                        if (!conflicts.Contains(Convert.ToInt64(row["Id"])) && Tables.TryGetValue((string)row["TableName"], out var logged)) logged.Rows.Remove(Convert.ToInt64(row["RecordDeletedId"]));
                 if (last > 0) UploadedVersions[Key(tableName) + inspectorate_Id] = last;
             }
             return last;

@@ -17,6 +17,7 @@ namespace IS.DaldeNia.Platform.SyncDB
             "[dbo].[CarSet]",
             "[dbo].[CertificateSet]",
             "[dbo].[OperationSet]",
+            "[dbo].[OperationSet_CarOperation]",
             "[dbo].[OperationSet_AdministrativeViolation]",
             "[dbo].[OperationSet_CheckupTempRegistrationCarOperation]",
             "[dbo].[LogDeleteSet]"
@@ -32,6 +33,7 @@ namespace IS.DaldeNia.Platform.SyncDB
             "[dbo].[CarSet]",
             "[dbo].[CertificateSet]",
             "[dbo].[OperationSet]",
+            "[dbo].[OperationSet_CarOperation]",
             "[dbo].[OperationSet_AdministrativeViolation]",
             "[dbo].[OperationSet_CheckupTempRegistrationCarOperation]",
             "[dbo].[LogDeleteSet]"
@@ -47,6 +49,7 @@ namespace IS.DaldeNia.Platform.SyncDB
             "[dbo].[vwCarSet]",
             "[dbo].[vwCertificateSet]",
             "[dbo].[OperationSet]",
+            "[dbo].[OperationSet_CarOperation]",
             "[dbo].[vwAdministrativeViolationSet]",
             "[dbo].[vwCheckupTempRegistrationSet]",
             "[dbo].[vwLogDeleteSet]"
@@ -64,6 +67,7 @@ namespace IS.DaldeNia.Platform.SyncDB
             { "[dbo].[CertificateSet]", "Удостоверения" },
             { "[dbo].[vwCertificateSet]", "Удостоверения" },
             { "[dbo].[OperationSet]", "Операции" },
+            { "[dbo].[OperationSet_CarOperation]", "Операции регистрации техники" },
             { "[dbo].[OperationSet_AdministrativeViolation]", "Административные правонарушения" },
             { "[dbo].[vwAdministrativeViolationSet]", "Административные правонарушения" },
             { "[dbo].[OperationSet_CheckupTempRegistrationCarOperation]", "Осмотры временно зарегистрированной техники" },
@@ -84,6 +88,7 @@ namespace IS.DaldeNia.Platform.SyncDB
             { "[dbo].[CertificateSet]", 1000 },
             { "[dbo].[vwCertificateSet]", 1000 },
             { "[dbo].[OperationSet]", 1000 },
+            { "[dbo].[OperationSet_CarOperation]", 1000 },
             { "[dbo].[OperationSet_AdministrativeViolation]", 1000 },
             { "[dbo].[vwAdministrativeViolationSet]", 1000 },
             { "[dbo].[OperationSet_CheckupTempRegistrationCarOperation]", 1000 },
@@ -96,20 +101,23 @@ namespace IS.DaldeNia.Platform.SyncDB
         /// Шаблон записи принятой строки (string.Format): {0} таблица, {1} столбцы источника "@C AS C,...",
         /// {2} обновление "o.C = n.C,...", {3} столбцы вставки, {4} значения вставки "n.C,...",
         /// {5} имя таблицы без схемы, {6} признак отключения триггеров.
-        /// Для таблиц из vwIdentityTable явная вставка Id разрешается через IDENTITY_INSERT.
+        /// Для таблиц из vwIdentityTable явная вставка Id разрешается через IDENTITY_INSERT
+        /// (для представления приёма - его таблицы, стоящей на том же месте в TablesToDownload).
         /// </summary>
         public static string GetMergeInsertCommand(SqlConnection connection, string tableName)
         {
+            var viewIndex = TablesToDownloadViews.IndexOf(tableName);
+            var table = viewIndex >= 0 ? TablesToDownload[viewIndex] : tableName;
             var identityCommand = new SqlCommand("SELECT COUNT(*) FROM vwIdentityTable WHERE name = @name", connection);
-            identityCommand.Parameters.AddWithValue("name", tableName);
+            identityCommand.Parameters.AddWithValue("name", table);
             var hasIdentity = (int)identityCommand.ExecuteScalar() > 0;
 
             return "begin transaction; insert into DisableTriggersSet (disable) Values ({6}); "
-                   + (hasIdentity ? "SET IDENTITY_INSERT {0} ON; " : "")
+                   + (hasIdentity ? "SET IDENTITY_INSERT " + table + " ON; " : "")
                    + "MERGE {0} AS o USING (SELECT {1}) AS n ON o.Id = n.Id "
                    + "WHEN MATCHED THEN UPDATE SET {2} "
                    + "WHEN NOT MATCHED THEN INSERT ({3}) VALUES ({4}); "
-                   + (hasIdentity ? "SET IDENTITY_INSERT {0} OFF; " : "")
+                   + (hasIdentity ? "SET IDENTITY_INSERT " + table + " OFF; " : "")
                    + "delete from DisableTriggersSet; commit;";
         }
     }

@@ -81,9 +81,6 @@ namespace IS.DaldeNia.Stubs.SyncService
             Thread.Sleep(Timeout.Infinite);
         }
 
-        /// <summary>Table of an upload or download key: a download view stands for the table at its place in the download lists.</summary>
-        static string Key(string tableName) => Consts.TablesToDownloadViews.IndexOf(tableName) is int i && i >= 0 ? Consts.TablesToDownload[i] : tableName;
-
         static long Stamp(object v) => v is byte[] b ? b.Aggregate(0L, (x, y) => x << 8 | y) : v == null || v is DBNull ? 0 : Convert.ToInt64(v);
 
         static byte[] Bytes(long v) => BitConverter.GetBytes(v).Reverse().ToArray();
@@ -103,7 +100,7 @@ namespace IS.DaldeNia.Stubs.SyncService
 
         public long GetMinVersion(string tableName, long inspectorate_Id)
         {
-            lock (Lock) return UploadedVersions.TryGetValue(Key(tableName) + inspectorate_Id, out var v) ? v : 0;
+            lock (Lock) return UploadedVersions.TryGetValue(Consts.GetTableOfView(tableName) + inspectorate_Id, out var v) ? v : 0;
         }
 
         public void GetPackage(string tableName, long inspectorate_Id, byte[] data)
@@ -137,6 +134,7 @@ namespace IS.DaldeNia.Stubs.SyncService
 
         static long Store(string tableName, DataTable rows, long inspectorate_Id, bool optimize, List<long> conflicts)
         {
+            var key = Consts.GetTableOfView(tableName);
             var own = new HashSet<long>();
             if (rows.Columns.Contains("ReplicateTimestamp"))
             {
@@ -146,7 +144,7 @@ namespace IS.DaldeNia.Stubs.SyncService
             long last = 0;
             lock (Lock)
             {
-                if (!Tables.TryGetValue(Key(tableName), out var table)) Tables[Key(tableName)] = table = new Table();
+                if (!Tables.TryGetValue(key, out var table)) Tables[key] = table = new Table();
                 table.Schema = rows.Clone();
                 foreach (DataRow row in rows.Rows)
                 {
@@ -158,10 +156,10 @@ namespace IS.DaldeNia.Stubs.SyncService
                     if (optimize && held && old.Values.SequenceEqual(values)) continue;
                     table.Rows[id] = (values, ++_stamp, inspectorate_Id, held ? old.Origin : inspectorate_Id);
                 }
-                if (Key(tableName) == "[dbo].[LogDeleteSet]")
+                if (key == "[dbo].[LogDeleteSet]")
                     foreach (DataRow row in rows.Rows)
                         if (!conflicts.Contains(Convert.ToInt64(row["Id"])) && Tables.TryGetValue((string)row["TableName"], out var logged)) logged.Rows.Remove(Convert.ToInt64(row["RecordDeletedId"]));
-                if (last > 0) UploadedVersions[Key(tableName) + inspectorate_Id] = last;
+                if (last > 0) UploadedVersions[key + inspectorate_Id] = last;
             }
             return last;
         }
@@ -176,7 +174,7 @@ namespace IS.DaldeNia.Stubs.SyncService
             DataTable page;
             lock (Lock)
             {
-                if (!Tables.TryGetValue(Key(tableName), out var table)) return 0;
+                if (!Tables.TryGetValue(Consts.GetTableOfView(tableName), out var table)) return 0;
                 long after = Math.Max(minVersion, Stamp(lastTimestamp));
                 Regions.TryGetValue(inspectorate_Id, out var own);
                 page = table.Schema.Clone();

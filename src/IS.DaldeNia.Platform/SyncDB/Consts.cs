@@ -98,16 +98,24 @@ namespace IS.DaldeNia.Platform.SyncDB
         };
 
         /// <summary>
+        /// Таблица, в которую пишет представление приёма (стоящая на том же месте в TablesToDownload); для таблицы - она сама
+        /// </summary>
+        public static string GetTableOfView(string tableName)
+        {
+            var viewIndex = TablesToDownloadViews.IndexOf(tableName);
+            return viewIndex >= 0 ? TablesToDownload[viewIndex] : tableName;
+        }
+
+        /// <summary>
         /// Шаблон записи принятой строки (string.Format): {0} таблица, {1} столбцы источника "@C AS C,...",
         /// {2} обновление "o.C = n.C,...", {3} столбцы вставки, {4} значения вставки "n.C,...",
         /// {5} имя таблицы без схемы, {6} признак отключения триггеров.
         /// Для таблиц из vwIdentityTable явная вставка Id разрешается через IDENTITY_INSERT
-        /// (для представления приёма - его таблицы, стоящей на том же месте в TablesToDownload).
+        /// (для представления приёма - его таблицы).
         /// </summary>
         public static string GetMergeInsertCommand(SqlConnection connection, string tableName)
         {
-            var viewIndex = TablesToDownloadViews.IndexOf(tableName);
-            var table = viewIndex >= 0 ? TablesToDownload[viewIndex] : tableName;
+            var table = GetTableOfView(tableName);
             var identityCommand = new SqlCommand("SELECT COUNT(*) FROM vwIdentityTable WHERE name = @name", connection);
             identityCommand.Parameters.AddWithValue("name", table);
             var hasIdentity = (int)identityCommand.ExecuteScalar() > 0;

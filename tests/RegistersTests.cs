@@ -118,6 +118,7 @@ namespace IS.DaldeNia.DAL.Common.Tests
                 Assert.Equal(225, count);
                 Assert.Equal(Enumerable.Range(41, 40).Select(i => i * 2L), page.Select(x => x.Id));
                 Assert.Equal(DateTime.Today, date.Date);
+                Assert.Equal(144L, dao.GetCarsByRequestType(type, null, new Dictionary<string, SearchItem> { { "Id", new SearchItem { Value = "144" } } }, null, 1, out count, out date).Single().Id);
 
                 dao.UpdateCacheByTypeAndInspector(type, rows, inspector.Id, new FilterOptions { limit = 5, search = "odd" });
                 dao.UpdateCacheByTypeAndInspector(type, rows.Skip(1).ToList(), inspector.Id, new FilterOptions { search = "even" });

@@ -133,6 +133,12 @@ namespace IS.DaldeNia.DAL.Common.Tests
                 Assert.Equal(uow.DbSet<UserOptionType>().Count(), all.Count);
                 Assert.Equal("false", all.Single(x => x.UserOptionType.OptionTypeName == "SMEVIsGetAdmViolation").ValueData);
             }
+
+            _db.NewInspector();
+            using (var uow = new UnitOfWork())
+            {
+                Assert.Equal(inspector.Id, new UserOptionDAO(uow).GetImnsWeb(inspector.Id).Inspector_Id);
+            }
         }
 
         [Fact]

@@ -88,6 +88,13 @@ namespace IS.DaldeNia.DAL.Common.Tests
                 recordId = new USMTDeletedRecordsDAO(uow).AddRecord("77-0002", null, 77, DateTime.Now, "Ошибка ввода", "CarSet").Id;
             }
             var deleted = Sent(inspector, null, recordId);
+            var final = Sent(inspector);
+            var unassigned = Sent(inspector);
+            using (var uow = new UnitOfWorkPlatform())
+            {
+                uow.ExecuteCommand("UPDATE USMTInformationMessageSet SET ResultEventType = N'R07', ResultText = N'Снято с учёта' WHERE Id = {0}", final.Id);
+                uow.ExecuteCommand("UPDATE USMTInformationMessageSet SET Inspector_Id = NULL WHERE Id = {0}", unassigned.Id);
+            }
 
             NewCar(inspector, "XTD-I01", "ВС 100001");
             NewCar(inspector, "XTD-I02", "ВС 100002");
@@ -98,10 +105,13 @@ namespace IS.DaldeNia.DAL.Common.Tests
             var receipt2 = Queue(delivered.ParentId, "AK1", "<Receipt><Status>Доставлено</Status></Receipt>", 2);
             var answer = Queue(queried.ParentId, "R01", "<Response><Status>Найдено</Status><VIN>XTA21099</VIN></Response>", 3);
             var deleteAnswer = Queue(deleted.ParentId, "R05", "<DeleteResponse><Status>Удалено</Status></DeleteResponse>", 4);
+            var finalReceipt = Queue(final.ParentId, "AK1", "<Receipt><Status>Обработано успешно</Status></Receipt>", 2);
+            var unassignedAnswer = Queue(unassigned.ParentId, "R02", "<Response><Status>Не найдено</Status></Response>", 3);
+            var orphanReceipt = Queue(Guid.NewGuid(), "AK1", "<Receipt><Status>Доставлено</Status></Receipt>", 2);
 
             List<USMTInformationMessage> withPguId;
             var confirmed = new USMTFunction().ReadMessagge(out withPguId);
-            Assert.Equal(new[] { news01, news02, news, receipt1, receipt2, answer, deleteAnswer }.OrderBy(x => x), confirmed.OrderBy(x => x));
+            Assert.Equal(new[] { news01, news02, news, receipt1, receipt2, answer, deleteAnswer, finalReceipt, unassignedAnswer, orphanReceipt }.OrderBy(x => x), confirmed.OrderBy(x => x));
             Assert.Equal("PGU-1", withPguId.Single().PguId);
 
             using (var uow = new UnitOfWorkPlatform())
@@ -131,6 +141,8 @@ namespace IS.DaldeNia.DAL.Common.Tests
                 Assert.Contains("VIN: XTA21099", stored.ResultText);
                 Assert.Equal("Обработано успешно", messages.Single(x => x.Id == accepted.Id).ResultText);
                 Assert.Equal("Доставлено", messages.Single(x => x.Id == delivered.Id).ResultText);
+                Assert.Equal("Снято с учёта", messages.Single(x => x.Id == final.Id).ResultText);
+                Assert.Equal("R02", messages.Single(x => x.Id == unassigned.Id).ResultEventType);
                 var answered = messages.Single(x => x.Id == queried.Id);
                 Assert.Equal(answer, answered.MessageId);
                 Assert.Equal("R01", answered.ResultEventType);

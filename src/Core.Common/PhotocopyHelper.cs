@@ -22,7 +22,12 @@ namespace IS.DaldeNia.Core.Common
 				return Image.FromStream(new MemoryStream(source.Image)) as Bitmap;
 			}
 			string error = "";
-			return Image.FromStream(new SMEVFileTransferHelper().GetFile(source.Path, EnumFileModelType.Photocopy, ref error)) as Bitmap;
+			var stream = new SMEVFileTransferHelper().GetFile(source.Path, EnumFileModelType.Photocopy, ref error);
+			if (stream == null)
+			{
+				throw new System.Exception(error);
+			}
+			return Image.FromStream(stream) as Bitmap;
 		}
 	}
 }

@@ -21,7 +21,7 @@ namespace IS.DaldeNia.DAL.Common
 
 		public FileExchangeMessage GetById(long id, long currentInspector_Id)
 		{
-			var result = DbSetView.Single(x => x.Id == id);
+			var result = DbSetView.SingleOrDefault(x => x.Id == id);
 
 			if (result != null)
 			{

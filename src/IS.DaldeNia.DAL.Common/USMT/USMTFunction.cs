@@ -151,17 +151,17 @@ namespace IS.DaldeNia.DAL.Common.USMT
                                else
                                {
                                    uow.ExecuteCommand(@"UPDATE [dbo].[USMTInformationMessageSet] SET ResultText = {0}, ResultShortText = {1} WHERE ParentId = {2} AND 
-                                                            (ResultEventType NOT IN({3},{4},{5},{6},{7},{8}) or ResultEventType IS NULL)",
+                                                            (ResultEventType NOT IN({3},{4},{5},{6},{7},{8},{9},{10},{11},{12},{13},{14}) or ResultEventType IS NULL)",
                                        usmtResultDeleteRecordEvent, responsCodeText, parentId,
                                        "R01", "R02", "R03", "R04", "R05", "R06",
-                                       "R7", "R8", "R9", "R10", "R12", "R13");
+                                       "R07", "R08", "R09", "R10", "R12", "R13");
                                }
 
                                idResponseMessages.Add(deleteMessage);
                                countMessage++;
 
                                var information = usmtMessagesDAO.GetByParentId(parentId.Value);
-                               if(information.PguId == null)
+                               if(information == null || information.PguId == null)
                                {
                                    continue;
                                }
@@ -197,7 +197,7 @@ namespace IS.DaldeNia.DAL.Common.USMT
                                        apendKvitMessage += message.ParentId + Environment.NewLine + message.ResultShortText;
 
                                        if(!string.Equals(message.ResultEventType, "AK1", StringComparison.CurrentCultureIgnoreCase) &&
-                                           !message.USMTDeletedRecords_Id.HasValue)
+                                           !message.USMTDeletedRecords_Id.HasValue && message.Inspector_Id != null)
                                        {
                                            if(notificationDAO == null)
                                                notificationDAO = new NotificationDAO(uow);

@@ -17,7 +17,7 @@ namespace IS.DaldeNia.DAL.Common.USMT
         protected override void BackUp()
         {
             var usmtServer = new Server(new ServerConnection(Current.ServerName,Current.DbAdminLogin,Current.DbAdminPassword));
-            var fileName = string.Format("Archive_{0}_date_{1:dd_MM_yyyy_hh_mm_ss}.bak" ,
+            var fileName = string.Format("Archive_{0}_date_{1:dd_MM_yyyy_HH_mm_ss}.bak" ,
                                          usmtDatabaseName,
                                          DateTime.Now);
             fileName = fileName.Replace(' ','_');
@@ -27,7 +27,7 @@ namespace IS.DaldeNia.DAL.Common.USMT
 
             var backUp = new Backup()
                 {
-                    Action = BackupActionType.Files,
+                    Action = BackupActionType.Database,
                     BackupSetDescription = "ArchiveDataBase:" + DateTime.Now.ToShortDateString(),
                     BackupSetName = "Archive",
                     Database = usmtDatabaseName

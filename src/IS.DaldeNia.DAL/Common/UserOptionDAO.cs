@@ -474,12 +474,12 @@ namespace IS.DaldeNia.DAL.Common
         /// <param name="inspector_id">id инспектора</param>
         public UserOption GetImnsWeb(long inspector_id)
         {
-            var imns = GetCurrentUserOption("Imnss");
+            var imns = Get(inspector_id, "Imnss");
             if (imns == null)
             {
                 imns = Create();
                 imns.UserOptionType_Id = 74;
-                imns.Inspector_Id = Current.Inspector_Id;
+                imns.Inspector_Id = inspector_id;
                 imns.ValueData = string.Empty;
                 return imns;
             }

@@ -40,7 +40,7 @@ namespace IS.DaldeNia.Platform.DAL.Common
                     var value = Expression.Constant(search.Value.Value.ToUpper());
                     var upper = Expression.Call(Expression.Call(property, "ToString", Type.EmptyTypes), "ToUpper", Type.EmptyTypes);
                     condition = Expression.AndAlso(
-                        Expression.NotEqual(property, Expression.Constant(null, property.Type)),
+                        propertyType == property.Type && property.Type.IsValueType ? (Expression)Expression.Constant(true) : Expression.NotEqual(property, Expression.Constant(null, property.Type)),
                         Expression.Call(upper, "Contains", Type.EmptyTypes, value));
                 }
                 else if (type == "date")

@@ -15,7 +15,7 @@ namespace IS.DaldeNia.Platform.DAL.Common
         /// <summary>
         /// Типы окончательных ответов УСМТ: их текст не заменяется квитанциями
         /// </summary>
-        internal static readonly string[] FinalResultEventTypes = { "R01", "R02", "R03", "R04", "R05", "R06", "R7", "R8", "R9", "R10", "R12", "R13" };
+        internal static readonly string[] FinalResultEventTypes = { "R01", "R02", "R03", "R04", "R05", "R06", "R07", "R08", "R09", "R10", "R12", "R13" };
 
         public PlatformUSMTInformationMessageDAO(UnitOfWorkBase unitOfWork)
             : base(unitOfWork)

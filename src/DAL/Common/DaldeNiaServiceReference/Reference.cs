@@ -59,7 +59,7 @@ namespace IS.DaldeNia.DAL.Common.DaldeNiaServiceReference {
             "tionFault", Name="WCFSQLException")]
         string GetServiceVersion();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://Microsoft.ServiceModel.Samples/IDaldeNiaSyncService/GetServicFolder", ReplyAction="http://Microsoft.ServiceModel.Samples/IDaldeNiaSyncService/GetServiceFolderRespons" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://Microsoft.ServiceModel.Samples/IDaldeNiaSyncService/GetServiceFolder", ReplyAction="http://Microsoft.ServiceModel.Samples/IDaldeNiaSyncService/GetServiceFolderRespons" +
             "e")]
         [System.ServiceModel.FaultContractAttribute(typeof(IS.DaldeNia.DAL.Common.DaldeNiaServiceReference.WCFSQLException), Action="http://Microsoft.ServiceModel.Samples/IDaldeNiaSyncService/GetServiceFolderWCFSQLExcep" +
             "tionFault", Name="WCFSQLException")]

@@ -477,6 +477,8 @@ namespace IS.DaldeNia.DAL.Common
 					if (long.TryParse(part.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out value))
 						ids.Add(value.ToString(CultureInfo.InvariantCulture));
 				}
+				if (ids.Count == 0)
+					return new List<EPGUPhotocopy>();
 				return _unitOfWork.ExecuteQuery<EPGUPhotocopy>("SELECT * FROM EPGUPhotocopySet WHERE ObjectType = {0} AND Object_Id IN(" + string.Join(",", ids) + ")", objectType).ToList();
 			}
 			catch (Exception e1)

@@ -319,6 +319,7 @@ namespace IS.DaldeNia.DAL.Common
                                 }
                                 catch (Exception ex)
                                 {
+                                    countConnectionErrors++;
                                     errorInConnect = ex.GetFullMessage();
                                 }
                                 string serviceVersion = "";
@@ -496,7 +497,7 @@ namespace IS.DaldeNia.DAL.Common
                     }
                     catch (Exception ex)
                     {
-
+                        ((ExampleCallback)state).Invoke("Произошла ошибка при обмене данными. " + ex.Message);
                     }
                 }
             }
@@ -664,6 +665,7 @@ namespace IS.DaldeNia.DAL.Common
                                 }
                                 catch (Exception ex)
                                 {
+                                    countConnectionErrors++;
                                     errorInConnect = ex.GetFullMessage();
                                 }
                                 string serviceVersion = "";
@@ -841,7 +843,7 @@ namespace IS.DaldeNia.DAL.Common
                     }
                     catch (Exception ex)
                     {
-
+                        ((ExampleCallback)state).Invoke("Произошла ошибка при обмене данными. " + ex.Message);
                     }
                 }
             }
@@ -1010,6 +1012,7 @@ namespace IS.DaldeNia.DAL.Common
                                 }
                                 catch (Exception ex)
                                 {
+                                    countConnectionErrors++;
                                     errorInConnect = ex.GetFullMessage();
                                 }
                                 string serviceVersion = "";
@@ -1187,7 +1190,7 @@ namespace IS.DaldeNia.DAL.Common
                     }
                     catch (Exception ex)
                     {
-
+                        ((ExampleCallback)state).Invoke("Произошла ошибка при обмене данными. " + ex.Message);
                     }
                 }
             }
@@ -1355,6 +1358,7 @@ namespace IS.DaldeNia.DAL.Common
                                 }
                                 catch (Exception ex)
                                 {
+                                    countConnectionErrors++;
                                     errorInConnect = ex.GetFullMessage();
                                 }
                                 string serviceVersion = "";
@@ -1539,13 +1543,13 @@ namespace IS.DaldeNia.DAL.Common
                     }
                     catch (Exception ex)
                     {
-
+                        ((ExampleCallback)state).Invoke("Произошла ошибка при обмене данными. " + ex.Message);
                     }
                 }
             }
             catch (Exception ex)
             {
-                callback.Invoke("Произошла ошибка при обмене данными. " + ex.Message);
+                ((ExampleCallback)state).Invoke("Произошла ошибка при обмене данными. " + ex.Message);
             }
             finally
             {
@@ -1703,6 +1707,7 @@ namespace IS.DaldeNia.DAL.Common
                                 }
                                 catch (Exception ex)
                                 {
+                                    countConnectionErrors++;
                                     errorInConnect = ex.GetFullMessage();
                                 }
                                 string serviceVersion = "";
@@ -1887,13 +1892,13 @@ namespace IS.DaldeNia.DAL.Common
                     }
                     catch (Exception ex)
                     {
-
+                        ((ExampleCallback)state).Invoke("Произошла ошибка при обмене данными. " + ex.Message);
                     }
                 }
             }
             catch (Exception ex)
             {
-                callback.Invoke("Произошла ошибка при обмене данными. " + ex.Message);
+                ((ExampleCallback)state).Invoke("Произошла ошибка при обмене данными. " + ex.Message);
             }
             finally
             {
@@ -1993,14 +1998,15 @@ namespace IS.DaldeNia.DAL.Common
                         {
                             command.Parameters.AddWithValue("p4", 0);
                         }
-                        SqlDataReader reader = command.ExecuteReader();
-                        dataTable.Load(reader);
+                        using (SqlDataReader reader = command.ExecuteReader())
+                        {
+                            dataTable.Load(reader);
+                        }
                         foreach (DataColumn col in dataTable.Columns)
                         {
                             if (col.DataType == typeof(System.DateTime))
                                 col.DateTimeMode = DataSetDateTime.Unspecified;
                         }
-                        reader.Close();
                         if (_notTransferEmpty)
                         {
                             if (dataTable.Rows.Count == 0)
@@ -2129,6 +2135,11 @@ namespace IS.DaldeNia.DAL.Common
                                 if (ex is System.ServiceModel.CommunicationException || ex is System.TimeoutException)
                                 {
                                     countConnectionErrors++;
+                                }
+                                else
+                                {
+                                    WriteLog("Ошибка при формировании и передаче пакета c данными из таблицы . " + Consts.TableNames[tableName] + "(" + tableName + "). " + ex.GetFullMessage(), SynchronizationLogTypeConsts.ErrorPackageUpload, inspectorate_Id);
+                                    return 0;
                                 }
                             }
                         }
@@ -2377,7 +2388,8 @@ namespace IS.DaldeNia.DAL.Common
                                                     bool DateParsed = false;
                                                     if (row[col].GetType() == typeof(System.DateTime))
                                                     {
-                                                        DateParsed = DateTime.TryParse(row[col].ToString(), out result);
+                                                        result = (DateTime)row[col];
+                                                        DateParsed = true;
                                                     }
                                                     if (!DateParsed)
                                                     {
@@ -2552,9 +2564,12 @@ namespace IS.DaldeNia.DAL.Common
                         }
                         foreach (string curFileName in fileNames)
                         {
-                            System.IO.FileStream fStream = new System.IO.FileStream(pathForFiles + @"\OUT\" + curFileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
-                            byte[] buffer = new byte[fStream.Length];
-                            fStream.Read(buffer, 0, buffer.Length);
+                            byte[] buffer;
+                            using (System.IO.FileStream fStream = new System.IO.FileStream(pathForFiles + @"\OUT\" + curFileName, System.IO.FileMode.Open, System.IO.FileAccess.Read))
+                            {
+                                buffer = new byte[fStream.Length];
+                                fStream.Read(buffer, 0, buffer.Length);
+                            }
                             MemoryStream message = new MemoryStream(buffer);
 
                             int bytesCount = 0;
@@ -2585,7 +2600,6 @@ namespace IS.DaldeNia.DAL.Common
                             } while (bytesCount == messageMaxSize);
 
                             bool uploaded = _client.SaveFile(curFileName, Current.InspectorateCode.ToString(), CurrentInspectorate_Id);
-                            fStream.Close();
                             if (_transferFileDelete && uploaded == true)
                             {
                                 System.IO.File.Delete(pathForFiles + @"\OUT\" + curFileName);
@@ -2649,6 +2663,7 @@ namespace IS.DaldeNia.DAL.Common
                             _client.PrepareFile(curFileName, Current.InspectorateCode.ToString(), CurrentInspectorate_Id);
                             MemoryStream message = new MemoryStream();
                             byte[] Buffer;
+                            bool failed = false;
                             do
                             {
                                 try
@@ -2661,10 +2676,15 @@ namespace IS.DaldeNia.DAL.Common
                                     WriteLog("Ошибка при загрузке файлов с сервера " + ex.GetFullMessage(), SynchronizationLogTypeConsts.ErrorFileTransfer, Current.Inspectorate_Id);
 
                                     Buffer = new byte[0];
+                                    failed = true;
 
                                 }
                             }
                             while (Buffer.Length == messageMaxSize);
+                            if (failed)
+                            {
+                                continue;
+                            }
                             byte[] data = new byte[message.Length];
                             message.Position = 0;
                             message.Read(data, 0, data.Length);
@@ -2694,7 +2714,7 @@ namespace IS.DaldeNia.DAL.Common
                     }
                     if (filesDownloaded > 0)
                     {
-                        WriteLog("Файлы в количестве " + fileNames.Count + " успешно загружены с сервера.", SynchronizationLogTypeConsts.FileTransfer, CurrentInspectorate_Id);
+                        WriteLog("Файлы в количестве " + filesDownloaded + " успешно загружены с сервера.", SynchronizationLogTypeConsts.FileTransfer, CurrentInspectorate_Id);
                     }
                     else
                     {

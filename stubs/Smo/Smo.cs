@@ -1,6 +1,6 @@
 // Stand-in for SQL Server Management Objects (SMO): the NuGet package cannot be restored here
 // and has no Server.ActiveDirectory. Only the members USMTLoader calls, written from that caller:
-// Backup.SqlBackup sends the BACKUP DATABASE statement through System.Data.SqlClient (the whole database; a file backup, with no files to name, is refused).
+// Backup.SqlBackup sends the BACKUP DATABASE statement through System.Data.SqlClient.
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
@@ -42,7 +42,7 @@ namespace Microsoft.SqlServer.Management.Common
 
 namespace Microsoft.SqlServer.Management.Smo
 {
-    public enum BackupActionType { Database, Files }
+    public enum BackupActionType { Database }
 
     public enum DeviceType { File }
 
@@ -139,10 +139,6 @@ namespace Microsoft.SqlServer.Management.Smo
 
         public void SqlBackup(Server srv)
         {
-            if (Action == BackupActionType.Files)
-            {
-                throw new System.InvalidOperationException("A file backup needs the database files or filegroups to copy.");
-            }
             var options = new List<string>();
             if (Incremental) options.Add("DIFFERENTIAL");
             options.Add(Initialize ? "INIT" : "NOINIT");

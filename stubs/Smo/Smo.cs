@@ -1,5 +1,5 @@
-// Stand-in for SQL Server Management Objects (SMO): the NuGet package cannot be restored here
-// and has no Server.ActiveDirectory. Only the members USMTLoader calls, written from that caller:
+// Stand-in for SQL Server Management Objects (SMO): the NuGet package restores, but its Microsoft.Data.SqlClient
+// cannot run under Mono (ServerConnection fails on a Windows-only call). Only the members USMTLoader calls, written from that caller:
 // Backup.SqlBackup sends the BACKUP DATABASE statement through System.Data.SqlClient.
 using System.Collections.Generic;
 using System.Data.SqlClient;
@@ -57,14 +57,14 @@ namespace Microsoft.SqlServer.Management.Smo
         {
             ConnectionContext = serverConnection;
             Databases = new DatabaseCollection(this);
-            ActiveDirectory = new ServerActiveDirectory();
+            JobServer = new Agent.JobServer();
         }
 
         internal ServerConnection ConnectionContext { get; }
 
         public DatabaseCollection Databases { get; }
 
-        public ServerActiveDirectory ActiveDirectory { get; }
+        public Agent.JobServer JobServer { get; }
     }
 
     /// <summary>
@@ -93,10 +93,6 @@ namespace Microsoft.SqlServer.Management.Smo
     }
 
     public class Database
-    {
-    }
-
-    public class ServerActiveDirectory
     {
     }
 
@@ -165,4 +161,10 @@ namespace Microsoft.SqlServer.Management.Smo
 
 namespace Microsoft.SqlServer.Management.Smo.Agent
 {
+    /// <summary>
+    /// Агент SQL Server
+    /// </summary>
+    public class JobServer
+    {
+    }
 }

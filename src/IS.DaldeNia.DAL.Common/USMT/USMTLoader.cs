@@ -46,7 +46,7 @@ namespace IS.DaldeNia.DAL.Common.USMT
             backUp.RetainDays = 1;
             backUp.LogTruncation = BackupTruncateLogType.TruncateOnly;
             backUp.FormatMedia = false;
-            var sqlJobServer = usmtServer.ActiveDirectory;
+            var sqlJobServer = usmtServer.JobServer;
             backUp.SqlBackup(usmtServer);
         }
 

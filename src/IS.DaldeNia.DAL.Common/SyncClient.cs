@@ -1984,8 +1984,7 @@ namespace IS.DaldeNia.DAL.Common
                     DataTable dataTable = new DataTable();
                     try
                     {
-                        string baseViewName = null;
-                        baseViewName = $@"SELECT * FROM [dbo].fnReplication{tableName.Substring(7, tableName.Length - 8)}Data(1,@p1)";
+                        string baseViewName = $@"SELECT * FROM [dbo].fnReplication{tableName.Substring(7, tableName.Length - 8)}Data(1,@p1)";
                         SqlCommand command = new SqlCommand(string.Format("SELECT TOP {1} * FROM ({0}) t WHERE UpdateTimestamp > @p2 AND UpdateTimestamp <= @p3 AND UpdateTimestamp > @p4 ORDER BY UpdateTimestamp", baseViewName, Consts.TableCountRecords[tableName]), _connection);
                         command.Parameters.AddWithValue("p1", inspectorate_Id);
                         command.Parameters.AddWithValue("p2", isFull ? 0 : lastVersion);
@@ -2175,17 +2174,16 @@ namespace IS.DaldeNia.DAL.Common
 
         public int DownloadTable(string tableName, bool isFull, bool regionOnly, long currentInspectorate_Id, int currentInspectorateCode, out int countConnectionErrors)
         {
-            bool uploaded = false;
+            bool downloaded = false;
 
             long inspectorate_Id = currentInspectorate_Id;
-            int inspectorateCode = currentInspectorateCode;
 
             // Проверяем существует ли таблица на сервере
             SqlCommand tableExistsCommand = new SqlCommand("SELECT ISNULL(COUNT(*), 0) FROM vwIdentityTable WHERE name = @name", _connection);
             tableExistsCommand.Parameters.AddWithValue("name", tableName);
             bool tableExists = (int)tableExistsCommand.ExecuteScalar() == 0 ? false : true;
 
-            int deleteError = 0;
+            int rowErrors = 0;
             countConnectionErrors = 0;
             long curId = 0;
             try
@@ -2232,7 +2230,7 @@ namespace IS.DaldeNia.DAL.Common
                 {
                     try
                     {
-                        countRecords = _client.PrepareDownloadTable(tableName, inspectorate_Id, replicateStamp, inspectorateCode, false, regionOnly, updateStamp);
+                        countRecords = _client.PrepareDownloadTable(tableName, inspectorate_Id, replicateStamp, currentInspectorateCode, false, regionOnly, updateStamp);
                         WriteLog("Данные для передачи на сервере для таблицы " + Consts.TableNames[tableName] + " успешно сформированы.", SynchronizationLogTypeConsts.ActionDownload, inspectorate_Id);
                     }
                     catch (TimeoutException ex)
@@ -2299,7 +2297,7 @@ namespace IS.DaldeNia.DAL.Common
                         DataTable dataTable = new DataTable();
                         if (tableName == @"[dbo].[RegionOptionSet]")
                         {
-                            new SqlCommand(String.Format(@"begin transaction; insert into DisableTriggersSet (disable) Values (1); Delete from dbo.RegionOptionSet; delete from DisableTriggersSet; commit;"), _connection).ExecuteNonQuery();
+                            new SqlCommand(@"begin transaction; insert into DisableTriggersSet (disable) Values (1); Delete from dbo.RegionOptionSet; delete from DisableTriggersSet; commit;", _connection).ExecuteNonQuery();
                         }
                         if (message.Length > 0)
                         {
@@ -2310,7 +2308,7 @@ namespace IS.DaldeNia.DAL.Common
                             dataSet.ReadXml(new XmlTextReader(new StringReader(xmlData)), XmlReadMode.ReadSchema);
 
                             dataTable = dataSet.Tables[0];
-                            deleteError = 0;
+                            rowErrors = 0;
                             try
                             {
                                 StringBuilder updateString = new StringBuilder();
@@ -2384,22 +2382,21 @@ namespace IS.DaldeNia.DAL.Common
 
                                                 if (col.ColumnName != "ReplicateTimestamp")
                                                 {
-                                                    DateTime result = default(DateTime);
-                                                    bool DateParsed = false;
+                                                    DateTime dateValue = default(DateTime);
+                                                    bool isDateTime = false;
                                                     if (row[col].GetType() == typeof(System.DateTime))
                                                     {
-                                                        result = (DateTime)row[col];
-                                                        DateParsed = true;
+                                                        dateValue = (DateTime)row[col];
+                                                        isDateTime = true;
                                                     }
-                                                    if (!DateParsed)
+                                                    if (!isDateTime)
                                                     {
                                                         cmdNew.Parameters.AddWithValue(col.ColumnName, row[col]);
                                                     }
                                                     else
                                                     {
-                                                        SqlParameter dateSqlParameter = null;
-                                                        dateSqlParameter = new SqlParameter(col.ColumnName, SqlDbType.DateTime2);
-                                                        dateSqlParameter.Value = result;
+                                                        SqlParameter dateSqlParameter = new SqlParameter(col.ColumnName, SqlDbType.DateTime2);
+                                                        dateSqlParameter.Value = dateValue;
                                                         cmdNew.Parameters.Add(dateSqlParameter);
                                                     }
                                                 }
@@ -2410,7 +2407,7 @@ namespace IS.DaldeNia.DAL.Common
                                             }
                                             if (tableName == @"[dbo].[LogDeleteSet]" || tableName == @"[dbo].[vwLogDeleteSet]")
                                             {
-                                                string t = @"";
+                                                string deletedTableName = @"";
                                                 long id = 0;
                                                 foreach (DataColumn col in dataTable.Columns)
                                                 {
@@ -2419,15 +2416,15 @@ namespace IS.DaldeNia.DAL.Common
                                                         rowId = Convert.ToInt64(row[col]);
                                                     }
                                                     if (col.ColumnName == "TableName")
-                                                        t = (string)row[col];
+                                                        deletedTableName = (string)row[col];
                                                     if (col.ColumnName == "RecordDeletedId")
                                                         id = (long)row[col];
                                                 }
-                                                if (!System.Text.RegularExpressions.Regex.IsMatch(t, @"^[\w\.\[\]]+$"))
+                                                if (!System.Text.RegularExpressions.Regex.IsMatch(deletedTableName, @"^[\w\.\[\]]+$"))
                                                 {
-                                                    throw new ArgumentException("Недопустимое имя таблицы: " + t);
+                                                    throw new ArgumentException("Недопустимое имя таблицы: " + deletedTableName);
                                                 }
-                                                SqlCommand deleteCommand = new SqlCommand(string.Format(@"begin transaction;insert into DisableTriggersSet (disable) Values (1); if exists(select * from {0} where Id=@RecordDeletedId) Delete from {0} where Id=@RecordDeletedId; delete from DisableTriggersSet; commit;", t), _connection);
+                                                SqlCommand deleteCommand = new SqlCommand(string.Format(@"begin transaction;insert into DisableTriggersSet (disable) Values (1); if exists(select * from {0} where Id=@RecordDeletedId) Delete from {0} where Id=@RecordDeletedId; delete from DisableTriggersSet; commit;", deletedTableName), _connection);
                                                 deleteCommand.Parameters.AddWithValue("RecordDeletedId", id);
                                                 deleteCommand.ExecuteNonQuery();
                                                 cmdNew.ExecuteNonQuery();
@@ -2449,7 +2446,7 @@ namespace IS.DaldeNia.DAL.Common
                                     }
                                     catch (Exception ex)
                                     {
-                                        deleteError++;
+                                        rowErrors++;
                                         if (ex is System.Threading.ThreadAbortException)
                                         {
                                             return 0;
@@ -2473,13 +2470,13 @@ namespace IS.DaldeNia.DAL.Common
                                 }
                                 message.Dispose();
                                 message = null;
-                                if (deleteError == 0)
+                                if (rowErrors == 0)
                                 {
                                     WriteLog("Данные для таблицы " + Consts.TableNames[tableName] + " успешно загружены. Количество загруженных записей: " + dataTable.Rows.Count, SynchronizationLogTypeConsts.ActionDownload, inspectorate_Id);
                                 }
                                 else
                                 {
-                                    WriteLog("Данные для таблицы " + Consts.TableNames[tableName] + " загружены c ошибками. Количество загруженных записей: " + (dataTable.Rows.Count - deleteError).ToString() + " Ошибок: " + deleteError.ToString(), SynchronizationLogTypeConsts.ErrorActionDownload, inspectorate_Id);
+                                    WriteLog("Данные для таблицы " + Consts.TableNames[tableName] + " загружены c ошибками. Количество загруженных записей: " + (dataTable.Rows.Count - rowErrors).ToString() + " Ошибок: " + rowErrors.ToString(), SynchronizationLogTypeConsts.ErrorActionDownload, inspectorate_Id);
                                 }
                             }
                             catch
@@ -2493,9 +2490,9 @@ namespace IS.DaldeNia.DAL.Common
                         }
                     }
                 }
-                if (deleteError == 0)
+                if (rowErrors == 0)
                 {
-                    uploaded = true;
+                    downloaded = true;
                     return 1;
                 }
                 return 0;
@@ -2516,7 +2513,7 @@ namespace IS.DaldeNia.DAL.Common
             {
                 if (Current.SyncronizeNow)
                 {
-                    if (uploaded)
+                    if (downloaded)
                     {
                         WriteLog("Загрузка данных из таблицы " + Consts.TableNames[tableName] + " прошла корректно.", SynchronizationLogTypeConsts.ActionDownload, inspectorate_Id);
                     }
@@ -2533,15 +2530,14 @@ namespace IS.DaldeNia.DAL.Common
         /// </summary>
         public void UploadFiles(long CurrentInspectorate_Id)
         {
-            string pathForFiles = _pathForFiles;
 
-            if (System.IO.Directory.Exists(pathForFiles + @"\OUT"))
+            if (System.IO.Directory.Exists(_pathForFiles + @"\OUT"))
             {
                 try
                 {
                     List<string> fileLocalNames = new List<string>();
 
-                    System.IO.DirectoryInfo di = new System.IO.DirectoryInfo(pathForFiles + @"\OUT");
+                    System.IO.DirectoryInfo di = new System.IO.DirectoryInfo(_pathForFiles + @"\OUT");
                     foreach (System.IO.FileInfo fi in di.GetFiles())
                     {
                         fileLocalNames.Add(fi.Name);
@@ -2565,7 +2561,7 @@ namespace IS.DaldeNia.DAL.Common
                         foreach (string curFileName in fileNames)
                         {
                             byte[] buffer;
-                            using (System.IO.FileStream fStream = new System.IO.FileStream(pathForFiles + @"\OUT\" + curFileName, System.IO.FileMode.Open, System.IO.FileAccess.Read))
+                            using (System.IO.FileStream fStream = new System.IO.FileStream(_pathForFiles + @"\OUT\" + curFileName, System.IO.FileMode.Open, System.IO.FileAccess.Read))
                             {
                                 buffer = new byte[fStream.Length];
                                 fStream.Read(buffer, 0, buffer.Length);
@@ -2602,19 +2598,19 @@ namespace IS.DaldeNia.DAL.Common
                             bool uploaded = _client.SaveFile(curFileName, Current.InspectorateCode.ToString(), CurrentInspectorate_Id);
                             if (_transferFileDelete && uploaded == true)
                             {
-                                System.IO.File.Delete(pathForFiles + @"\OUT\" + curFileName);
+                                System.IO.File.Delete(_pathForFiles + @"\OUT\" + curFileName);
                             }
-                            using (UnitOfWork loqUnitOfWork = new UnitOfWork(false))
+                            using (UnitOfWork logUnitOfWork = new UnitOfWork(false))
                             {
-                                TransferedFileDAO logDAO = new TransferedFileDAO(loqUnitOfWork);
-                                InspectorateDAO inspDAO = new InspectorateDAO(loqUnitOfWork);
+                                TransferedFileDAO logDAO = new TransferedFileDAO(logUnitOfWork);
+                                InspectorateDAO inspDAO = new InspectorateDAO(logUnitOfWork);
                                 TransferedFile record = logDAO.Create();
                                 record.Inspectorate = inspDAO.GetById(Current.Inspectorate_Id);
                                 record.IsNew = true;
                                 record.IsUploaded = true;
                                 record.Name = curFileName;
                                 record.TransferDate = DateTime.Now;
-                                loqUnitOfWork.SaveChangesWithoutCheck();
+                                logUnitOfWork.SaveChangesWithoutCheck();
                             }
                             WriteLog("Файл " + curFileName + " успешно передан на сервер.", SynchronizationLogTypeConsts.FileTransfer, CurrentInspectorate_Id);
                         }
@@ -2633,7 +2629,7 @@ namespace IS.DaldeNia.DAL.Common
             }
             else
             {
-                WriteLog("Папка " + pathForFiles + @"\OUT не существует", SynchronizationLogTypeConsts.FileTransfer, CurrentInspectorate_Id);
+                WriteLog("Папка " + _pathForFiles + @"\OUT не существует", SynchronizationLogTypeConsts.FileTransfer, CurrentInspectorate_Id);
             }
         }
 
@@ -2642,9 +2638,8 @@ namespace IS.DaldeNia.DAL.Common
         /// </summary>
         public void DownloadFiles(long CurrentInspectorate_Id)
         {
-            string pathForFiles = _pathForFiles;
 
-            if (System.IO.Directory.Exists(pathForFiles + @"\IN"))
+            if (System.IO.Directory.Exists(_pathForFiles + @"\IN"))
             {
                 try
                 {
@@ -2658,7 +2653,7 @@ namespace IS.DaldeNia.DAL.Common
                     int filesDownloaded = 0;
                     foreach (string curFileName in fileNames)
                     {
-                        if (!System.IO.File.Exists(pathForFiles + @"\IN\" + curFileName))
+                        if (!System.IO.File.Exists(_pathForFiles + @"\IN\" + curFileName))
                         {
                             _client.PrepareFile(curFileName, Current.InspectorateCode.ToString(), CurrentInspectorate_Id);
                             MemoryStream message = new MemoryStream();
@@ -2689,24 +2684,24 @@ namespace IS.DaldeNia.DAL.Common
                             message.Position = 0;
                             message.Read(data, 0, data.Length);
 
-                            System.IO.FileStream fStream = new System.IO.FileStream(pathForFiles + @"\IN\" + curFileName, System.IO.FileMode.Create, System.IO.FileAccess.Write);
+                            System.IO.FileStream fStream = new System.IO.FileStream(_pathForFiles + @"\IN\" + curFileName, System.IO.FileMode.Create, System.IO.FileAccess.Write);
                             fStream.Write(data, 0, data.Length);
                             fStream.Close();
                             if (_transferFileDelete)
                             {
                                 _client.DeleteDownloadedFile(curFileName, Current.InspectorateCode.ToString(), CurrentInspectorate_Id);
                             }
-                            using (UnitOfWork loqUnitOfWork = new UnitOfWork(false))
+                            using (UnitOfWork logUnitOfWork = new UnitOfWork(false))
                             {
-                                TransferedFileDAO logDAO = new TransferedFileDAO(loqUnitOfWork);
-                                InspectorateDAO inspDAO = new InspectorateDAO(loqUnitOfWork);
+                                TransferedFileDAO logDAO = new TransferedFileDAO(logUnitOfWork);
+                                InspectorateDAO inspDAO = new InspectorateDAO(logUnitOfWork);
                                 TransferedFile record = logDAO.Create();
                                 record.Inspectorate = inspDAO.GetAll().First(x => x.Code == 0);
                                 record.IsNew = true;
                                 record.IsUploaded = false;
                                 record.Name = curFileName;
                                 record.TransferDate = DateTime.Now;
-                                loqUnitOfWork.SaveChangesWithoutCheck();
+                                logUnitOfWork.SaveChangesWithoutCheck();
                             }
                             WriteLog("Файл " + curFileName + " успешно загружен с сервера.", SynchronizationLogTypeConsts.FileTransfer, CurrentInspectorate_Id);
                             filesDownloaded++;
@@ -2728,7 +2723,7 @@ namespace IS.DaldeNia.DAL.Common
             }
             else
             {
-                WriteLog("Папка " + pathForFiles + @"\IN не существует", SynchronizationLogTypeConsts.FileTransfer, Current.Inspectorate_Id);
+                WriteLog("Папка " + _pathForFiles + @"\IN не существует", SynchronizationLogTypeConsts.FileTransfer, Current.Inspectorate_Id);
             }
         }
 

@@ -111,9 +111,9 @@ namespace IS.DaldeNia.DAL.Common
         private List<LogObject<T>> MapDataSet(DataTable table)
         {
             var list = new List<LogObject<T>>();
-            foreach (DataRow t in table.Rows)
+            foreach (DataRow row in table.Rows)
             {
-                var item = this.MapToEntity(table.Columns, t);
+                var item = this.MapToEntity(table.Columns, row);
                 if (item != null)
                 {
                     list.Add(item);
@@ -130,12 +130,12 @@ namespace IS.DaldeNia.DAL.Common
 
             var mappedState = this.MapProperties<T>(tProperties, columns, row);
 
-            var inspectorProperties = typeof(LogObject<T>).GetProperties()
+            var logProperties = typeof(LogObject<T>).GetProperties()
                 .Where(
                     x => !x.IsDefined(typeof(DoNotMap), true)
                     && x.PropertyType.Namespace.Equals("System")).ToList();
 
-            var mappedObject = this.MapProperties<LogObject<T>>(inspectorProperties, columns, row);
+            var mappedObject = this.MapProperties<LogObject<T>>(logProperties, columns, row);
             mappedObject.State = mappedState;
 
             mappedObject.Inspector = this.InspectorDao.GetById(mappedObject.ModInspector_Id);

@@ -223,8 +223,8 @@ namespace IS.DaldeNia.DAL.Common
 					}
 					else
 					{
-						var newP = DbSet.Where(x => x.Id == p.Id).Single();
-						DbSet.Remove(newP);
+						var existing = DbSet.Where(x => x.Id == p.Id).Single();
+						DbSet.Remove(existing);
 						tryToEraseImageBinary(p);
 						DbSet.Add(p);
 					}
@@ -287,7 +287,7 @@ namespace IS.DaldeNia.DAL.Common
 		//в цхэд
 		public static bool TryToSendFileChed(EPGUPhotocopy p, bool isFromService, string pguId)
 		{
-			string path = "";
+			string fileId = "";
 			SMEVFileTransferHelper smevHelper = new SMEVFileTransferHelper();
 
 			if (Current.DbInspectorateCode == 0 || isFromService)
@@ -295,10 +295,10 @@ namespace IS.DaldeNia.DAL.Common
 				if (smevHelper.IsServiceConfigurated() || isFromService)
 				{
 					string reason;
-					path = smevHelper.SendFileChed(p.Image, p.ObjectType, p.Type, pguId, Consts.EnumFileModelType.FileChed, out reason);
-					if (string.IsNullOrWhiteSpace(path))
+					fileId = smevHelper.SendFileChed(p.Image, p.ObjectType, p.Type, pguId, Consts.EnumFileModelType.FileChed, out reason);
+					if (string.IsNullOrWhiteSpace(fileId))
 						throw new System.ApplicationException("Ошибка при сохранении фотокопии: " + Environment.NewLine + reason);
-					p.FileId = path;
+					p.FileId = fileId;
 					return true;
 				}
 				else throw new Exception("Ошибка при сохранении документа в ЦХЭД: Сервис СМЭВ не настроен!");
@@ -375,17 +375,13 @@ namespace IS.DaldeNia.DAL.Common
 		}
 		public List<EPGUPhotocopy> GetByObjectIdAndType(long object_Id, string[] objectTypes)
 		{
-			List<EPGUPhotocopy> answers = new List<EPGUPhotocopy>();
-			answers = DbSet.Where(x => x.Object_Id == object_Id && objectTypes.Any(y => y == x.ObjectType)).Include(x => x.Inspector).ToList();
-			return answers;
+			return DbSet.Where(x => x.Object_Id == object_Id && objectTypes.Any(y => y == x.ObjectType)).Include(x => x.Inspector).ToList();
 		}
 		public List<EPGUPhotocopy> GetByObjectIdStatement(long object_Id, string objectType)
 		{
-			List<EPGUPhotocopy> answers = new List<EPGUPhotocopy>();
-			answers = DbSet.Where(x => x.Object_Id == object_Id && x.ObjectType.StartsWith(objectType) && (
+			return DbSet.Where(x => x.Object_Id == object_Id && x.ObjectType.StartsWith(objectType) && (
 				!x.ObjectType.EndsWith("Car")
 				)).Include(x => x.Inspector).ToList();
-			return answers;
 		}
 		public int GetCountByObjectTypeAndId(string objectType, long object_Id)
 		{
@@ -422,8 +418,7 @@ namespace IS.DaldeNia.DAL.Common
 						}
 						else
 						{
-							var message = "Файл не был сохранен в РЦХЭД, проверьте настройки!";
-							throw new Exception(message);
+							throw new Exception("Файл не был сохранен в РЦХЭД, проверьте настройки!");
 						}
 					}
 				}
@@ -435,8 +430,7 @@ namespace IS.DaldeNia.DAL.Common
 					}
 					else
 					{
-						var message = "Файл не был сохранен в смэв сервисе, проверьте настройки!";
-						throw new Exception(message);
+						throw new Exception("Файл не был сохранен в смэв сервисе, проверьте настройки!");
 					}
 				}
 
@@ -456,7 +450,7 @@ namespace IS.DaldeNia.DAL.Common
 				EPGUPhotocopy file = DbSet.Where(x => x.Object_Id == id && x.ObjectType == objectType && x.Inspector_Id != null).OrderByDescending(y => y.DownloadDate).FirstOrDefault();
 				if (file != null && loadingFile == true)
 				{
-					return ReceivingProcessing(new List<EPGUPhotocopy>() { file }).FirstOrDefault(); ;
+					return ReceivingProcessing(new List<EPGUPhotocopy>() { file }).FirstOrDefault();
 				}
 				return file;
 			}
@@ -481,9 +475,9 @@ namespace IS.DaldeNia.DAL.Common
 					return new List<EPGUPhotocopy>();
 				return _unitOfWork.ExecuteQuery<EPGUPhotocopy>("SELECT * FROM EPGUPhotocopySet WHERE ObjectType = {0} AND Object_Id IN(" + string.Join(",", ids) + ")", objectType).ToList();
 			}
-			catch (Exception e1)
+			catch (Exception ex)
 			{
-				throw new Exception("Ошибка при получении файла с сервера. GetEPGUPhotocopiesByIds.", e1);
+				throw new Exception("Ошибка при получении файла с сервера. GetEPGUPhotocopiesByIds.", ex);
 			}
 		}
 
@@ -527,7 +521,7 @@ namespace IS.DaldeNia.DAL.Common
 				EPGUPhotocopy file = DbSet.Where(x => x.Object_Id == id && x.ObjectType == objectType).OrderByDescending(y => y.DownloadDate).FirstOrDefault();
 				if (file != null)
 				{
-					return ReceivingProcessing(new List<EPGUPhotocopy>() { file }).FirstOrDefault(); ;
+					return ReceivingProcessing(new List<EPGUPhotocopy>() { file }).FirstOrDefault();
 				}
 				return file;
 			}

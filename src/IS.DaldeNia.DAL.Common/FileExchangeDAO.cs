@@ -17,11 +17,10 @@ namespace IS.DaldeNia.DAL.Common
 			var sender = new SMEVFileTransferHelper();
 			if (sender.IsServiceConfigurated())
 			{
-				using (var br = new FileStream(result, FileMode.Open, FileAccess.Read))
+				using (var stream = new FileStream(result, FileMode.Open, FileAccess.Read))
 				{
-					var data = new byte[0];
-					data = new byte[br.Length];
-					br.Read(data, 0, data.Length);
+					var data = new byte[stream.Length];
+					stream.Read(data, 0, data.Length);
 					result = sender.SendFile(data, "file", Path.GetExtension(result), null, EnumFileModelType.FileExchange, out error);
 
 					if (string.IsNullOrWhiteSpace(result))

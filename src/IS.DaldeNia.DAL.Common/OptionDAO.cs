@@ -14,7 +14,7 @@ namespace IS.DaldeNia.DAL.Common
 
         protected override Dictionary<long, string> GetDefaultValue()
         {
-            var result = new Dictionary<long, string>
+            return new Dictionary<long, string>
                              {
                                  { 3, null },
                                  { 4, null },
@@ -39,7 +39,6 @@ namespace IS.DaldeNia.DAL.Common
                                  { 171, "False" },
                                  { PlatformOptionTypeConst.IsFiasClassifier, "0" },
                              };
-            return result;
         }
     }
 }

@@ -18,9 +18,9 @@ namespace IS.DaldeNia.DAL.Common
 
         public void UpdateCacheByType(string type, List<T> list)
         {
-            const int count = 200;
+            const int pageSize = 200;
             int remainder;
-            int pages = (int)System.Math.DivRem(list.Count, count, out remainder);
+            int pages = System.Math.DivRem(list.Count, pageSize, out remainder);
             if (remainder != 0)
             {
                 pages += 1;
@@ -39,16 +39,16 @@ namespace IS.DaldeNia.DAL.Common
                 StringWriter textWriter = new StringWriter();
                 using (XmlWriter xmlWriter = XmlWriter.Create(textWriter))
                 {
-                    serializer.Serialize(xmlWriter, list.Skip(i * count).Take(count).ToList());
+                    serializer.Serialize(xmlWriter, list.Skip(i * pageSize).Take(pageSize).ToList());
                     record.Data = textWriter.ToString();
                 }
             }
 
 
-            var par = GetAllRequestsByRequestType (type);
-            foreach (var pair in par)
+            var oldRecords = GetAllRequestsByRequestType (type);
+            foreach (var oldRecord in oldRecords)
             {
-                Delete(pair);
+                Delete(oldRecord);
             }
             _unitOfWork.SaveChanges();
 
@@ -56,28 +56,28 @@ namespace IS.DaldeNia.DAL.Common
 
         public void UpdateCacheByTypeAndInspector(string type, List<T> list, long inspector_Id, FilterOptions options)
         {
-            var list2 = list.Take(options.limit ?? 40).ToList();
+            var firstPage = list.Take(options.limit ?? 40).ToList();
             RegisterRequestCache record = Create();
             record.DateRequest = System.DateTime.Now;
             record.Number = 1;
             record.Type = type;
             record.Inspector_Id = inspector_Id;
 
-            JavaScriptSerializer Serializer2 = new JavaScriptSerializer();
-            record.Filter = Serializer2.Serialize(options);
+            JavaScriptSerializer jsonSerializer = new JavaScriptSerializer();
+            record.Filter = jsonSerializer.Serialize(options);
 
             var serializer = new XmlSerializer(typeof(List<T>));
             StringWriter textWriter = new StringWriter();
             using (XmlWriter xmlWriter = XmlWriter.Create(textWriter))
             {
-                serializer.Serialize(xmlWriter, list2);
+                serializer.Serialize(xmlWriter, firstPage);
                 record.Data = textWriter.ToString();
             }
 
-            var par = GetRequestByInspectorAndType(inspector_Id, type);
-            foreach (var pair in par)
+            var oldRecords = GetRequestByInspectorAndType(inspector_Id, type);
+            foreach (var oldRecord in oldRecords)
             {
-                Delete(pair);
+                Delete(oldRecord);
             }
             _unitOfWork.SaveChanges();
         }
@@ -105,19 +105,19 @@ namespace IS.DaldeNia.DAL.Common
                 dateRegister = System.DateTime.Now;
             }
 
-            var list2 = new List<T>();
+            var items = new List<T>();
             foreach (var record in list)
             {
                 var serializer = new XmlSerializer(typeof(List<T>));
                 using (TextReader reader = new StringReader(record.Data))
                 {
-                    list2.AddRange((List<T>)serializer.Deserialize(reader));
+                    items.AddRange((List<T>)serializer.Deserialize(reader));
                 }
             }
 
-            list2 = list2.WhereDynamic(searchDic, searchTypeDic).ToList();
-            count = list2.Count;
-            return list2.OrderDynamic(sort, "Id:true").Skip(40 * (page - 1)).Take(40).ToList();
+            items = items.WhereDynamic(searchDic, searchTypeDic).ToList();
+            count = items.Count;
+            return items.OrderDynamic(sort, "Id:true").Skip(40 * (page - 1)).Take(40).ToList();
         }
 
         public List<T> GetFirstCachedPageByTypeAndInspector(string type, long? inspector_Id, out FilterOptions options)
@@ -133,20 +133,20 @@ namespace IS.DaldeNia.DAL.Common
                 return new List<T>();
             }
 
-            var list2 = new List<T>();
+            var items = new List<T>();
             foreach (var record in list)
             {
                 var serializer = new XmlSerializer(typeof(List<T>));
                 using (TextReader reader = new StringReader(record.Data))
                 {
-                    list2.AddRange((List<T>)serializer.Deserialize(reader));
+                    items.AddRange((List<T>)serializer.Deserialize(reader));
                 }
             }
 
-            var Serializer = new JavaScriptSerializer();
-            options = Serializer.Deserialize<FilterOptions>(list[0].Filter);
+            var jsonSerializer = new JavaScriptSerializer();
+            options = jsonSerializer.Deserialize<FilterOptions>(list[0].Filter);
             
-            return list2.ToList();
+            return items.ToList();
         }
     }
 }

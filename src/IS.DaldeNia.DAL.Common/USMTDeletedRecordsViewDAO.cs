@@ -27,7 +27,7 @@ namespace IS.DaldeNia.DAL.Common
 			{
 				using (var context = new UnitOfWorkPlatform())
 				{
-					var deletedRecord = ((USMTDeletedRecordsDAO)(new USMTDeletedRecordsDAO(context))).AddRecord(n.NumDocRegional, n.NumDocAdditional, (int)Current.RegionCode, DateTime.Now,deletionCause, n.TableName);
+					var deletedRecord = new USMTDeletedRecordsDAO(context).AddRecord(n.NumDocRegional, n.NumDocAdditional, (int)Current.RegionCode, DateTime.Now,deletionCause, n.TableName);
 					if ((new USMTInformationMessageDAO(context)).CreateDeletedRecord(deletedRecord, isAuto) != null)
 					{
 						deletedRecord.Status = 0;

@@ -494,15 +494,15 @@ namespace IS.DaldeNia.DAL.Common
         /// <returns>Строка xml</returns>
         public static string SetImns(List<Imns> imnsXml)
         {
-            string var = "";
+            string xml = "";
             foreach (var imn in imnsXml)
             {
-                var += string.Format("<Imns>\r\n\t\t\t\t\t\t\t<ImnsName>{0}</ImnsName>\r\n\t\t\t\t\t\t\t<ImnsCode>{1}</ImnsCode>\r\n\t\t\t\t\t\t\t<ImnsSubdivisionCode>{2}</ImnsSubdivisionCode>\r\n\t\t\t\t\t\t</Imns>",
+                xml += string.Format("<Imns>\r\n\t\t\t\t\t\t\t<ImnsName>{0}</ImnsName>\r\n\t\t\t\t\t\t\t<ImnsCode>{1}</ImnsCode>\r\n\t\t\t\t\t\t\t<ImnsSubdivisionCode>{2}</ImnsSubdivisionCode>\r\n\t\t\t\t\t\t</Imns>",
                     System.Security.SecurityElement.Escape(imn.ImnsName),
                     System.Security.SecurityElement.Escape(imn.ImnsCode),
                     System.Security.SecurityElement.Escape(imn.ImnsSubdivisionCode));
             }
-            return var;
+            return xml;
         }
 
         /// <summary>
@@ -520,9 +520,9 @@ namespace IS.DaldeNia.DAL.Common
             {
                 using (var uow = new UnitOfWork(false))
                 {
-                    var userOptionDefaultValueDAO = new UserOptionDAO(uow);
+                    var userOptionDAO = new UserOptionDAO(uow);
 
-                    var nextCheckupNumber = userOptionDefaultValueDAO.Get(Current.Inspector_Id, "NextCheckupNumber");
+                    var nextCheckupNumber = userOptionDAO.Get(Current.Inspector_Id, "NextCheckupNumber");
 
                     long val = 0;
                     if (nextCheckupNumber != null && long.TryParse(nextCheckupNumber.ValueData, out val) && val>0)

@@ -46,8 +46,7 @@ namespace IS.DaldeNia.DAL.Common.Administration
         /// <returns>Файл обновления</returns>
         public UpdateFile Get()
         {
-            var dbFile = DbSet.FirstOrDefault();
-            return dbFile;
+            return DbSet.FirstOrDefault();
         }
 
     }

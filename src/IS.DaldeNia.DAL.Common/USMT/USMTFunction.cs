@@ -277,9 +277,9 @@ namespace IS.DaldeNia.DAL.Common.USMT
                                    {
                                        if(usmtExcludeDateFromTheRegistryDAO == null)
                                            usmtExcludeDateFromTheRegistryDAO = new USMTExcludeDateFromTheRegistryDAO(uow);
-                                       var objUnavailableDelete = usmtExcludeDateFromTheRegistryDAO.GetById(message.USMTObject_Id.Value);
-                                       objUnavailableDelete.Status = message.ResultXml.Contains("Error") ? 3 : 2;
-                                       objUnavailableDelete.ResultText = message.ResultText;
+                                       var objExcludeDateDelete = usmtExcludeDateFromTheRegistryDAO.GetById(message.USMTObject_Id.Value);
+                                       objExcludeDateDelete.Status = message.ResultXml.Contains("Error") ? 3 : 2;
+                                       objExcludeDateDelete.ResultText = message.ResultText;
                                    }
 
                                    uow.SaveChangesWithoutCheck();
@@ -342,13 +342,13 @@ namespace IS.DaldeNia.DAL.Common.USMT
 
                        //получаем инспекторов
                      
-                           var inspection = new InspectorateDAO(uow).GetAll();
+                           var inspectorates = new InspectorateDAO(uow).GetAll();
                            apendKvitMessage = string.Format("Пришло {0} информационных сообщений из УСМТ ",
                                idDeleteMessage.Count);
-                           foreach(var inspectorate in inspection)
+                           foreach(var inspectorate in inspectorates)
                            {
-                               var inspector = new InspectorDAO(uow).GetByInspectorateId(inspectorate.Id);
-                               foreach(var usmtUser in inspector)
+                               var inspectors = new InspectorDAO(uow).GetByInspectorateId(inspectorate.Id);
+                               foreach(var usmtUser in inspectors)
                                {
                                    new NotificationDAO(uow).AddNotification(inspectorate.Id,
                                        apendKvitMessage, NotificationTypeConst.NotificationInformation,

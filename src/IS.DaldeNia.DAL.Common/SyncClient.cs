@@ -2382,14 +2382,7 @@ namespace IS.DaldeNia.DAL.Common
 
                                                 if (col.ColumnName != "ReplicateTimestamp")
                                                 {
-                                                    DateTime dateValue = default(DateTime);
-                                                    bool isDateTime = false;
-                                                    if (row[col].GetType() == typeof(System.DateTime))
-                                                    {
-                                                        dateValue = (DateTime)row[col];
-                                                        isDateTime = true;
-                                                    }
-                                                    if (!isDateTime)
+                                                    if (!(row[col] is DateTime dateValue))
                                                     {
                                                         cmdNew.Parameters.AddWithValue(col.ColumnName, row[col]);
                                                     }
